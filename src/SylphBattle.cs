@@ -1,0 +1,609 @@
+using System;
+using System.Reflection;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+using Borland.Delphi;
+using SylphTypes;
+using SylphTexture;
+using SylphGLUtil;
+
+namespace SylphBattle.Units
+{	
+	[Serializable]
+	[TUnitName("SylphBattle")]
+	public class SylphBattle
+	{
+		static SylphBattle()
+		{
+		}
+	}
+}
+
+namespace SylphBattle
+{
+	[TUnitName("SylphBattle")]
+	public class TShieldToggle : object, ISylphBattleProcess
+	{
+		static TShieldToggle()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(SylphBattle.Units.SylphBattle).TypeHandle);
+		}
+
+		protected internal bool FHitOn;
+
+		protected internal TBattleCharacter FCharacter;
+
+		public TShieldToggle(TBattleCharacter Character, bool ShowHit)
+		{
+			this.FCharacter = Character;
+			this.FHitOn = ShowHit;
+		}
+
+		public bool Process()
+		{
+			this.FCharacter.ShowHitShield = this.FHitOn;
+			bool _result = (false);
+			return _result;
+		}
+
+		public void Activate(ISylphScene Scene)
+		{
+		}
+
+		public void Deactivate(ISylphScene Scene)
+		{
+		}
+
+		public void Free()
+		{
+			TObjectHelper.Free(this);
+		}
+
+		[return: TAliasType(typeof(TClass))]
+		public TClass ClassType()
+		{
+			return TObjectHelper.ClassType(this);
+		}
+
+		[TMethodAttribute(4u)]
+		public static string ClassName(MetaClass Self)
+		{
+			return TObjectHelper.ClassName(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static bool ClassNameIs(MetaClass Self, [In] string Name)
+		{
+			return TObjectHelper.ClassNameIs(Self, Name);
+		}
+
+		[TMethodAttribute(4u)]
+		[return: TAliasType(typeof(TClass))]
+		public static TClass ClassParent(MetaClass Self)
+		{
+			return TObjectHelper.ClassParent(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static Type ClassInfo(MetaClass Self)
+		{
+			return TObjectHelper.ClassInfo(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static bool InheritsFrom(MetaClass Self, TClass AClass)
+		{
+			return TObjectHelper.InheritsFrom(Self, AClass);
+		}
+
+		[TMethodAttribute(4u)]
+		public static MemberInfo MethodAddress(MetaClass Self, [In] string AName)
+		{
+			return TObjectHelper.MethodAddress(Self, AName);
+		}
+
+		[TMethodAttribute(4u)]
+		public static string MethodName(MetaClass Self, MemberInfo ACode)
+		{
+			return TObjectHelper.MethodName(Self, ACode);
+		}
+
+		public object FieldAddress([In] string AName)
+		{
+			return TObjectHelper.FieldAddress(this, AName);
+		}
+
+		public void Dispatch(ref object Message)
+		{
+			TObjectHelper.Dispatch(this, ref Message);
+		}
+
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public class MetaClass : TClass
+		{
+			public MetaClass()
+			{
+				this.FInstanceTypeHandle = typeof(TShieldToggle).TypeHandle;
+			}
+
+			public static MetaClass Instance;
+			static MetaClass()
+			{
+				Instance = new MetaClass();
+				RuntimeHelpers.RunClassConstructor(typeof(TShieldToggle).TypeHandle);
+			}
+
+			public virtual object Create(TBattleCharacter Character, bool ShowHit)
+			{
+				object _result = new TShieldToggle(Character, ShowHit);
+				return _result;
+			}
+		}
+	}
+
+	[TUnitName("SylphBattle")]
+	public class TGravDisc : object, ISylphBattleProcess, ISylphStackableElement, ISylphElement
+	{
+		static TGravDisc()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(SylphBattle.Units.SylphBattle).TypeHandle);
+		}
+
+		protected internal int FStarted;
+
+		protected internal int FDuration;
+
+		protected internal TDisc FDisc;
+
+		protected internal int FDirection;
+
+		public TGravDisc(int Duration, bool Force, TBattleCharacter Target)
+		{
+			this.FDuration = Duration;
+			this.FStarted = 0;
+			if (Force)
+			{
+				this.FDirection = 1;
+				this.FDisc = new TDisc(18, 900f, (float)(Target.FImage.Z + 0.2), SylphTexture.Units.SylphTexture.Get("battle\\force-attack-disc"));
+				this.FDisc.Rotation = -75f;
+				this.FDisc.BlendType = TBlendType.btAdditive;
+				this.FDisc.X = (Target.CalcHead().X);
+				this.FDisc.Y = (Target.CalcHead().Y);
+			}
+			else
+			{
+				this.FDirection = -1;
+				this.FDisc = new TDisc(18, 300f, (float)(Target.FImage.Z + 0.2), SylphTexture.Units.SylphTexture.Get("battle\\gravity-attack-disc"));
+				this.FDisc.Rotation = (float)(Borland.Delphi.Units.System.Random() * 150d - 75d);
+				this.FDisc.BlendType = TBlendType.btTransparent;
+				this.FDisc.X = (Target.CalcMid().X);
+				this.FDisc.Y = (Target.CalcMid().Y);
+			}
+
+		}
+
+		public bool Process()
+		{
+			if (this.FStarted == 0)
+				this.FStarted = (int)SylphSys.Units.SylphSys.SSys.CurrentTime();
+			bool _result = (SylphSys.Units.SylphSys.SSys.TimeSince((uint)this.FStarted) <= this.FDuration);
+			return _result;
+		}
+
+		public void Activate(ISylphScene Scene)
+		{
+			Scene.Add(this);
+		}
+
+		public void Deactivate(ISylphScene Scene)
+		{
+			Scene.Remove(this);
+		}
+
+		public void Render()
+		{
+			float e;
+			e = (float)((double)SylphSys.Units.SylphSys.SSys.TimeSince((uint)this.FStarted) / (double)this.FDuration);
+			if (this.FStarted != 0)
+			{
+				if (this.FDirection == 1)
+					this.FDisc.Scale = e;
+				else
+					this.FDisc.Scale = (float)(1d - e);
+				this.FDisc.Render();
+			}
+
+		}
+
+		protected internal float FGetZ()
+		{
+			float _result = ((ISylphStackableElement)this.FDisc).Z;
+			return _result;
+		}
+
+		float ISylphStackableElement.FGetZ()
+		{
+			return FGetZ();
+		}
+
+		public void Free()
+		{
+			TObjectHelper.Free(this);
+		}
+
+		[return: TAliasType(typeof(TClass))]
+		public TClass ClassType()
+		{
+			return TObjectHelper.ClassType(this);
+		}
+
+		[TMethodAttribute(4u)]
+		public static string ClassName(MetaClass Self)
+		{
+			return TObjectHelper.ClassName(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static bool ClassNameIs(MetaClass Self, [In] string Name)
+		{
+			return TObjectHelper.ClassNameIs(Self, Name);
+		}
+
+		[TMethodAttribute(4u)]
+		[return: TAliasType(typeof(TClass))]
+		public static TClass ClassParent(MetaClass Self)
+		{
+			return TObjectHelper.ClassParent(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static Type ClassInfo(MetaClass Self)
+		{
+			return TObjectHelper.ClassInfo(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static bool InheritsFrom(MetaClass Self, TClass AClass)
+		{
+			return TObjectHelper.InheritsFrom(Self, AClass);
+		}
+
+		[TMethodAttribute(4u)]
+		public static MemberInfo MethodAddress(MetaClass Self, [In] string AName)
+		{
+			return TObjectHelper.MethodAddress(Self, AName);
+		}
+
+		[TMethodAttribute(4u)]
+		public static string MethodName(MetaClass Self, MemberInfo ACode)
+		{
+			return TObjectHelper.MethodName(Self, ACode);
+		}
+
+		public object FieldAddress([In] string AName)
+		{
+			return TObjectHelper.FieldAddress(this, AName);
+		}
+
+		public void Dispatch(ref object Message)
+		{
+			TObjectHelper.Dispatch(this, ref Message);
+		}
+
+		[CLSCompliant(false)]
+		[ComVisible(false)]
+		public class MetaClass : TClass
+		{
+			public MetaClass()
+			{
+				this.FInstanceTypeHandle = typeof(TGravDisc).TypeHandle;
+			}
+
+			public static MetaClass Instance;
+			static MetaClass()
+			{
+				Instance = new MetaClass();
+				RuntimeHelpers.RunClassConstructor(typeof(TGravDisc).TypeHandle);
+			}
+
+			public virtual object Create(int Duration, bool Force, TBattleCharacter Target)
+			{
+				object _result = new TGravDisc(Duration, Force, Target);
+				return _result;
+			}
+		}
+	}
+
+	[TUnitName("SylphBattle")]
+	public class TBattleRenderer : object, ISylphBattleProcess
+	{
+		static TBattleRenderer()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(SylphBattle.Units.SylphBattle).TypeHandle);
+		}
+
+		protected internal ISylphElement FElement;
+
+		protected internal int FStarted;
+
+		protected internal int FDuration;
+
+		public TBattleRenderer(ISylphElement Element, int Duration)
+		{
+			this.FElement = Element;
+			this.FDuration = Duration;
+			this.FStarted = 0;
+		}
+
+		public bool Process()
+		{
+			if (this.FStarted == 0)
+				this.FStarted = (int)SylphSys.Units.SylphSys.SSys.CurrentTime();
+			bool _result = (SylphSys.Units.SylphSys.SSys.TimeSince((uint)this.FStarted) <= this.FDuration);
+			return _result;
+		}
+
+		public void Activate(ISylphScene Scene)
+		{
+			Scene.Add(this.FElement);
+		}
+
+		public void Deactivate(ISylphScene Scene)
+		{
+			Scene.Remove(this.FElement);
+		}
+
+		public void Free()
+		{
+			TObjectHelper.Free(this);
+		}
+
+		[return: TAliasType(typeof(TClass))]
+		public TClass ClassType()
+		{
+			return TObjectHelper.ClassType(this);
+		}
+
+		[TMethodAttribute(4u)]
+		public static string ClassName(MetaClass Self)
+		{
+			return TObjectHelper.ClassName(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static bool ClassNameIs(MetaClass Self, [In] string Name)
+		{
+			return TObjectHelper.ClassNameIs(Self, Name);
+		}
+
+		[TMethodAttribute(4u)]
+		[return: TAliasType(typeof(TClass))]
+		public static TClass ClassParent(MetaClass Self)
+		{
+			return TObjectHelper.ClassParent(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static Type ClassInfo(MetaClass Self)
+		{
+			return TObjectHelper.ClassInfo(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static bool InheritsFrom(MetaClass Self, TClass AClass)
+		{
+			return TObjectHelper.InheritsFrom(Self, AClass);
+		}
+
+		[TMethodAttribute(4u)]
+		public static MemberInfo MethodAddress(MetaClass Self, [In] string AName)
+		{
+			return TObjectHelper.MethodAddress(Self, AName);
+		}
+
+		[TMethodAttribute(4u)]
+		public static string MethodName(MetaClass Self, MemberInfo ACode)
+		{
+			return TObjectHelper.MethodName(Self, ACode);
+		}
+
+		public object FieldAddress([In] string AName)
+		{
+			return TObjectHelper.FieldAddress(this, AName);
+		}
+
+		public void Dispatch(ref object Message)
+		{
+			TObjectHelper.Dispatch(this, ref Message);
+		}
+
+		[CLSCompliant(false)]
+		[ComVisible(false)]
+		public class MetaClass : TClass
+		{
+			public MetaClass()
+			{
+				this.FInstanceTypeHandle = typeof(TBattleRenderer).TypeHandle;
+			}
+
+			public static MetaClass Instance;
+			static MetaClass()
+			{
+				Instance = new MetaClass();
+				RuntimeHelpers.RunClassConstructor(typeof(TBattleRenderer).TypeHandle);
+			}
+
+			public virtual object Create(ISylphElement Element, int Duration)
+			{
+				object _result = new TBattleRenderer(Element, Duration);
+				return _result;
+			}
+		}
+	}
+
+	[StructLayout(LayoutKind.Auto)]
+	internal struct TPotentialTarget
+	{
+		static TPotentialTarget()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(SylphBattle.Units.SylphBattle).TypeHandle);
+		}
+
+		public int Index;
+		public float Weight;
+	}
+
+	[TUnitName("SylphBattle")]
+	public class TGauge : object, ISylphStackableElement, ISylphElement
+	{
+		static TGauge()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(SylphBattle.Units.SylphBattle).TypeHandle);
+		}
+
+		protected internal TVertex FPosition;
+
+		protected internal float FWidth;
+
+		protected internal float FMax;
+
+		protected internal float FCurrent;
+
+		protected internal float FCurrentDraw;
+
+		public TGauge(TVertex Position, float Width)
+		{
+			this.FPosition = Position;
+			this.FWidth = Width;
+		}
+
+		[Browsable(false)]
+		public float Max
+		{
+			get
+			{
+				float _result = this.FMax;
+				return _result;
+			}
+			set
+			{
+				this.FMax = value;
+			}
+		}
+
+		[Browsable(false)]
+		public float Current
+		{
+			get
+			{
+				float _result = this.FCurrent;
+				return _result;
+			}
+			set
+			{
+				this.FCurrent = value;
+			}
+		}
+
+		protected internal float FGetZ()
+		{
+			float _result = (this.FPosition.Z);
+			return _result;
+		}
+
+		float ISylphStackableElement.FGetZ()
+		{
+			return FGetZ();
+		}
+
+		public void Free()
+		{
+			TObjectHelper.Free(this);
+		}
+
+		[return: TAliasType(typeof(TClass))]
+		public TClass ClassType()
+		{
+			return TObjectHelper.ClassType(this);
+		}
+
+		[TMethodAttribute(4u)]
+		public static string ClassName(MetaClass Self)
+		{
+			return TObjectHelper.ClassName(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static bool ClassNameIs(MetaClass Self, [In] string Name)
+		{
+			return TObjectHelper.ClassNameIs(Self, Name);
+		}
+
+		[TMethodAttribute(4u)]
+		[return: TAliasType(typeof(TClass))]
+		public static TClass ClassParent(MetaClass Self)
+		{
+			return TObjectHelper.ClassParent(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static Type ClassInfo(MetaClass Self)
+		{
+			return TObjectHelper.ClassInfo(Self);
+		}
+
+		[TMethodAttribute(4u)]
+		public static bool InheritsFrom(MetaClass Self, TClass AClass)
+		{
+			return TObjectHelper.InheritsFrom(Self, AClass);
+		}
+
+		[TMethodAttribute(4u)]
+		public static MemberInfo MethodAddress(MetaClass Self, [In] string AName)
+		{
+			return TObjectHelper.MethodAddress(Self, AName);
+		}
+
+		[TMethodAttribute(4u)]
+		public static string MethodName(MetaClass Self, MemberInfo ACode)
+		{
+			return TObjectHelper.MethodName(Self, ACode);
+		}
+
+		public object FieldAddress([In] string AName)
+		{
+			return TObjectHelper.FieldAddress(this, AName);
+		}
+
+		public void Dispatch(ref object Message)
+		{
+			TObjectHelper.Dispatch(this, ref Message);
+		}
+
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public class MetaClass : TClass
+		{
+			public MetaClass()
+			{
+				this.FInstanceTypeHandle = typeof(TGauge).TypeHandle;
+			}
+
+			public static MetaClass Instance;
+			static MetaClass()
+			{
+				Instance = new MetaClass();
+				RuntimeHelpers.RunClassConstructor(typeof(TGauge).TypeHandle);
+			}
+
+			public virtual object Create(TVertex Position, float Width)
+			{
+				object _result = new TGauge(Position, Width);
+				return _result;
+			}
+		}
+	}
+}

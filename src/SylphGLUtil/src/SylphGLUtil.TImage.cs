@@ -1,0 +1,192 @@
+namespace SylphGLUtil {
+	using SylphTexture;
+	using SylphTypes;
+	[Borland.Delphi.TUnitName(@"SylphGLUtil")]
+	public partial class TImage:ISylphStackableElement, ISylphElement {
+		protected internal TTexture FTexture;
+		protected internal System.Single FX;
+		protected internal System.Single FY;
+		protected internal System.Single FZ;
+		protected internal System.Single FWidth;
+		protected internal System.Single FHeight;
+		protected internal System.Boolean FVisible;
+		protected internal System.Int32 FRotate;
+		
+		protected internal float FGetZ() {
+			float result = default(System.Single);
+			result=FZ;
+			return result;
+		}
+		
+		float SylphTypes.ISylphStackableElement.FGetZ() {
+			return this.FGetZ();
+		}
+		
+		protected internal uint FGetColour() {
+			uint result = default(System.UInt32);
+			result=FColours[0];
+			return result;
+		}
+		
+		protected internal void FSetColour(uint C) {
+			System.Int32 I = default(System.Int32);
+			I=0;
+			do {
+				FColours[I]=C;
+				I=I + 1;
+			}
+			while (!(I == 4));
+		}
+		
+		protected internal System.UInt32[] FColours = new uint[4];
+		public TImage(TTexture Texture) {
+			FTexture=Texture;
+			FRotate=0;
+			FVisible=true;
+			FX=0;
+			FY=0;
+			FZ=0;
+			Colour = System.UInt32.MaxValue;
+		}
+		
+		[System.ComponentModel.Browsable(false)]
+		public System.Single X {
+			get
+				{
+				System.Single result = default(System.Single);
+				result = FX;
+				return result;
+			}
+			set
+				{
+				FX = value;
+			}
+		}
+		
+		[System.ComponentModel.Browsable(false)]
+		public System.Single Y {
+			get
+				{
+				System.Single result = default(System.Single);
+				result = FY;
+				return result;
+			}
+			set
+				{
+				FY = value;
+			}
+		}
+		
+		[System.ComponentModel.Browsable(false)]
+		public System.Single Z {
+			get
+				{
+				System.Single result = default(System.Single);
+				result = FZ;
+				return result;
+			}
+			set
+				{
+				FZ = value;
+			}
+		}
+		
+		[System.ComponentModel.Browsable(false)]
+		public System.Single Width {
+			get
+				{
+				System.Single result = default(System.Single);
+				result = FWidth;
+				return result;
+			}
+			set
+				{
+				FWidth = value;
+			}
+		}
+		
+		[System.ComponentModel.Browsable(false)]
+		public System.Single Height {
+			get
+				{
+				System.Single result = default(System.Single);
+				result = FHeight;
+				return result;
+			}
+			set
+				{
+				FHeight = value;
+			}
+		}
+		
+		[System.ComponentModel.Browsable(false)]
+		public TTexture Texture {
+			get
+				{
+				TTexture result = default(TTexture);
+				result = FTexture;
+				return result;
+			}
+			set
+				{
+				FTexture = value;
+			}
+		}
+		
+		[System.ComponentModel.Browsable(false)]
+		public System.UInt32 Colour {
+			get
+				{
+				uint result = default(System.UInt32);
+				result = FGetColour();
+				return result;
+			}
+			set
+				{
+				FSetColour(value);
+			}
+		}
+		
+		[System.ComponentModel.Browsable(false)]
+		public System.UInt32[] Colours {
+			get
+				{
+				uint[] result = new uint[4];
+				System.Array.Copy((System.Array)(FColours), (System.Array)(result), 4);
+				return result;
+			}
+			set
+				{
+				System.Array.Copy((System.Array)(value), (System.Array)(FColours), 4);
+			}
+		}
+		
+		[System.ComponentModel.Browsable(false)]
+		public System.Boolean Visible {
+			get
+				{
+				bool result = default(System.Boolean);
+				result = FVisible;
+				return result;
+			}
+			set
+				{
+				FVisible = value;
+			}
+		}
+		
+		[System.ComponentModel.Browsable(false)]
+		public System.Int32 Rotate {
+			get
+				{
+				int result = default(System.Int32);
+				result = FRotate;
+				return result;
+			}
+			set
+				{
+				FRotate = value;
+			}
+		}
+	}
+}

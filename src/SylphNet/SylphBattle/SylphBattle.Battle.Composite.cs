@@ -1,0 +1,53 @@
+using Borland.Delphi;
+using Borland.Vcl;
+using SylphBattle.Units; using SylphBattleType;
+using SylphSys.Units;
+using SylphTypes;
+
+namespace SylphBattle {
+    public class TCompositeProcess : ISylphBattleProcess {
+        protected internal TList FChildren;
+        protected internal ISylphScene FScene;
+
+        public TCompositeProcess () {
+            FChildren = new TList();
+        }
+
+        public void Add (ISylphBattleProcess Child) {FChildren.Add(Child);}
+
+        public bool IsValid () {
+            bool _IsValid = (FChildren.Count > 0);
+            return _IsValid;
+        }
+
+        public bool Process () {
+            int I = FChildren.Count - 1;
+            if (I >= 0) {
+                do {
+                    ISylphBattleProcess Child = FChildren[I] as ISylphBattleProcess;
+                    if (!Child.Process()) {
+                        Child.Deactivate(FScene);
+                        FChildren.Delete(I);
+                    }
+                    I--;
+                } while (I != -1);}
+            bool _Process = (FChildren.Count > 0);
+            return _Process;
+        }
+
+        public void Activate (ISylphScene Scene) {
+            FScene = Scene;
+            int S = 0;
+            int I = FChildren.Count - 1;
+            int I_1 = S;
+            if (I >= I_1) {I++; do {(FChildren[I_1] as ISylphBattleProcess).Activate(Scene);I_1++;} while (I_1 != I);}
+        }
+
+        public void Deactivate (ISylphScene Scene) {
+            int S = 0;
+            int I = FChildren.Count - 1;
+            int I_1 = S;
+            if (I >= I_1) {I++; do {(FChildren[I_1] as ISylphBattleProcess).Deactivate(Scene);I_1++;} while (I_1 != I);}
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using modmath;
+using Borland.Delphi;
+using Borland.Vcl;
+
+namespace SylphBattleType
+{
+	[Serializable]
+	public enum TSylphSpellElement: byte
+	{
+		seEM, seForce, seGravity
+	}
+}

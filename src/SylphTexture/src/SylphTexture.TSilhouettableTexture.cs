@@ -1,0 +1,87 @@
+namespace SylphTexture {
+	using System;
+	using Borland.Vcl;
+	using CsGL.OpenGL;
+	[Borland.Delphi.TUnitName(@"SylphTexture")]
+	public class TSilhouettableTexture:TTextureInt {
+		protected internal System.Boolean FDoSilhouette;
+		protected internal System.UInt32 FSilTex;
+		protected internal System.Boolean FCombiners;
+		protected internal override unsafe void FUpload(byte[] Data, System.UInt32 SrcFmt, System.UInt32 DestFmt) {
+			Data=(byte[])(Data.Clone());
+			base.FUpload(Data, SrcFmt, DestFmt);
+			if (!FCombiners) {
+				OpenGL.glPushAttrib(32);
+				try { {
+						OpenGL.glPixelTransferf(3348, 0);
+						OpenGL.glPixelTransferf(3352, 0);
+						OpenGL.glPixelTransferf(3354, 0);
+						OpenGL.glPixelTransferf(3356, 1);
+						OpenGL.glBindTexture(3553, FSilTex);
+						fixed (byte* pData = Data) {
+							GLU.gluBuild2DMipmaps(3553, 6410, FWidth, FHeight, SrcFmt, 5121, pData);
+						}
+					}}
+				finally {OpenGL.glPopAttrib();}
+			}
+		}
+		
+		public override unsafe void Bind() {
+			int I;
+			float[] silhouetteColour = new float[4];
+			if (FDoSilhouette) {
+				if (FCombiners) {
+					OpenGL.glTexEnvi(8960, 8704, 34160);
+					TTextureInt.CurrentEnvironment= 34160;
+					OpenGL.glTexEnvi(8960, 34161, 8448);
+					OpenGL.glTexEnvi(8960, 34162, 8448);
+					OpenGL.glTexEnvi(8960, 34176, 34166);
+					OpenGL.glTexEnvi(8960, 34192, 768);
+					OpenGL.glTexEnvi(8960, 34177, 5890);
+					OpenGL.glTexEnvi(8960, 34193, 768);
+					OpenGL.glTexEnvi(8960, 34184, 5890);
+					OpenGL.glTexEnvi(8960, 34185, 34167);
+					OpenGL.glTexEnvi(8960, 34200, 770);
+					OpenGL.glTexEnvi(8960, 34201, 770);
+					I=0;
+					do {
+						((float[])(silhouetteColour))[I]=0;
+						I=I + 1;
+					}
+					while (!(I == 3));
+					GL.glTexEnvfv(8960, 8705, silhouetteColour);
+					OpenGL.glBindTexture(3553, FTexture);
+				}
+				else {
+					OpenGL.glBindTexture(3553, FSilTex);
+				}
+			}
+			else {
+				FEnvironment=8448;
+				base.Bind();
+			}
+		}
+		
+		[System.ComponentModel.Browsable(false)]
+		public System.Boolean DoSilhouette {
+			get
+				{
+				bool result = default(System.Boolean);
+				result = FDoSilhouette;
+				return result;
+			}
+			set
+				{
+				FDoSilhouette = value;
+			}
+		}
+		
+		public TSilhouettableTexture() {}
+		[Borland.Delphi.TIdentifier(@"CreateFromFile")]
+		public TSilhouettableTexture(String FN, TTextureInt.ua Format = 0):base(FN, Format) {}
+		[Borland.Delphi.TIdentifier(@"CreateFromStream")]
+		public TSilhouettableTexture(String Name, Borland.Vcl.TStream S, TTextureInt.ub Format = 0):base(Name, S, Format) {}
+		[Borland.Delphi.TIdentifier(@"CreateFromBitmap")]
+		public TSilhouettableTexture(String Name, Borland.Vcl.TBitmap BMP, TTextureInt.uc Format = 0):base(Name, BMP, Format) {}
+	}
+}

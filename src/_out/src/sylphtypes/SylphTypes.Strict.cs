@@ -1,0 +1,7 @@
+namespace SylphTypes
+{
+    using Borland.Delphi;
+    public class TCharSet : TUniqueTypeModifier
+    {
+    }
+}
