@@ -33,8 +33,8 @@ public class TGLExtensions {
     TObjectHelper.Free(this);
   }
   
-  [return: TAliasType(typeof(ClassRef))]
-  public ClassRef ClassType() {
+  [return: TAliasType(typeof(TClass))]
+  public TClass ClassType() {
     return TObjectHelper.ClassType(this);
   }
   
@@ -49,8 +49,8 @@ public class TGLExtensions {
   }
   
   [TMethod(4u)]
-  [return: TAliasType(typeof(ClassRef))]
-  public static ClassRef ClassParent(TGLExtensions.TGLExtensionsMeta Self) {
+  [return: TAliasType(typeof(TClass))]
+  public static TClass ClassParent(TGLExtensions.TGLExtensionsMeta Self) {
     return TObjectHelper.ClassParent(Self);
   }
   
@@ -60,7 +60,7 @@ public class TGLExtensions {
   }
   
   [TMethod(4u)]
-  public static bool InheritsFrom(TGLExtensions.TGLExtensionsMeta Self, ClassRef AClass) {
+  public static bool InheritsFrom(TGLExtensions.TGLExtensionsMeta Self, TClass AClass) {
     return TObjectHelper.InheritsFrom(Self, AClass);
   }
   
@@ -89,7 +89,7 @@ public class TGLExtensions {
 
   [System.Runtime.InteropServices.ComVisibleAttribute(false)]
 [System.CLSCompliantAttribute(false)]
-  public class TGLExtensionsMeta : ClassRef {
+  public class TGLExtensionsMeta : TClass {
       public static TGLExtensions.TGLExtensionsMeta Instance = new SylphGLUtil.TGLExtensions.TGLExtensionsMeta();
     public TGLExtensionsMeta() : base() {
       FInstanceTypeHandle = typeof(SylphGLUtil.TGLExtensions).TypeHandle;

@@ -61,8 +61,8 @@ public class TSylphSystem {
     TObjectHelper.Free(this);
   }
   
-  [return: TAliasType(typeof(ClassRef))]
-  public ClassRef ClassType() {
+  [return: TAliasType(typeof(TClass))]
+  public TClass ClassType() {
     return TObjectHelper.ClassType(this);
   }
   
@@ -77,8 +77,8 @@ public class TSylphSystem {
   }
   
   [TMethod(4u)]
-  [return: TAliasType(typeof(ClassRef))]
-  public static ClassRef ClassParent(TSylphSystem.TSylphSystemMeta Self) {
+  [return: TAliasType(typeof(TClass))]
+  public static TClass ClassParent(TSylphSystem.TSylphSystemMeta Self) {
     return TObjectHelper.ClassParent(Self);
   }
   
@@ -88,7 +88,7 @@ public class TSylphSystem {
   }
   
   [TMethod(4u)]
-  public static bool InheritsFrom(TSylphSystem.TSylphSystemMeta Self, ClassRef AClass) {
+  public static bool InheritsFrom(TSylphSystem.TSylphSystemMeta Self, TClass AClass) {
     return TObjectHelper.InheritsFrom(Self, AClass);
   }
   
@@ -114,7 +114,7 @@ public class TSylphSystem {
 
   [System.CLSCompliantAttribute(false)]
 [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-  public class TSylphSystemMeta : ClassRef {
+  public class TSylphSystemMeta : TClass {
       public static TSylphSystem.TSylphSystemMeta Instance = new SylphSys.TSylphSystem.TSylphSystemMeta();
     public TSylphSystemMeta() : base() {
       FInstanceTypeHandle = typeof(SylphSys.TSylphSystem).TypeHandle;
@@ -126,6 +126,29 @@ public class TSylphSystem {
     }
 
     static TSylphSystemMeta(){System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(SylphSys.TSylphSystem).TypeHandle);}
+  }
+}
+
+}
+
+namespace SylphSys.Units {
+using Borland.Delphi;
+
+[TUnitName("SylphSys")]
+public sealed class SylphSys {
+  public static long Freq;
+  public static TSylphSystem SSys;
+
+  public static string IfThen(bool B, string T, string F) {
+    if (B) {
+      return T;
+    }
+    return F;
+  }
+
+  static SylphSys() {
+    Borland.Vcl.Units.Windows.QueryPerformanceFrequency(out Freq);
+    SSys = new TSylphSystem();
   }
 }
 

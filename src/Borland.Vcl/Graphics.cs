@@ -407,8 +407,8 @@ internal class TPatternManager {
     TObjectHelper.Free(this);
   }
   
-  [return: TAliasType(typeof(ClassRef))]
-  public ClassRef ClassType() {
+  [return: TAliasType(typeof(TClass))]
+  public TClass ClassType() {
     return TObjectHelper.ClassType(this);
   }
   
@@ -423,8 +423,8 @@ internal class TPatternManager {
   }
   
   [TMethod(4u)]
-  [return: TAliasType(typeof(ClassRef))]
-  public static ClassRef ClassParent(TPatternManager.TPatternManagerMeta Self) {
+  [return: TAliasType(typeof(TClass))]
+  public static TClass ClassParent(TPatternManager.TPatternManagerMeta Self) {
     return TObjectHelper.ClassParent(Self);
   }
   
@@ -434,7 +434,7 @@ internal class TPatternManager {
   }
   
   [TMethod(4u)]
-  public static bool InheritsFrom(TPatternManager.TPatternManagerMeta Self, ClassRef AClass) {
+  public static bool InheritsFrom(TPatternManager.TPatternManagerMeta Self, TClass AClass) {
     return TObjectHelper.InheritsFrom(Self, AClass);
   }
   
@@ -459,7 +459,7 @@ internal class TPatternManager {
 
   [System.CLSCompliantAttribute(false)]
 [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-  public class TPatternManagerMeta : ClassRef {
+  public class TPatternManagerMeta : TClass {
       public static TPatternManager.TPatternManagerMeta Instance = new TPatternManager.TPatternManagerMeta();
     public TPatternManagerMeta() : base() {
       FInstanceTypeHandle = typeof(TPatternManager).TypeHandle;
@@ -484,8 +484,8 @@ internal class TPattern {
     TObjectHelper.Free(this);
   }
   
-  [return: TAliasType(typeof(ClassRef))]
-  public ClassRef ClassType() {
+  [return: TAliasType(typeof(TClass))]
+  public TClass ClassType() {
     return TObjectHelper.ClassType(this);
   }
   
@@ -500,8 +500,8 @@ internal class TPattern {
   }
   
   [TMethod(4u)]
-  [return: TAliasType(typeof(ClassRef))]
-  public static ClassRef ClassParent(TPattern.TPatternMeta Self) {
+  [return: TAliasType(typeof(TClass))]
+  public static TClass ClassParent(TPattern.TPatternMeta Self) {
     return TObjectHelper.ClassParent(Self);
   }
   
@@ -511,7 +511,7 @@ internal class TPattern {
   }
   
   [TMethod(4u)]
-  public static bool InheritsFrom(TPattern.TPatternMeta Self, ClassRef AClass) {
+  public static bool InheritsFrom(TPattern.TPatternMeta Self, TClass AClass) {
     return TObjectHelper.InheritsFrom(Self, AClass);
   }
   
@@ -536,7 +536,7 @@ internal class TPattern {
 
   [System.CLSCompliantAttribute(false)]
 [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-  public class TPatternMeta : ClassRef {
+  public class TPatternMeta : TClass {
       public static TPattern.TPatternMeta Instance = new TPattern.TPatternMeta();
     public TPatternMeta() : base() {
       FInstanceTypeHandle = typeof(TPattern).TypeHandle;

@@ -43,7 +43,7 @@ namespace SylphBattle {
 
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        public class Meta: Borland.Delphi.d {
+        public class Meta: Borland.Delphi.TClass {
             
             public static TSylphBattle.Meta Instance;
             
@@ -70,7 +70,7 @@ namespace SylphBattle {
             S = GetSpell(Element, Spell);
             if (S != null) {
                 Level = SylphBattle.Units.SylphBattle.GetElement(Character, Element);
-                Result = System.Convert.ToInt32(Borland.Delphi.Units.System.ayk(S.SPLow + (S.SPHigh - S.SPLow) * (Level - 1) / 9d));
+                Result = System.Convert.ToInt32(Borland.Delphi.Units.System.Round(S.SPLow + (S.SPHigh - S.SPLow) * (Level - 1) / 9d));
             }
             return Result;
         }
@@ -284,7 +284,7 @@ namespace SylphBattle {
                 FScene.Render();
             } catch (System.Exception E) {
                 System.Exception _E = E;
-                throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle error rendering scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.ayt(_E)), _E.Message});
+                throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle error rendering scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E)), _E.Message});
             }
             try {
                 if (FProcess.Count > 0) {
@@ -296,7 +296,7 @@ namespace SylphBattle {
                         Result = PBP.Process();
                     } catch (System.Exception E1) {
                         System.Exception _E1 = E1;
-                        throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle render processing stack element %s; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.ayt(PBP)), Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.ayt(_E1)), _E1.Message});
+                        throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle render processing stack element %s; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(PBP)), Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E1)), _E1.Message});
                     }
                     if (!Result) {
                         var tmp2 = FProcess;
@@ -319,7 +319,7 @@ namespace SylphBattle {
                 throw;
             } catch (System.Exception E2) {
                 System.Exception _E2 = E2;
-                throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle error processing scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.ayt(_E2)), _E2.Message});
+                throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle error processing scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E2)), _E2.Message});
             }
         }
         
@@ -341,8 +341,8 @@ namespace SylphBattle {
         }
         
         // MARK: method ClassType
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-        public Borland.Delphi.d ClassType() {
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+        public Borland.Delphi.TClass ClassType() {
             return Borland.Delphi.TObjectHelper.ClassType(this);
         }
         
@@ -360,8 +360,8 @@ namespace SylphBattle {
         
         // MARK: method ClassParent
         [Borland.Delphi.TMethod((System.UInt16) (4))]
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-        public static Borland.Delphi.d ClassParent([In] TSylphBattle.Meta Self) {
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+        public static Borland.Delphi.TClass ClassParent([In] TSylphBattle.Meta Self) {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
         
@@ -373,7 +373,7 @@ namespace SylphBattle {
         
         // MARK: method InheritsFrom
         [Borland.Delphi.TMethod((System.UInt16) (4))]
-        public static bool InheritsFrom([In] TSylphBattle.Meta Self, Borland.Delphi.d AClass) {
+        public static bool InheritsFrom([In] TSylphBattle.Meta Self, Borland.Delphi.TClass AClass) {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }
         

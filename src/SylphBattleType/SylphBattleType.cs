@@ -14,7 +14,7 @@ namespace SylphBattleType {
 
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        public class Meta: Borland.Delphi.d {
+        public class Meta: Borland.Delphi.TClass {
             
             public static TSylphSpellList.Meta Instance;
             
@@ -53,8 +53,8 @@ namespace SylphBattleType {
         }
         
         // MARK: method ClassType
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-        public Borland.Delphi.d ClassType() {
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+        public Borland.Delphi.TClass ClassType() {
             return Borland.Delphi.TObjectHelper.ClassType(this);
         }
         
@@ -72,8 +72,8 @@ namespace SylphBattleType {
         
         // MARK: method ClassParent
         [Borland.Delphi.TMethod((System.UInt16) (4))]
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-        public static Borland.Delphi.d ClassParent([In] TSylphSpellList.Meta Self) {
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+        public static Borland.Delphi.TClass ClassParent([In] TSylphSpellList.Meta Self) {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
         
@@ -85,7 +85,7 @@ namespace SylphBattleType {
         
         // MARK: method InheritsFrom
         [Borland.Delphi.TMethod((System.UInt16) (4))]
-        public static bool InheritsFrom([In] TSylphSpellList.Meta Self, Borland.Delphi.d AClass) {
+        public static bool InheritsFrom([In] TSylphSpellList.Meta Self, Borland.Delphi.TClass AClass) {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }
         
@@ -124,7 +124,7 @@ namespace SylphBattleType {
 
         [System.CLSCompliantAttribute(false)]
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-        public class Meta: Borland.Delphi.d {
+        public class Meta: Borland.Delphi.TClass {
             
             public static TSylphSpells.Meta Instance;
             
@@ -148,8 +148,8 @@ namespace SylphBattleType {
         }
         
         // MARK: method ClassType
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-        public Borland.Delphi.d ClassType() {
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+        public Borland.Delphi.TClass ClassType() {
             return Borland.Delphi.TObjectHelper.ClassType(this);
         }
         
@@ -167,8 +167,8 @@ namespace SylphBattleType {
         
         // MARK: method ClassParent
         [Borland.Delphi.TMethod((System.UInt16) (4))]
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-        public static Borland.Delphi.d ClassParent([In] TSylphSpells.Meta Self) {
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+        public static Borland.Delphi.TClass ClassParent([In] TSylphSpells.Meta Self) {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
         
@@ -180,7 +180,7 @@ namespace SylphBattleType {
         
         // MARK: method InheritsFrom
         [Borland.Delphi.TMethod((System.UInt16) (4))]
-        public static bool InheritsFrom([In] TSylphSpells.Meta Self, Borland.Delphi.d AClass) {
+        public static bool InheritsFrom([In] TSylphSpells.Meta Self, Borland.Delphi.TClass AClass) {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }
         
@@ -235,7 +235,7 @@ namespace SylphBattleType {
 
         [System.Runtime.InteropServices.ComVisibleAttribute(false)]
         [System.CLSCompliantAttribute(false)]
-        public class Meta: Borland.Delphi.d {
+        public class Meta: Borland.Delphi.TClass {
             
             public static TSylphSpell.Meta Instance;
             
@@ -259,8 +259,8 @@ namespace SylphBattleType {
         }
         
         // MARK: method ClassType
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-        public Borland.Delphi.d ClassType() {
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+        public Borland.Delphi.TClass ClassType() {
             return Borland.Delphi.TObjectHelper.ClassType(this);
         }
         
@@ -278,8 +278,8 @@ namespace SylphBattleType {
         
         // MARK: method ClassParent
         [Borland.Delphi.TMethod((System.UInt16) (4))]
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-        public static Borland.Delphi.d ClassParent([In] TSylphSpell.Meta Self) {
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+        public static Borland.Delphi.TClass ClassParent([In] TSylphSpell.Meta Self) {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
         
@@ -291,7 +291,7 @@ namespace SylphBattleType {
         
         // MARK: method InheritsFrom
         [Borland.Delphi.TMethod((System.UInt16) (4))]
-        public static bool InheritsFrom([In] TSylphSpell.Meta Self, Borland.Delphi.d AClass) {
+        public static bool InheritsFrom([In] TSylphSpell.Meta Self, Borland.Delphi.TClass AClass) {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }
         

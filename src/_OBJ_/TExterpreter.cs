@@ -848,7 +848,7 @@ namespace SylphScene
 
 		[CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class TInterpreterClass : d
+		public class TInterpreterClass : TClass
 		{
 			public static TInterpreterClass Instance = new TInterpreterClass();
 

@@ -209,7 +209,7 @@ namespace SylphScene
 			}
 		}
 		[System.Runtime.InteropServices.ComVisibleAttribute(false), System.CLSCompliantAttribute(false)]
-		public class rw : Borland.Delphi.d
+		public class rw : Borland.Delphi.TClass
 		{
 			public static rw awa = new rw();
 			public rw()
@@ -231,8 +231,8 @@ namespace SylphScene
 		{
 			TObjectHelper.Free(this);
 		}
-		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-		public Borland.Delphi.d ClassType()
+		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+		public Borland.Delphi.TClass ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -247,8 +247,8 @@ namespace SylphScene
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-		public static Borland.Delphi.d ClassParent(rw Self)
+		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+		public static Borland.Delphi.TClass ClassParent(rw Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -258,7 +258,7 @@ namespace SylphScene
 			return TObjectHelper.ClassInfo(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Boolean InheritsFrom(rw Self, Borland.Delphi.d AClass)
+		public static System.Boolean InheritsFrom(rw Self, Borland.Delphi.TClass AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}

@@ -58,7 +58,7 @@ namespace SylphScene
 				}
 			}
 		}
-		public bool Contains([Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))] Borland.Delphi.d _Class)
+		public bool Contains([Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))] Borland.Delphi.TClass _Class)
 		{
 			bool Result = false;
 			int I = 0;
@@ -73,7 +73,7 @@ namespace SylphScene
 			return Result;
 		}
 		[System.Runtime.InteropServices.ComVisibleAttribute(false), System.CLSCompliantAttribute(false)]
-		public class ru : Borland.Delphi.d
+		public class ru : Borland.Delphi.TClass
 		{
 			public static ru avy = new ru();
 			public ru()
@@ -95,8 +95,8 @@ namespace SylphScene
 		{
 			TObjectHelper.Free(this);
 		}
-		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-		public Borland.Delphi.d ClassType()
+		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+		public Borland.Delphi.TClass ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -111,8 +111,8 @@ namespace SylphScene
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-		public static Borland.Delphi.d ClassParent(ru Self)
+		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+		public static Borland.Delphi.TClass ClassParent(ru Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -122,7 +122,7 @@ namespace SylphScene
 			return TObjectHelper.ClassInfo(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Boolean InheritsFrom(ru Self, Borland.Delphi.d AClass)
+		public static System.Boolean InheritsFrom(ru Self, Borland.Delphi.TClass AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}

@@ -125,7 +125,7 @@ namespace SylphGLUtil
 			return Result;
 		}
 		[System.Runtime.InteropServices.ComVisibleAttribute(false), System.CLSCompliantAttribute(false)]
-		public class rt : Borland.Delphi.d
+		public class rt : Borland.Delphi.TClass
 		{
 			public static rt avx = new rt();
 			public rt()
@@ -147,8 +147,8 @@ namespace SylphGLUtil
 		{
 			TObjectHelper.Free(this);
 		}
-		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-		public Borland.Delphi.d ClassType()
+		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+		public Borland.Delphi.TClass ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -163,8 +163,8 @@ namespace SylphGLUtil
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-		public static Borland.Delphi.d ClassParent(rt Self)
+		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
+		public static Borland.Delphi.TClass ClassParent(rt Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -174,7 +174,7 @@ namespace SylphGLUtil
 			return TObjectHelper.ClassInfo(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Boolean InheritsFrom(rt Self, Borland.Delphi.d AClass)
+		public static System.Boolean InheritsFrom(rt Self, Borland.Delphi.TClass AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}

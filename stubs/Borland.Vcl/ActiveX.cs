@@ -1,0 +1,9 @@
+// Stand-in for the VCL.NET ActiveX unit. Written from the project's call sites; it is not Borland's code.
+using System;
+
+namespace Borland.Vcl
+{
+	public partial struct tagSTATSTG
+	{
+	}
+}
