@@ -220,7 +220,7 @@ namespace SylphBattle
 
 		protected internal float FGetZ()
 		{
-			float _result = ((ISylphStackableElement)this.FDisc).Z;
+			float _result = ((ISylphStackableElement)this.FDisc).FGetZ();
 			return _result;
 		}
 

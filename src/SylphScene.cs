@@ -40,7 +40,7 @@ namespace SylphScene.Units
 			float F;
 			if (Item1 is SylphTypes.ISylphStackableElement)
 			{
-				E = (Item1 as SylphTypes.ISylphStackableElement).Z;
+				E = (Item1 as SylphTypes.ISylphStackableElement).FGetZ();
 			}
 			else
 			{
@@ -48,7 +48,7 @@ namespace SylphScene.Units
 			}
 			if (Item2 is SylphTypes.ISylphStackableElement)
 			{
-				F = (Item2 as SylphTypes.ISylphStackableElement).Z;
+				F = (Item2 as SylphTypes.ISylphStackableElement).FGetZ();
 			}
 			else
 			{

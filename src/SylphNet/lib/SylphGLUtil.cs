@@ -1,7 +1,4 @@
 using System.Runtime.InteropServices;
-using csgl;
-using modmath;
-using FmodLib;
 using Borland.Delphi;
 using Borland.Vcl;
 using SylphScene;

@@ -1,9 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using csgl;
-using modmath;
-using FmodLib;
 using Borland.Delphi;
 using Borland.Vcl;
 using SylphGLUtil;
@@ -12,6 +9,53 @@ using SylphScene;
 namespace SylphTypes
 {
 	#region Public types and variables
+	/// <summary>
+	/// Input event kinds: keys carry the virtual key (down, up) or the character (press); mouse events the
+	/// scene position packed as (Y shl 16) or (X and $FFFF); the wheel the signed notches.
+	/// </summary>
+	public enum TInputEvent
+	{
+		ieKeyDown, ieKeyUp, ieKeypress, ieMouseDown, ieMouseClick, ieMouseMove, ieMouseWheel
+	}
+
+	/// <summary>
+	/// Vertex: position and texture coordinates.
+	/// </summary>
+	public struct TVertex
+	{
+		public float X;
+		public float Y;
+		public float Z;
+		public float S;
+		public float T;
+	}
+
+	/// <summary>
+	/// Scene holding renderable elements.
+	/// </summary>
+	public interface ISylphScene
+	{
+		void Add(ISylphElement Element);
+		void Remove(ISylphElement Element);
+	}
+
+	/// <summary>
+	/// Element drawn in Z order.
+	/// </summary>
+	public interface ISylphStackableElement : ISylphElement
+	{
+		float FGetZ();
+	}
+
+	/// <summary>
+	/// Element whose state goes into saved games.
+	/// </summary>
+	public interface ISylphPersistant
+	{
+		string SaveData();
+		void LoadData(string Data);
+	}
+
 	/// <summary>
 	/// Renderable element interface.
 	/// </summary>
