@@ -60,7 +60,7 @@ public class TIcon : TGraphic, IDisposable {
         }
       } catch (System.Exception Ex) {
         object E = Ex is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Ex).WrappedException : Ex;
-        Borland.Delphi.Units.System.ExceptObject = E;
+        Borland.Delphi.Units.System.RaiseObj = E;
         MemStream.Free();
         throw;
       }
@@ -75,7 +75,7 @@ public class TIcon : TGraphic, IDisposable {
       Image.FMemoryImage = NewImage;
     } catch (System.Exception Ex) {
       object E = Ex is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Ex).WrappedException : Ex;
-      Borland.Delphi.Units.System.ExceptObject = E;
+      Borland.Delphi.Units.System.RaiseObj = E;
       Image.Free();
       throw;
     }
@@ -226,7 +226,7 @@ public class TIcon : TGraphic, IDisposable {
       NewImage(null, Image);
     } catch (System.Exception Ex) {
       object E = Ex is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Ex).WrappedException : Ex;
-      Borland.Delphi.Units.System.ExceptObject = E;
+      Borland.Delphi.Units.System.RaiseObj = E;
       Image.Free();
       throw;
     }
@@ -366,7 +366,7 @@ internal class TPatternManager {
       Bitmap = NewBitmap;
     } catch (System.Exception Ex) {
       object E = Ex is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Ex).WrappedException : Ex;
-      Borland.Delphi.Units.System.ExceptObject = E;
+      Borland.Delphi.Units.System.RaiseObj = E;
       NewBitmap.Free();
       throw;
     }

@@ -113,33 +113,47 @@ namespace Borland.Delphi
 			return V == null ? -1 : Convert.ToInt32(V);
 		}
 
-		/// <summary>Calls the [MessageMethod(id)] handler for the message's id, the nearest up the class chain;
-		/// with none, the object's DefaultHandler.</summary>
-		public static void Dispatch(object Self, ref object Message)
+		private static readonly Dictionary<KeyValuePair<Type, int>, MethodInfo> FHandlers = new Dictionary<KeyValuePair<Type, int>, MethodInfo>();
+
+		/// <summary>The [MessageMethod(Id)] handler nearest up the class chain from AType, or null.</summary>
+		private static MethodInfo HandlerOf(Type AType, int Id)
 		{
-			int Id = MessageId(Message);
+			KeyValuePair<Type, int> Key = new KeyValuePair<Type, int>(AType, Id);
+			MethodInfo Result = null;
+			lock (FHandlers)
+				if (FHandlers.TryGetValue(Key, out Result)) return Result;
 			const BindingFlags Flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
-			for (Type T = Self.GetType(); T != null && Id >= 0; T = T.BaseType)
-			{
+			for (Type T = AType; T != null && Result == null; T = T.BaseType)
 				foreach (MethodInfo M in T.GetMethods(Flags))
 				{
 					MessageMethodAttribute A = (MessageMethodAttribute)Attribute.GetCustomAttribute(M, typeof(MessageMethodAttribute), false);
-					ParameterInfo[] P = M.GetParameters();
-					if (A == null || A.Message != Id || P.Length != 1) continue;
-					Type PT = P[0].ParameterType.IsByRef ? P[0].ParameterType.GetElementType() : P[0].ParameterType;
-					object[] Args = { PT.IsInstanceOfType(Message) ? Message : Activator.CreateInstance(PT, Message) };
-					M.Invoke(Self, Args);
-					if (PT.IsInstanceOfType(Message)) Message = Args[0];
-					return;
+					if (A != null && A.Message == Id && M.GetParameters().Length == 1) { Result = M; break; }
 				}
-			}
-			MethodInfo D = Self.GetType().GetMethod("DefaultHandler", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object).MakeByRefType() }, null);
-			if (D != null)
+			lock (FHandlers) FHandlers[Key] = Result;
+			return Result;
+		}
+
+		/// <summary>Calls the [MessageMethod(id)] handler for the message's id, the nearest up the class chain;
+		/// with none, the object's DefaultHandler. A handler whose parameter is a message class of its own gets
+		/// that class made from the message (a view on it); what the handler raises comes out as it is.</summary>
+		public static void Dispatch(object Self, ref object Message)
+		{
+			int Id = MessageId(Message);
+			MethodInfo M = Id >= 0 ? HandlerOf(Self.GetType(), Id) : null;
+			if (M == null) M = Self.GetType().GetMethod("DefaultHandler", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object).MakeByRefType() }, null);
+			if (M == null) return;
+			Type PT = M.GetParameters()[0].ParameterType;
+			if (PT.IsByRef) PT = PT.GetElementType();
+			object[] Args = { PT.IsInstanceOfType(Message) ? Message : Activator.CreateInstance(PT, Message) };
+			try
 			{
-				object[] Args = { Message };
-				D.Invoke(Self, Args);
-				Message = Args[0];
+				M.Invoke(Self, Args);
 			}
+			catch (TargetInvocationException E)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(E.InnerException).Throw();
+			}
+			if (PT.IsInstanceOfType(Message)) Message = Args[0];
 		}
 	}
 

@@ -7,3 +7,10 @@ namespace Borland.Vcl
 	{
 	}
 }
+
+namespace Borland.Vcl.Units
+{
+	public static partial class ActiveX
+	{
+	}
+}

@@ -374,7 +374,7 @@ namespace Borland.Vcl
 		}
 	}
 
-	public partial class TMemoryStream : TStream
+	public partial class TMemoryStream : TCustomMemoryStream
 	{
 		public TMemoryStream() { FStream = new MemoryStream(); }
 	}

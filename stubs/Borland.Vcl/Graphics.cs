@@ -76,7 +76,7 @@ namespace Borland.Vcl
 		protected internal System.Drawing.Graphics FGraphics;
 
 		public TBrush Brush { get { return FBrush; } }
-		public TFont Font { get { return FFont; } }
+		public TFont Font { get { return FFont; } set { FFont.Assign(value); } }
 
 		/// <summary>Fills Left..Right-1, Top..Bottom-1 with the brush colour.</summary>
 		public void FillRect(TRect Rect)

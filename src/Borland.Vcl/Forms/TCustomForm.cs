@@ -1936,10 +1936,10 @@ namespace Borland.Vcl
 			catch (Exception E)
 			{
 				Object ExceptionObject = (E is RuntimeWrappedException) ? ((RuntimeWrappedException) E).WrappedException : E;
-				DelphiSystem.CurrentExceptObject = ExceptionObject;
+				DelphiSystem.RaiseObj = ExceptionObject;
 				ModalResult = (TModalResult) 0;
 				Forms.Application.HandleException(this);
-				DelphiSystem.CurrentExceptObject = null;
+				DelphiSystem.RaiseObj = null;
 			}
 		}
 
@@ -2257,12 +2257,12 @@ namespace Borland.Vcl
 				catch (Exception E)
 				{
 					Object ExceptionObject = (E is RuntimeWrappedException) ? ((RuntimeWrappedException) E).WrappedException : E;
-					DelphiSystem.CurrentExceptObject = ExceptionObject;
+					DelphiSystem.RaiseObj = ExceptionObject;
 					if (!HandleCreateException())
 					{
 						throw;
 					}
-					DelphiSystem.CurrentExceptObject = null;
+					DelphiSystem.RaiseObj = null;
 				}
 			}
 			if ((FFormState & TFormState.fsVisible) != 0)
@@ -2282,9 +2282,9 @@ namespace Borland.Vcl
 				catch (Exception E)
 				{
 					Object ExceptionObject = (E is RuntimeWrappedException) ? ((RuntimeWrappedException) E).WrappedException : E;
-					DelphiSystem.CurrentExceptObject = ExceptionObject;
+					DelphiSystem.RaiseObj = ExceptionObject;
 					Forms.Application.HandleException(this);
-					DelphiSystem.CurrentExceptObject = null;
+					DelphiSystem.RaiseObj = null;
 				}
 			}
 		}
@@ -3378,14 +3378,14 @@ namespace Borland.Vcl
 							Forms.Screen.FFocusedForm = null;
 							if (!Forms.SendFocusMessage(FocusHandle, 45057))
 							{
-								DelphiSystem.CurrentExceptObject = null;
+								DelphiSystem.RaiseObj = null;
 								return Result;
 							}
 						}
 						Forms.Screen.FFocusedForm = this;
 						if (!Forms.SendFocusMessage(Handle, 45056))
 						{
-							DelphiSystem.CurrentExceptObject = null;
+							DelphiSystem.RaiseObj = null;
 							return Result;
 						}
 					}
@@ -3401,7 +3401,7 @@ namespace Borland.Vcl
 							FFocusedControl = FFocusedControl.Parent;
 							if (!Forms.SendFocusMessage(FocusHandle, 45083))
 							{
-								DelphiSystem.CurrentExceptObject = null;
+								DelphiSystem.RaiseObj = null;
 								return Result;
 							}
 						}
@@ -3415,7 +3415,7 @@ namespace Borland.Vcl
 							FFocusedControl = TempControl;
 							if (!Forms.SendFocusMessage(TempControl.Handle, 45082))
 							{
-								DelphiSystem.CurrentExceptObject = null;
+								DelphiSystem.RaiseObj = null;
 								return Result;
 							}
 						}

@@ -5,14 +5,13 @@ namespace Borland.Vcl {
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
     using Borland.Delphi;
-    using Borland.Vcl.Forms;
     
     
     [
         Borland.Delphi.TUnitName("Borland.Vcl.Forms"), 
         System.ComponentModel.Design.Serialization.RootDesignerSerializerAttribute(typeof(TEXTDesignerSerializer), typeof(TEXTDesignerSerializer), false)
     ]
-    public class TApplication : Component, System.IDisposable {
+    public partial class TApplication : Component, System.IDisposable {
         private const int WM_NULL = 0x0000;
         private const int WM_SETFOCUS = 0x0007;
         private const int WM_ENABLE = 0x000A;
@@ -686,7 +685,7 @@ namespace Borland.Vcl {
                 Message.Result = 0;
                 for (int I = 0; I <= FWindowHooks.Count - 1; I++) {
                     if ((FWindowHooks[I] as TWindowHook).Invoke(ref Message)) {
-                        Borland.Delphi.Units.System.CurrentException = null;
+                        Borland.Delphi.Units.System.RaiseObj = null;
                         return;
                     }
                 }
@@ -1643,9 +1642,9 @@ namespace Borland.Vcl {
         }
 
         private void HandleRaisedException(System.Exception E) {
-            Borland.Delphi.Units.System.CurrentException = E is RuntimeWrappedException ? ((RuntimeWrappedException)E).WrappedException : E;
+            Borland.Delphi.Units.System.RaiseObj = E is RuntimeWrappedException ? ((RuntimeWrappedException)E).WrappedException : E;
             HandleException(this);
-            Borland.Delphi.Units.System.CurrentException = null;
+            Borland.Delphi.Units.System.RaiseObj = null;
         }
 
         private void DoDefault(ref TMessage Message) {

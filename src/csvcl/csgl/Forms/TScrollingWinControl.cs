@@ -152,10 +152,10 @@ public class TScrollingWinControl : TWinControl {
     protected internal override void AdjustClientRect(ref TRect Rect) {
       int R = HorzScrollBar.Range;
       int L = ClientWidth;
-      int HorzRange = Math.Max(R, L);
+      int HorzRange = System.Math.Max(R, L);
       int R1 = ClientHeight;
       int L1 = VertScrollBar.Range;
-      int VertRange = Math.Max(R1, L1);
+      int VertRange = System.Math.Max(R1, L1);
       Rect = Types.Bounds(-HorzScrollBar.Position, -VertScrollBar.Position, HorzRange, VertRange);
       base.AdjustClientRect(ref Rect);
     }
@@ -345,17 +345,17 @@ public class TScrollingWinControl : TWinControl {
 
     [CLSCompliant(false)]
     [global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    public new class ln : TWinControl.kt {
-      public new static ln apw;
-      static ln() {
-        apw = new ln();
+    public new class TScrollingWinControlClass : TWinControl.TWinControlClass {
+      public new static TScrollingWinControlClass Instance;
+      static TScrollingWinControlClass() {
+        Instance = new TScrollingWinControlClass();
         global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TScrollingWinControl).TypeHandle);
       }
-      public ln() {
+      public TScrollingWinControlClass() {
         FInstanceTypeHandle = typeof(TScrollingWinControl).TypeHandle;
-        FClassParent = TWinControl.kt.apc;
+        FClassParent = TWinControl.TWinControlClass.Instance;
       }
-      public override object __n44d8890f883820620ec58307(Component AOwner) {
+      public override object CreateInstance(Component AOwner) {
         object result = new global::Borland.Vcl.TScrollingWinControl(AOwner);
         return result;
       }

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Borland.Vcl;
+using Xunit;
+using Forms = Borland.Vcl.Units.Forms;
+using Windows = Borland.Vcl.Units.Windows;
+using WinForms = System.Windows.Forms;
+
+namespace SylphNet.Tests
+{
+	/// <summary>The project's VCL window framework on the host: TApplication, TCustomForm and the window procedure.</summary>
+	public class VclTests
+	{
+		/// <summary>A form as a program writes one: handlers set in its constructor, its own metaclass.</summary>
+		public class TTestForm : TForm
+		{
+			public readonly List<string> Log = new List<string>();
+
+			public TTestForm(Component AOwner) : base(AOwner)
+			{
+				Caption = "VclTests";
+				set_OnKeyDown((object Sender, ref ushort Key, TShiftState Shift) => { Log.Add("KeyDown " + Key); if (Key == 'Z') Key = 0; });
+				set_OnKeyPress((object Sender, ref char Key) => { Log.Add("KeyPress " + Key); if (Key == '!') throw new InvalidOperationException("Bad key"); });
+				set_OnMouseDown((Sender, Button, Shift, X, Y) => Log.Add("MouseDown " + Button + " " + X + "," + Y));
+				OnMouseWheel = (object Sender, TShiftState Shift, int WheelDelta, TPoint MousePos, ref bool Handled) => { Log.Add("Wheel " + WheelDelta); Handled = true; };
+				set_OnPaint(Sender => { Canvas.Brush.Color = TColor.clRed; Canvas.FillRect(ClientRect); Log.Add("Paint"); });
+			}
+
+			public class TTestFormClass : TFormClass
+			{
+				public static new TTestFormClass Instance = new TTestFormClass();
+				public TTestFormClass() { FInstanceTypeHandle = typeof(TTestForm).TypeHandle; FClassParent = TFormClass.Instance; }
+				public override object CreateInstance(Component AOwner) { return new TTestForm(AOwner); }
+			}
+		}
+
+		/// <summary>What the X server would hand the window: a message given to the WinForms control's own WndProc.</summary>
+		private static void Input(WinForms.Control Control, int Msg, int WParam, int LParam)
+		{
+			WinForms.Message M = WinForms.Message.Create(Control.Handle, Msg, new IntPtr(WParam), new IntPtr(LParam));
+			typeof(WinForms.Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Control, new object[] { M });
+		}
+
+		[Fact]
+		public void ApplicationRunsAFormThroughItsMessages()
+		{
+			TApplication App = Forms.Application;
+			object Ref = null;
+			App.CreateForm(TTestForm.TTestFormClass.Instance, ref Ref);
+			TTestForm F = (TTestForm)Ref;
+			Assert.Same(F, App.MainForm);
+			WinForms.Form Window = null;
+			string Box = null;
+			int Idles = 0;
+			App.set_OnIdle((object Sender, ref bool Done) =>
+			{
+				Done = false;
+				Idles++;
+				if (Window == null)
+				{
+					foreach (WinForms.Form W in WinForms.Application.OpenForms) if (W.Text == "VclTests" && W.Visible) Window = W;
+					if (Window == null) return;
+					Input(Window, 0x100, 0x41, 1);
+					Input(Window, 0x102, 'a', 1);
+					Input(Window, 0x201, 1, (20 << 16) | 10);
+					Input(Window, 0x202, 0, (20 << 16) | 10);
+					Window.Invalidate();
+				}
+				else if (Box == null && F.Log.Contains("Paint") && F.Log.Contains("MouseDown mbLeft 10,20"))
+				{
+					WinForms.Timer T = new WinForms.Timer { Interval = 20 };
+					T.Tick += (S, E) =>
+					{
+						foreach (WinForms.Form W in WinForms.Application.OpenForms)
+							foreach (WinForms.Control C in W.Controls)
+								if (C is WinForms.Label) { Box = C.Text; T.Stop(); W.Close(); return; }
+					};
+					T.Start();
+					Input(Window, 0x102, '!', 1);
+				}
+				else if (Box != null) Window.Close();
+				if (Idles > 20000) App.Terminate();
+			});
+			App.Run();
+			Assert.True(Idles > 0);
+			Assert.Equal(new[] { "KeyDown 65", "KeyPress a", "MouseDown mbLeft 10,20", "KeyPress !" }, F.Log.FindAll(S => S != "Paint"));
+			Assert.Contains("Paint", F.Log);
+			Assert.Equal("Bad key.", Box);
+			Assert.True(App.Terminated);
+			Assert.False(F.HandleAllocated());
+		}
+	
+		[Fact]
+		public void HandlersAreFoundByMessageIdAndTheirChangesComeBack()
+		{
+			TTestForm F = new TTestForm(null);
+			TMessage Key = new TMessage(0x100, 'Z', 0);
+			F.get_WindowProc()(ref Key);
+			Assert.Equal(0, Key.WParam);
+			Assert.Equal(1, F.Perform(0x20A, unchecked((int)0xFF880000), 0));
+			Assert.Equal(new[] { "KeyDown 90", "Wheel -120" }, F.Log);
+			F.Free();
+		}
+
+		[Fact]
+		public void PostedMessagesComeInOrderAndQuitAfterThem()
+		{
+			List<uint> Got = new List<uint>();
+			uint Wnd = Borland.Vcl.Units.WinUtils.AllocateHWnd((ref TMessage M) => Got.Add(M.Msg));
+			Windows.PostQuitMessage(3);
+			Windows.PostMessage(Wnd, 0x401, 0, 0);
+			Windows.PostMessage(Wnd, 0x402, 0, 0);
+			tagMSG Msg;
+			while ((int)Windows.PeekMessage(out Msg, 0, 0, 0, 1) != 0 && Msg.message != 0x12) Windows.DispatchMessage(ref Msg);
+			Assert.Equal(new uint[] { 0x401, 0x402 }, Got);
+			Assert.Equal(3, Msg.wParam);
+			Borland.Vcl.Units.WinUtils.DeallocateHWnd(Wnd);
+		}
+	}
+}
