@@ -75,6 +75,7 @@ namespace Borland.Vcl
 		public virtual void InitiateAction() { }
 		public virtual IDesignerNotify GetRootDesigner() { return TPersistentHelper.GetRootDesigner(this); }
 		public virtual void Dock(TWinControl NewDockSite, TRect ARect) { TRect R = ARect; DoDock(NewDockSite, ref R); }
+		/// <summary>Dragging and docking are not stood in for: no drag starts.</summary>
 		public void BeginDrag(bool Immediate, int Threshold) { }
 		protected internal virtual void BeginAutoDrag() { BeginDrag(false, -1); }
 		protected internal virtual void DoDock(TWinControl NewDockSite, ref TRect ARect) { Parent = NewDockSite; }
@@ -198,9 +199,15 @@ namespace Borland.Vcl
 		public TWndMethod get_WindowProc() { return FWindowProc; }
 		public void set_WindowProc(TWndMethod Value) { FWindowProc = Value; }
 
-		public virtual void Invalidate() { }
+		public virtual void Invalidate() { if (FParent != null) FParent.Invalidate(); }
 
-		public void BringToFront() { if (FParent != null) FParent.FControls.Remove(this); if (FParent != null) FParent.FControls.Add(this); }
+		/// <summary>Puts the control in front of its siblings, and its window on top.</summary>
+		public void BringToFront()
+		{
+			if (FParent != null && FParent.FControls.Remove(this)) FParent.FControls.Add(this);
+			TWinControl W = this as TWinControl;
+			if (W != null && W.FHandle != 0) Windows.SetWindowPos(W.FHandle, 0, 0, 0, 0, 0, 0x13);
+		}
 
 		/// <summary>Sends a message to the control's window procedure and returns its result.</summary>
 		public int Perform(uint Msg, int WParam, int LParam)
@@ -547,8 +554,9 @@ namespace Borland.Vcl
 		public override void SetBounds(int ALeft, int ATop, int AWidth, int AHeight)
 		{
 			if (ALeft == FLeft && ATop == FTop && AWidth == FWidth && AHeight == FHeight) return;
-			if (FHandle != 0) Windows.SetWindowPos(FHandle, 0, ALeft, ATop, AWidth, AHeight, 0x14);
-			else base.SetBounds(ALeft, ATop, AWidth, AHeight);
+			if (FHandle == 0) { base.SetBounds(ALeft, ATop, AWidth, AHeight); return; }
+			Windows.SetWindowPos(FHandle, 0, ALeft, ATop, AWidth, AHeight, 0x14);
+			UpdateBounds();
 		}
 
 		public override TPoint ClientOrigin
@@ -718,6 +726,15 @@ namespace Borland.Vcl
 		[MessageMethod(0x102)] public virtual void WMChar(ref TWMKey Message) { if (!DoKeyPress(Message)) Default(Message); }
 		[MessageMethod(15)] public virtual void WMPaint(ref TWMPaint Message) { PaintHandler(ref Message); }
 		[MessageMethod(3)] public virtual void WMMove(ref TMessage Message) { UpdateBounds(); }
+
+		/// <summary>The window took the focus: its form makes it the focused control (and itself the active form).</summary>
+		[MessageMethod(7)]
+		public virtual void WMSetFocus(ref TMessage Message)
+		{
+			Default(Message);
+			TCustomForm Form = Forms.GetParentForm(this, true);
+			if (Form != null) Form.SetFocusedControl(this);
+		}
 
 		[MessageMethod(5)]
 		public virtual void WMSize(ref TWMSize Message)

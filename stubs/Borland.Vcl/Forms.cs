@@ -308,8 +308,6 @@ namespace Borland.Vcl.Units
 {
 	public static partial class Forms
 	{
-		public static readonly TScreen Screen = new TScreen();
-		public static readonly TApplication Application = new TApplication();
 		public static readonly uint RM_TaskbarCreated = Windows.RegisterWindowMessage("TaskbarCreated");
 		public static readonly THintWindow.MetaTHintWindow HintWindowClass = THintWindow.MetaTHintWindow.Instance;
 		public static readonly TFNTimerProc HintTimerDelegate = (W, M, Id, T) => Application.HintTimerExpired();
@@ -320,6 +318,8 @@ namespace Borland.Vcl.Units
 		public static int IdleTimerHandle;
 		public static TFNTimerProc IdleTimerDelegate;
 		internal static int FHintHooks;
+		public static readonly TScreen Screen = new TScreen();
+		public static readonly TApplication Application = new TApplication();
 
 		public static void IdleTimerProc(uint hWnd, uint uMsg, uint idEvent, uint dwTime)
 		{

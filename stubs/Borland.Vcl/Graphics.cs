@@ -125,7 +125,7 @@ namespace Borland.Vcl
 
 		private int BytesPerPixel { get { return FPixelFormat == TPixelFormat.pf32bit ? 4 : 3; } }
 
-		private int Stride { get { return (FWidth * BytesPerPixel + 3) & ~3; } }
+		private int Stride { get { return (Math.Max(FWidth, 1) * BytesPerPixel + 3) & ~3; } }
 
 		/// <summary>Makes the buffer for the current size and format, keeping the picture drawn so far.</summary>
 		private void FAllocate()

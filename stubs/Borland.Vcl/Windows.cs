@@ -94,7 +94,7 @@ namespace Borland.Vcl.Units
 		public const int VK_SHIFT = 0x10, VK_CONTROL = 0x11, VK_MENU = 0x12;
 		public const int SIZENORMAL = 0, SIZEICONIC = 1, SIZEFULLSCREEN = 2;
 		private const uint WS_CHILD = 0x40000000, WS_VISIBLE = 0x10000000, WS_CAPTION = 0xC00000, WS_THICKFRAME = 0x40000;
-		private static uint FNextHandle = 0x10000;
+		private static uint FNextHandle = 0x7F000000;
 		private static readonly Dictionary<uint, TWnd> FWindows = new Dictionary<uint, TWnd>();
 		private static readonly List<TFNWndProc> FProcs = new List<TFNWndProc>();
 		private static readonly Dictionary<string, TFNWndProc> FClasses = new Dictionary<string, TFNWndProc>(StringComparer.OrdinalIgnoreCase);
@@ -161,6 +161,16 @@ namespace Borland.Vcl.Units
 			PostMessage(H, (uint)((Down ? 0x100 : 0x101) + (E.Alt ? 4 : 0)), Key, (E.Alt ? 0x20000000 : 0) | (Down ? 1 : unchecked((int)0xC0000001)));
 		}
 
+		/// <summary>A top-level window becomes (stops being) the active one: WM_ACTIVATE, once per change, the
+		/// one active before deactivated first. Focus coming to a window activates its form, as on Windows.</summary>
+		private static void Activate(uint H, bool Active)
+		{
+			if (Active == (FActive == H)) return;
+			if (Active && FActive != 0) Activate(FActive, false);
+			FActive = Active ? H : 0;
+			Send(H, 6, Active ? 1 : 0, 0);
+		}
+
 		/// <summary>Turns the control's events into messages for the window: input is posted, the rest sent.</summary>
 		private static void Attach(TWnd W)
 		{
@@ -180,7 +190,7 @@ namespace Borland.Vcl.Units
 				Send(H, 5, Type, MakeLong(C.ClientSize.Width, C.ClientSize.Height));
 			};
 			C.Move += (S, E) => Send(H, 3, 0, MakeLong(C.Left, C.Top));
-			C.GotFocus += (S, E) => { FFocus = H; Send(H, 7, 0, 0); };
+			C.GotFocus += (S, E) => { FFocus = H; Activate(C.FindForm() != null ? (uint)(long)C.FindForm().Handle : H, true); Send(H, 7, 0, 0); };
 			C.LostFocus += (S, E) => { if (FFocus == H) FFocus = 0; Send(H, 8, 0, 0); };
 			C.Paint += (S, E) =>
 			{
@@ -192,16 +202,17 @@ namespace Borland.Vcl.Units
 			};
 			WinForms.Form Form = C as WinForms.Form;
 			if (Form == null) return;
-			Form.Activated += (S, E) => { FActive = H; Send(H, 6, 1, 0); };
-			Form.Deactivate += (S, E) => { if (FActive == H) FActive = 0; Send(H, 6, 0, 0); };
+			Form.Activated += (S, E) => Activate(H, true);
+			Form.Deactivate += (S, E) => Activate(H, false);
 			Form.FormClosing += (S, E) => { if (W.Destroying) return; E.Cancel = true; Send(H, 0x10, 0, 0); };
 		}
 
-		/// <summary>Makes a window: a Form at the top level, a Control inside its parent's; the class's procedure gets WM_NCCREATE and WM_CREATE.</summary>
+		/// <summary>Makes a window: a Form at the top level, a Control inside its parent's, whose own handle the
+		/// window's is (other handles are numbered above X's window ids); the class's procedure gets WM_NCCREATE and WM_CREATE.</summary>
 		public static uint CreateWindowEx(uint dwExStyle, string lpClassName, string lpWindowName, uint dwStyle, int X, int Y, int nWidth, int nHeight, uint hWndParent, uint hMenu, int hInstance, IntPtr lpParam)
 		{
 			TFNWndProc ClassProc;
-			TWnd W = new TWnd { Handle = NewHandle(), Parent = hWndParent, Style = dwStyle, ExStyle = dwExStyle, ClassName = lpClassName, Text = lpWindowName ?? "" };
+			TWnd W = new TWnd { Parent = hWndParent, Style = dwStyle, ExStyle = dwExStyle, ClassName = lpClassName, Text = lpWindowName ?? "" };
 			W.Proc = ProcPtr(FClasses.TryGetValue(lpClassName, out ClassProc) ? ClassProc : Forms.DefWindowProc);
 			TWnd Parent = Find(hWndParent);
 			if ((dwStyle & WS_CHILD) != 0 && Parent != null && Parent.Control != null)
@@ -220,6 +231,7 @@ namespace Borland.Vcl.Units
 			if (X != int.MinValue) W.Control.Location = new Point(X, Y);
 			if (nWidth != int.MinValue) W.Control.Size = new Size(nWidth, nHeight);
 			W.Control.CreateControl();
+			W.Handle = (uint)(long)W.Control.Handle;
 			FWindows[W.Handle] = W;
 			Attach(W);
 			Send(W.Handle, 0x81, 0, 0);
@@ -587,7 +599,7 @@ namespace Borland.Vcl.Units
 			uint Result = FActive;
 			WinForms.Form F = Find(hWnd)?.Control as WinForms.Form;
 			if (F != null) F.Activate();
-			FActive = hWnd;
+			Activate(hWnd, true);
 			return Result;
 		}
 

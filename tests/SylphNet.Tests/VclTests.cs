@@ -19,7 +19,6 @@ namespace SylphNet.Tests
 
 			public TTestForm(Component AOwner) : base(AOwner)
 			{
-				Caption = "VclTests";
 				set_OnKeyDown((object Sender, ref ushort Key, TShiftState Shift) => { Log.Add("KeyDown " + Key); if (Key == 'Z') Key = 0; });
 				set_OnKeyPress((object Sender, ref char Key) => { Log.Add("KeyPress " + Key); if (Key == '!') throw new InvalidOperationException("Bad key"); });
 				set_OnMouseDown((Sender, Button, Shift, X, Y) => Log.Add("MouseDown " + Button + " " + X + "," + Y));
@@ -51,46 +50,44 @@ namespace SylphNet.Tests
 			TTestForm F = (TTestForm)Ref;
 			Assert.Same(F, App.MainForm);
 			WinForms.Form Window = null;
-			string Box = null;
+			List<string> Boxes = new List<string>();
+			WinForms.Timer Closer = new WinForms.Timer { Interval = 20 };
+			Closer.Tick += (S, E) =>
+			{
+				foreach (WinForms.Form W in WinForms.Application.OpenForms)
+					foreach (WinForms.Control C in W.Controls)
+						if (C is WinForms.Label) { Boxes.Add(C.Text); W.Close(); return; }
+			};
+			Closer.Start();
 			int Idles = 0;
 			App.set_OnIdle((object Sender, ref bool Done) =>
 			{
 				Done = false;
-				Idles++;
+				if (++Idles > 20000) App.Terminate();
 				if (Window == null)
 				{
-					foreach (WinForms.Form W in WinForms.Application.OpenForms) if (W.Text == "VclTests" && W.Visible) Window = W;
-					if (Window == null) return;
+					Window = (WinForms.Form)WinForms.Control.FromHandle(new IntPtr(F.Handle));
 					Input(Window, 0x100, 0x41, 1);
 					Input(Window, 0x102, 'a', 1);
 					Input(Window, 0x201, 1, (20 << 16) | 10);
 					Input(Window, 0x202, 0, (20 << 16) | 10);
 					Window.Invalidate();
 				}
-				else if (Box == null && F.Log.Contains("Paint") && F.Log.Contains("MouseDown mbLeft 10,20"))
-				{
-					WinForms.Timer T = new WinForms.Timer { Interval = 20 };
-					T.Tick += (S, E) =>
-					{
-						foreach (WinForms.Form W in WinForms.Application.OpenForms)
-							foreach (WinForms.Control C in W.Controls)
-								if (C is WinForms.Label) { Box = C.Text; T.Stop(); W.Close(); return; }
-					};
-					T.Start();
+				else if (F.Log.Contains("Paint") && F.Log.Contains("MouseDown mbLeft 10,20") && !F.Log.Contains("KeyPress !"))
 					Input(Window, 0x102, '!', 1);
-				}
-				else if (Box != null) Window.Close();
-				if (Idles > 20000) App.Terminate();
+				else if (Boxes.Count > 0)
+					Window.Close();
 			});
 			App.Run();
 			Assert.True(Idles > 0);
 			Assert.Equal(new[] { "KeyDown 65", "KeyPress a", "MouseDown mbLeft 10,20", "KeyPress !" }, F.Log.FindAll(S => S != "Paint"));
 			Assert.Contains("Paint", F.Log);
-			Assert.Equal("Bad key.", Box);
+			Closer.Dispose();
+			Assert.Equal(new[] { "Bad key." }, Boxes);
 			Assert.True(App.Terminated);
 			Assert.False(F.HandleAllocated());
 		}
-	
+
 		[Fact]
 		public void HandlersAreFoundByMessageIdAndTheirChangesComeBack()
 		{
