@@ -757,6 +757,22 @@ namespace Borland.Vcl
 		[MessageMethod(276)] public virtual void WMHScroll(ref TWMScroll Message) { Default(Message); }
 		[MessageMethod(277)] public virtual void WMVScroll(ref TWMScroll Message) { Default(Message); }
 
+		/// <summary>A key before it is dispatched (IsKeyMsg): short cuts of the form and of the application, then
+		/// dialog keys (Tab, arrows, Enter, Escape) for the form; Result 1 when one of them took it.</summary>
+		[MessageMethod(0xBD00)]
+		public virtual void CNKeyDown(ref TWMKey Message)
+		{
+			TCustomForm Form = Forms.GetParentForm(this, true);
+			ushort Key = Message.CharCode;
+			Message.Result = 1;
+			if (Form != null && Form.IsShortCut(ref Message)) return;
+			if (Units.Controls.SendAppMessage(45078, Key, Message.KeyData) != 0) return;
+			if ((Key == 9 || Key == 13 || Key == 27 || (Key >= 37 && Key <= 40)) && Form != null && Form.Perform(45061, Key, Message.KeyData) != 0) return;
+			Message.Result = 0;
+		}
+
+		[MessageMethod(0xBD04)] public virtual void CNSysKeyDown(ref TWMKey Message) { CNKeyDown(ref Message); }
+
 		/// <summary>Offers a dialog key (Tab, arrows, Enter, Escape) to the children until one takes it.</summary>
 		[MessageMethod(45061)]
 		public virtual void CMDialogKey(ref TWMKey Message)
