@@ -6,7 +6,7 @@ using Borland.Vcl.Units;
 
 namespace SylphBattle.Units
 {
-	public sealed class SylphBattle
+	public sealed partial class SylphBattle
 	{
 		internal static readonly string[] SPELL_CAT;
 

@@ -13,11 +13,8 @@ namespace SylphBattle.Units
 {	
 	[Serializable]
 	[TUnitName("SylphBattle")]
-	public class SylphBattle
+	public partial class SylphBattle
 	{
-		static SylphBattle()
-		{
-		}
 	}
 }
 
@@ -603,6 +600,34 @@ namespace SylphBattle
 			{
 				object _result = new TGauge(Position, Width);
 				return _result;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Battle error: a scene element or battle process that failed.
+	/// </summary>
+	[TUnitName("SylphBattle")]
+	public class ESylphBattle : Exception
+	{
+		public ESylphBattle(string Message) : base(Message)
+		{
+		}
+
+		public static Exception CreateFmt(tu Self, string Msg, object[] Args)
+		{
+			return Borland.Vcl.ExceptionHelper.CreateFmt(Self, Msg, Args);
+		}
+
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public class tu : TClass
+		{
+			public static tu axy = new tu();
+
+			public tu()
+			{
+				this.FInstanceTypeHandle = typeof(ESylphBattle).TypeHandle;
 			}
 		}
 	}

@@ -7,7 +7,7 @@ using Borland.Vcl;
 
 namespace SylphBattleType.Units
 {
-	public sealed class SylphBattleType
+	public sealed partial class SylphBattleType
 	{
 		internal static readonly string[] SPELL_NAMES;
 

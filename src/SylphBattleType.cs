@@ -9,11 +9,8 @@ namespace SylphBattleType.Units
 {	
 	[Serializable]
 	[TUnitName("SylphBattleType")]
-	public class SylphBattleType
+	public partial class SylphBattleType
 	{
-		static SylphBattleType()
-		{
-		}
 	}
 }
 
@@ -122,5 +119,21 @@ namespace SylphBattleType
 				return _result;
 			}
 		}
+	}
+
+	/// <summary>
+	/// Animation read from XML: frames shown in turn for their Duration; after the last, play goes on
+	/// from the frame marked LoopStart.
+	/// </summary>
+	[Serializable]
+	[TUnitName("SylphBattleType")]
+	public class TSylphAnimation : object
+	{
+		static TSylphAnimation()
+		{
+			RuntimeHelpers.RunClassConstructor(typeof(SylphBattleType.Units.SylphBattleType).TypeHandle);
+		}
+
+		public TSylphAnimFrame[] Frames;
 	}
 }

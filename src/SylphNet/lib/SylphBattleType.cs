@@ -1,5 +1,4 @@
 using System;
-using modmath;
 using Borland.Delphi;
 using Borland.Vcl;
 
