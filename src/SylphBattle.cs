@@ -471,10 +471,42 @@ namespace SylphBattle
 
 		protected internal float FCurrentDraw;
 
+		protected internal TShape FShape;
+
 		public TGauge(TVertex Position, float Width)
 		{
 			this.FPosition = Position;
 			this.FWidth = Width;
+		}
+
+		/// <summary>
+		/// A dark bar FWidth long and a green one over it for the current value; the drawn value follows
+		/// Current at the whole gauge per second.
+		/// </summary>
+		public void Render()
+		{
+			float Step = (float)(this.FMax * SylphSys.Units.SylphSys.SSys.CurrentPeriod() / 1000d);
+			if (this.FCurrentDraw < this.FCurrent)
+				this.FCurrentDraw = Math.Min(this.FCurrent, this.FCurrentDraw + Step);
+			else
+				this.FCurrentDraw = Math.Max(this.FCurrent, this.FCurrentDraw - Step);
+			if (this.FShape == null)
+			{
+				this.FShape = new TShape();
+				this.FShape.Height = 8f;
+			}
+			this.FShape.X = this.FPosition.X;
+			this.FShape.Y = this.FPosition.Y;
+			this.FShape.Z = this.FPosition.Z;
+			this.FShape.Width = this.FWidth;
+			this.FShape.Colour = 0xC0202020u;
+			this.FShape.Render();
+			if (this.FMax > 0)
+			{
+				this.FShape.Width = this.FWidth * this.FCurrentDraw / this.FMax;
+				this.FShape.Colour = 0xFF20C020u;
+				this.FShape.Render();
+			}
 		}
 
 		[Browsable(false)]

@@ -1,13 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
-using csgl;
-using FmodLib;
 using Borland.Delphi;
 using Borland.Vcl;
 using SylphScene;
 using SylphGLUtil;
 using SylphTypes;
-using SylphTable;
 using SylphBattleType;
 
 namespace SylphBattle
