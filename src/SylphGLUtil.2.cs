@@ -15,6 +15,70 @@ namespace SylphGLUtil.Units
 	[TUnitName("SylphGLUtil")]
 	public class SylphGLUtil
 	{
+		private static TGLExtensions FExtensions;
+
+		/// <summary>
+		/// The extensions of the GL context, read at the first call (once a context exists).
+		/// </summary>
+		public static TGLExtensions Extensions()
+		{
+			if (FExtensions == null)
+			{
+				FExtensions = new TGLExtensions();
+				FExtensions.Init();
+			}
+			return FExtensions;
+		}
+
+		/// <summary>
+		/// Set the drawing colour from $AABBGGRR.
+		/// </summary>
+		public static void SetColour(uint C)
+		{
+			OpenGL.glColor4ub((byte)C, (byte)(C >> 8), (byte)(C >> 16), (byte)(C >> 24));
+		}
+
+		public static void SetBlend(TBlendType BlendType)
+		{
+			switch (BlendType)
+			{
+				case TBlendType.btAdditive: OpenGL.glBlendFunc(OpenGL.GL_SRC_ALPHA, OpenGL.GL_ONE); break;
+				case TBlendType.btMultiplicative: OpenGL.glBlendFunc(OpenGL.GL_DST_COLOR, OpenGL.GL_ZERO); break;
+				default: OpenGL.glBlendFunc(OpenGL.GL_SRC_ALPHA, OpenGL.GL_ONE_MINUS_SRC_ALPHA); break;
+			}
+		}
+
+		/// <summary>
+		/// Break the lines at blanks so that each piece is at most Width wide; a line's object stays on its first piece.
+		/// </summary>
+		public static void WordWrap(TFont Font, Borland.Vcl.TStrings Lines, int Width)
+		{
+			int I = 0;
+			while (I < Lines.Count)
+			{
+				string S = Lines[I];
+				if (Font.TextWidth(S) > Width)
+				{
+					int P = S.LastIndexOf(' ');
+					while (P > 0 && Font.TextWidth(S.Substring(0, P)) > Width)
+						P = S.LastIndexOf(' ', P - 1);
+					if (P > 0)
+					{
+						Lines.Insert(I + 1, S.Substring(P + 1));
+					}
+					else
+					{
+						P = 1;
+						while (Font.TextWidth(S.Substring(0, P + 1)) <= Width)
+							P++;
+						Lines.Insert(I + 1, S.Substring(P));
+					}
+					Lines[I] = S.Substring(0, P);
+				}
+				I++;
+			}
+		}
+
 		static SylphGLUtil()
 		{
 		}
@@ -83,6 +147,37 @@ namespace SylphGLUtil
 				OpenGL.glTexParameteri(3553u, 10242u, 10497);
 				OpenGL.glTexParameteri(3553u, 10243u, 10497);
 			}
+		}
+
+		public void Render()
+		{
+			OpenGL.glPushAttrib(OpenGL.GL_COLOR_BUFFER_BIT | OpenGL.GL_ENABLE_BIT);
+			OpenGL.glPushMatrix();
+			OpenGL.glTranslatef(this.FX, this.FY, this.FZ);
+			OpenGL.glRotatef(this.FRotation, 0f, 1f, 0f);
+			SylphGLUtil.Units.SylphGLUtil.SetBlend(this.FBlendType);
+			if (this.FTexture != null)
+			{
+				OpenGL.glEnable(OpenGL.GL_TEXTURE_2D);
+				this.FTexture.Bind();
+			}
+			else
+			{
+				OpenGL.glDisable(OpenGL.GL_TEXTURE_2D);
+			}
+			OpenGL.glColor4f(1f, 1f, 1f, this.FAlpha);
+			OpenGL.glBegin(OpenGL.GL_QUAD_STRIP);
+			for (int i = 0; i < this.FVerts[0].Length; i++)
+			{
+				for (int j = 0; j <= 1; j++)
+				{
+					OpenGL.glTexCoord2f(this.FVerts[j][i].S, this.FVerts[j][i].T);
+					OpenGL.glVertex3f(this.FVerts[j][i].X, this.FVerts[j][i].Y, this.FVerts[j][i].Z);
+				}
+			}
+			OpenGL.glEnd();
+			OpenGL.glPopMatrix();
+			OpenGL.glPopAttrib();
 		}
 
 		[Browsable(false)]

@@ -82,7 +82,7 @@ namespace SylphEffects
             tBitmap.PixelFormat = TPixelFormat.pf24bit;
             tBitmap.Canvas.Brush.Color = TColor.clBlack;
             tBitmap.Canvas.FillRect(Borland.Vcl.Units.Types.Rect(0, 0, 32, 32));
-            FTex = new TTextureInt("bloom-effect", tBitmap, TTextureInt.uc.xbNoFilter);
+            FTex = new TTextureInt("bloom-effect", tBitmap, TTextureInt.CreateFromBitmap_In.xbNoFilter);
             FGen = new TImage(FTex);
             FGen.X = -512f;
             FGen.Y = 384f;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using SylphTypes;
 using SylphGLUtil;
 using Borland.Delphi;
-using SylphGl.Units;
+using SylphGLUtil.Units;
 using Borland.Delphi.Units;
 using Borland.Vcl;
 using Borland.Vcl.Units;

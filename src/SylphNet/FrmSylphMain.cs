@@ -10,6 +10,7 @@ using Borland.Vcl;
 using Borland.Vcl.Units;
 
 using SylphTypes;
+using CsGL.OpenGL;
 
 namespace SylphGLUtil {
     [TUnitName("SylphGLUtil")]
@@ -30,6 +31,19 @@ namespace SylphGLUtil {
     }
     public TShape() {
       FVisible = true;
+    }
+    public void Render() {
+      if (FVisible) {
+        OpenGL.glDisable(OpenGL.GL_TEXTURE_2D);
+        SylphGLUtil.Units.SylphGLUtil.SetColour(FColour);
+        OpenGL.glBegin(OpenGL.GL_QUADS);
+        OpenGL.glVertex3f(FX, FY, FZ);
+        OpenGL.glVertex3f(FX + FWidth, FY, FZ);
+        OpenGL.glVertex3f(FX + FWidth, FY + FHeight, FZ);
+        OpenGL.glVertex3f(FX, FY + FHeight, FZ);
+        OpenGL.glEnd();
+        OpenGL.glEnable(OpenGL.GL_TEXTURE_2D);
+      }
     }
     [BrowsableAttribute(false)]
     public float X {
@@ -359,7 +373,7 @@ namespace SylphScene {
             Graphics.IdentToColor(Parms[1], ref val0);
             FColour = (uint)val0;
           } else {
-            if (SysUtils.CompareText(Parms[0], "CLEAR") == 0) {
+            if (SysUtils.CompareText(Parms[0], "COLOR") == 0) {
               int val1 = 0;
               Graphics.IdentToColor(Parms[1], ref val1);
               FColour = (uint)(val1 | -16777216);

@@ -74,6 +74,7 @@ namespace Borland.Vcl
 		private readonly TBrush FBrush = new TBrush();
 		private readonly TFont FFont = new TFont();
 		protected internal System.Drawing.Graphics FGraphics;
+		protected internal int FChanges;
 
 		public TBrush Brush { get { return FBrush; } }
 		public TFont Font { get { return FFont; } }
@@ -83,6 +84,7 @@ namespace Borland.Vcl
 		{
 			using (SolidBrush B = new SolidBrush(Borland.Vcl.Units.Graphics.ToNetColor(FBrush.Color)))
 				FGraphics.FillRectangle(B, Rect.Left, Rect.Top, Rect.Right - Rect.Left, Rect.Bottom - Rect.Top);
+			FChanges++;
 		}
 
 		/// <summary>Draws Text in the font colour with the top-left of its cell at (X, Y).</summary>
@@ -94,6 +96,7 @@ namespace Borland.Vcl
 				FGraphics.TextRenderingHint = TextRenderingHint.AntiAlias;
 				FGraphics.DrawString(Text, F, B, X, Y, StringFormat.GenericTypographic);
 			}
+			FChanges++;
 		}
 
 		public int TextWidth(string Text)
@@ -107,7 +110,9 @@ namespace Borland.Vcl
 		}
 	}
 
-	/// <summary>A bitmap in a pinned buffer: the canvas draws into the same memory that B[Row] points at.</summary>
+	/// <summary>A bitmap in a pinned buffer of 4 bytes a pixel that the canvas draws into (System.Drawing
+	/// draws straight into 32-bit RGB and premultiplied ARGB buffers only). B[Row] points into that buffer for
+	/// pf32bit; for pf24bit into B,G,R rows packed from it after each canvas change.</summary>
 	public partial class TBitmap : IDisposable
 	{
 		private int FWidth;
@@ -115,6 +120,9 @@ namespace Borland.Vcl
 		private TPixelFormat FPixelFormat = TPixelFormat.pf24bit;
 		private byte[] FBits;
 		private GCHandle FPin;
+		private byte[] FPacked;
+		private GCHandle FPackedPin;
+		private int FPackedAt = -1;
 		private Bitmap FImage;
 		private readonly TCanvas FCanvas = new TCanvas();
 
@@ -123,23 +131,28 @@ namespace Borland.Vcl
 			FAllocate();
 		}
 
-		private int BytesPerPixel { get { return FPixelFormat == TPixelFormat.pf32bit ? 4 : 3; } }
+		private int Stride { get { return Math.Max(FWidth, 1) * 4; } }
 
-		private int Stride { get { return (FWidth * BytesPerPixel + 3) & ~3; } }
+		private int PackedStride { get { return (Math.Max(FWidth, 1) * 3 + 3) & ~3; } }
 
 		/// <summary>Makes the buffer for the current size and format, keeping the picture drawn so far.</summary>
 		private void FAllocate()
 		{
 			Bitmap Old = FImage;
 			if (FPin.IsAllocated) FPin.Free();
+			if (FPackedPin.IsAllocated) FPackedPin.Free();
 			FBits = new byte[Stride * Math.Max(FHeight, 1)];
 			FPin = GCHandle.Alloc(FBits, GCHandleType.Pinned);
-			FImage = new Bitmap(Math.Max(FWidth, 1), Math.Max(FHeight, 1), Stride, FPixelFormat == TPixelFormat.pf32bit ? System.Drawing.Imaging.PixelFormat.Format32bppArgb : System.Drawing.Imaging.PixelFormat.Format24bppRgb, FPin.AddrOfPinnedObject());
+			FPacked = new byte[PackedStride * Math.Max(FHeight, 1)];
+			FPackedPin = GCHandle.Alloc(FPacked, GCHandleType.Pinned);
+			FPackedAt = -1;
+			FImage = new Bitmap(Math.Max(FWidth, 1), Math.Max(FHeight, 1), Stride, FPixelFormat == TPixelFormat.pf32bit ? System.Drawing.Imaging.PixelFormat.Format32bppPArgb : System.Drawing.Imaging.PixelFormat.Format32bppRgb, FPin.AddrOfPinnedObject());
 			if (FCanvas.FGraphics != null) FCanvas.FGraphics.Dispose();
 			FCanvas.FGraphics = System.Drawing.Graphics.FromImage(FImage);
 			if (Old != null)
 			{
 				FCanvas.FGraphics.DrawImageUnscaled(Old, 0, 0);
+				FCanvas.FChanges++;
 				Old.Dispose();
 			}
 		}
@@ -161,7 +174,16 @@ namespace Borland.Vcl
 			get
 			{
 				FCanvas.FGraphics.Flush(System.Drawing.Drawing2D.FlushIntention.Sync);
-				return new IntPtr(FPin.AddrOfPinnedObject().ToInt64() + (long)Row * Stride);
+				if (FPixelFormat == TPixelFormat.pf32bit)
+					return new IntPtr(FPin.AddrOfPinnedObject().ToInt64() + (long)Row * Stride);
+				if (FPackedAt != FCanvas.FChanges)
+				{
+					for (int Y = 0; Y < FHeight; Y++)
+						for (int X = 0; X < FWidth; X++)
+							Buffer.BlockCopy(FBits, Y * Stride + X * 4, FPacked, Y * PackedStride + X * 3, 3);
+					FPackedAt = FCanvas.FChanges;
+				}
+				return new IntPtr(FPackedPin.AddrOfPinnedObject().ToInt64() + (long)Row * PackedStride);
 			}
 		}
 
@@ -170,6 +192,7 @@ namespace Borland.Vcl
 			FCanvas.FGraphics.Dispose();
 			FImage.Dispose();
 			if (FPin.IsAllocated) FPin.Free();
+			if (FPackedPin.IsAllocated) FPackedPin.Free();
 		}
 	}
 }

@@ -31,6 +31,19 @@ namespace SylphScene
         protected internal int FChoiceSelected;
         protected internal bool FChoiceWaiting;
         protected internal SylphGLUtil.TShape FHighlight;
+
+        public TChoiceWaiter(TInterpreter Owner, TStrings Texts, TStrings Choices) : base(Owner, Texts, null)
+        {
+            FChoices = new TList();
+            FChoiceSelected = 0;
+            FChoiceWaiting = false;
+            FHighlight = new SylphGLUtil.TShape();
+            FHighlight.X = -380;
+            FHighlight.Width = 765;
+            FHighlight.Z = (float)(FGetZ() - 0.05);
+            FHighlight.Colour = 0xFF606060u;
+            AddChoices(Choices as TStringList, Owner);
+        }
         
         protected internal float FGetZ()
         {

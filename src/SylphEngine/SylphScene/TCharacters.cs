@@ -55,7 +55,7 @@ namespace SylphScene
 				{
 					for (int Posit = 0; Posit <= 3; Posit++)
 					{
-						Ch.X = (float)(fd.POSITIONS[Posit]);
+						Ch.X = (float)(SceneConstants.POSITIONS[Posit]);
 						bool UseThis = true;
 						for (I = 0; I <= (FActive.Count - 1); I++)
 						{

@@ -102,6 +102,44 @@ namespace SylphGLUtil
 			FGenerateFont(FontName, FontSize, AsBlack);
 
 		}
+		/// <summary>
+		/// Draw S with the bottom of its line at Y; InBatch when between FBeginDraw and FEndDraw. Colour is $AABBGGRR;
+		/// Shadow puts a black copy two pixels to the lower right under it.
+		/// </summary>
+		public void Draw(float X, float Y, float Z, string S, bool InBatch, uint Colour, bool Shadow)
+		{
+			if (!InBatch)
+				FBeginDraw();
+			if (Shadow)
+				FDrawGlyphs(X + 2, Y - 2, Z, S, Colour & 0xFF000000);
+			FDrawGlyphs(X, Y, Z, S, Colour);
+			if (!InBatch)
+				FEndDraw();
+		}
+		protected internal void FDrawGlyphs(float X, float Y, float Z, string S, uint Colour)
+		{
+			float CW = (float)FCellX / 256, CH = (float)FCellY / 512;
+			SylphGLUtil.Units.SylphGLUtil.SetColour(Colour);
+			for (int J = 0; J < (S?.Length ?? 0); J++)
+			{
+				int I = S[J] - FStartChar;
+				if (S[J] == '\t')
+					X += 25;
+				else if ((uint)I < (uint)FCellWidths.Length)
+				{
+					float SX = I % FCountX * CW, TY = I / FCountX * CH;
+					OpenGL.glTexCoord2f(SX, TY + CH);
+					OpenGL.glVertex3f(X, Y, Z);
+					OpenGL.glTexCoord2f(SX + CW, TY + CH);
+					OpenGL.glVertex3f(X + FCellX, Y, Z);
+					OpenGL.glTexCoord2f(SX + CW, TY);
+					OpenGL.glVertex3f(X + FCellX, Y + FCellY, Z);
+					OpenGL.glTexCoord2f(SX, TY);
+					OpenGL.glVertex3f(X, Y + FCellY, Z);
+					X += FCellWidths[I];
+				}
+			}
+		}
 		public int TextWidth(string S)
 		{
 			int Result = 0;

@@ -1,6 +1,7 @@
 namespace SylphGLUtil {
 	using SylphTexture;
 	using SylphTypes;
+	using CsGL.OpenGL;
 	[Borland.Delphi.TUnitName(@"SylphGLUtil")]
 	public partial class TImage:ISylphStackableElement, ISylphElement {
 		protected internal TTexture FTexture;
@@ -39,6 +40,29 @@ namespace SylphGLUtil {
 		}
 		
 		protected internal System.UInt32[] FColours = new uint[4];
+		
+		/// <summary>
+		/// Draw the picture from (X, Y) to (X+Width, Y+Height) at Z, its top row at Y+Height, turned by Rotate
+		/// degrees about its centre; corner colours from the lower left corner, counter-clockwise.
+		/// </summary>
+		public virtual void Render() {
+			if (!FVisible || FTexture == null) return;
+			OpenGL.glEnable(OpenGL.GL_TEXTURE_2D);
+			FTexture.Bind();
+			OpenGL.glPushMatrix();
+			OpenGL.glTranslatef(FX + FWidth / 2, FY + FHeight / 2, FZ);
+			OpenGL.glRotatef(FRotate, 0, 0, 1);
+			OpenGL.glBegin(OpenGL.GL_QUADS);
+			for (int I = 0; I < 4; I++) {
+				float SX = (I == 1 || I == 2) ? 1 : 0;
+				float SY = (I >= 2) ? 1 : 0;
+				SylphGLUtil.Units.SylphGLUtil.SetColour(FColours[I]);
+				OpenGL.glTexCoord2f(SX * FTexture.MaxS, (1 - SY) * FTexture.MaxT);
+				OpenGL.glVertex3f((SX - 0.5f) * FWidth, (SY - 0.5f) * FHeight, 0);
+			}
+			OpenGL.glEnd();
+			OpenGL.glPopMatrix();
+		}
 		public TImage(TTexture Texture) {
 			FTexture=Texture;
 			FRotate=0;

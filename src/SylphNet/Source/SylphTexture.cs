@@ -16,18 +16,33 @@ namespace SylphTexture
         protected internal float FMaxT;
         protected internal static uint CurrentEnvironment;
         protected internal bool Disposed_;
+        protected internal bool FNoFilter;
+        protected internal virtual void FInit()
+        {
+            OpenGL.glGenTextures(1, out FTexture);
+            FEnvironment = OpenGL.GL_MODULATE;
+        }
+        public void Dispose()
+        {
+            if (!Disposed_)
+                OpenGL.glDeleteTextures(1, ref FTexture);
+            Disposed_ = true;
+        }
         protected internal virtual unsafe void FUpload(byte[] Data, uint SrcFmt, uint DestFmt)
         {
             Data = (byte[])Data.Clone();
             Bind();
-            OpenGL.glTexParameteri(OpenGL.GL_TEXTURE_2D, OpenGL.GL_TEXTURE_MIN_FILTER, (int)OpenGL.GL_LINEAR_MIPMAP_LINEAR);
+            OpenGL.glTexParameteri(OpenGL.GL_TEXTURE_2D, OpenGL.GL_TEXTURE_MIN_FILTER, (int)(FNoFilter ? OpenGL.GL_LINEAR : OpenGL.GL_LINEAR_MIPMAP_LINEAR));
             OpenGL.glTexParameteri(OpenGL.GL_TEXTURE_2D, OpenGL.GL_TEXTURE_MAG_FILTER, (int)OpenGL.GL_LINEAR);
             OpenGL.glTexParameteri(OpenGL.GL_TEXTURE_2D, OpenGL.GL_TEXTURE_WRAP_S, (int)OpenGL.GL_CLAMP);
             OpenGL.glTexParameteri(OpenGL.GL_TEXTURE_2D, OpenGL.GL_TEXTURE_WRAP_T, (int)OpenGL.GL_CLAMP);
             GCHandle Pin = GCHandle.Alloc(Data, GCHandleType.Pinned);
             try
             {
-                GLU.gluBuild2DMipmaps(OpenGL.GL_TEXTURE_2D, (int)DestFmt, FWidth, FHeight, SrcFmt, OpenGL.GL_UNSIGNED_BYTE, Pin.AddrOfPinnedObject().ToPointer());
+                if (FNoFilter)
+                    OpenGL.glTexImage2D(OpenGL.GL_TEXTURE_2D, 0, (int)DestFmt, FWidth, FHeight, 0, SrcFmt, OpenGL.GL_UNSIGNED_BYTE, Pin.AddrOfPinnedObject().ToPointer());
+                else
+                    GLU.gluBuild2DMipmaps(OpenGL.GL_TEXTURE_2D, (int)DestFmt, FWidth, FHeight, SrcFmt, OpenGL.GL_UNSIGNED_BYTE, Pin.AddrOfPinnedObject().ToPointer());
             }
             finally
             {
@@ -168,13 +183,14 @@ namespace SylphTexture
         [Borland.Delphi.TIdentifier("CreateFromBitmap")]
         public TTextureInt(string Name, TBitmap BMP, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.DefaultParameterValue(CreateFromBitmap_In.None)] CreateFromBitmap_In _in) : this()
         {
+            FNoFilter = _in == CreateFromBitmap_In.xbNoFilter;
             FLoadFromBMP(BMP);
             FName = Name;
         }
 
         public enum CreateFromBitmap_In : byte
         {
-            None = 0
+            None = 0, xbNoFilter = 1
         }
 
         public override void Bind()

@@ -1,14 +1,10 @@
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using csgl;
-using modmath;
-using FmodLib;
 using Borland.Delphi;
 using Borland.Vcl;
 using SylphTypes;
 using SylphGLUtil;
-using SylphTable;
 
 namespace SylphScene
 {
@@ -29,34 +25,16 @@ namespace SylphScene
 	[StructLayout(LayoutKind.Sequential, Pack=1, Size=1)]
 	internal unsafe struct ff
 	{
+		/// <summary>Identifier start characters (A-Z a-z _) as a 256-bit set: bit C and 7 of byte C shr 3.</summary>
 		internal static readonly byte[] IDENT_START = {
-			(byte)'A', (byte)'B', (byte)'C', (byte)'D', (byte)'E',
-			(byte)'F', (byte)'G', (byte)'H', (byte)'I', (byte)'J',
-			(byte)'K', (byte)'L', (byte)'M', (byte)'N', (byte)'O',
-			(byte)'P', (byte)'Q', (byte)'R', (byte)'S', (byte)'T',
-			(byte)'U', (byte)'V', (byte)'W', (byte)'X', (byte)'Y',
-			(byte)'Z', (byte)'_', (byte)'a', (byte)'b', (byte)'c',
-			(byte)'d', (byte)'e', (byte)'f', (byte)'g', (byte)'h',
-			(byte)'i', (byte)'j', (byte)'k', (byte)'l', (byte)'m',
-			(byte)'n', (byte)'o', (byte)'p', (byte)'q', (byte)'r',
-			(byte)'s', (byte)'t', (byte)'u', (byte)'v', (byte)'w',
-			(byte)'x', (byte)'y', (byte)'z'
+			0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0xFE, 0xFF, 0xFF, 0x87, 0xFE, 0xFF, 0xFF, 0x07,
+			0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
 		};
 
+		/// <summary>Identifier characters (A-Z a-z _ 0-9), the same layout.</summary>
 		internal static readonly byte[] IDENT_CHARS = {
-			(byte)'A', (byte)'B', (byte)'C', (byte)'D', (byte)'E',
-			(byte)'F', (byte)'G', (byte)'H', (byte)'I', (byte)'J',
-			(byte)'K', (byte)'L', (byte)'M', (byte)'N', (byte)'O',
-			(byte)'P', (byte)'Q', (byte)'R', (byte)'S', (byte)'T',
-			(byte)'U', (byte)'V', (byte)'W', (byte)'X', (byte)'Y',
-			(byte)'Z', (byte)'_', (byte)'a', (byte)'b', (byte)'c',
-			(byte)'d', (byte)'e', (byte)'f', (byte)'g', (byte)'h',
-			(byte)'i', (byte)'j', (byte)'k', (byte)'l', (byte)'m',
-			(byte)'n', (byte)'o', (byte)'p', (byte)'q', (byte)'r',
-			(byte)'s', (byte)'t', (byte)'u', (byte)'v', (byte)'w',
-			(byte)'x', (byte)'y', (byte)'z', (byte)'0', (byte)'1',
-			(byte)'2', (byte)'3', (byte)'4', (byte)'5', (byte)'6',
-			(byte)'7', (byte)'8', (byte)'9'
+			0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0xFF, 0x03, 0xFE, 0xFF, 0xFF, 0x87, 0xFE, 0xFF, 0xFF, 0x07,
+			0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00
 		};
 	}
 

@@ -99,6 +99,16 @@ namespace SylphTypes
 		string this[string Name]{get;}
 
 		/// <summary>
+		/// Reader of Scene.
+		/// </summary>
+		ISylphScene FGetScene();
+
+		/// <summary>
+		/// Reader of the Options indexer.
+		/// </summary>
+		string FGetOption(string Name);
+
+		/// <summary>
 		/// Retrieve options settings.
 		/// </summary>
 		/// <param name="Name">

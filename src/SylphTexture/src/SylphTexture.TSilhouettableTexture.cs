@@ -7,6 +7,12 @@ namespace SylphTexture {
 		protected internal System.Boolean FDoSilhouette;
 		protected internal System.UInt32 FSilTex;
 		protected internal System.Boolean FCombiners;
+		protected internal override void FInit() {
+			base.FInit();
+			OpenGL.glGenTextures(1, out FSilTex);
+			FCombiners = SylphGLUtil.Units.SylphGLUtil.Extensions().Supported("GL_ARB_texture_env_combine");
+		}
+		
 		protected internal override unsafe void FUpload(byte[] Data, System.UInt32 SrcFmt, System.UInt32 DestFmt) {
 			Data=(byte[])(Data.Clone());
 			base.FUpload(Data, SrcFmt, DestFmt);
@@ -78,10 +84,10 @@ namespace SylphTexture {
 		
 		public TSilhouettableTexture() {}
 		[Borland.Delphi.TIdentifier(@"CreateFromFile")]
-		public TSilhouettableTexture(String FN, TTextureInt.ua Format = 0):base(FN, Format) {}
+		public TSilhouettableTexture(String FN, TTextureInt.CreateFromFile_In Format = 0):base(FN, Format) {}
 		[Borland.Delphi.TIdentifier(@"CreateFromStream")]
-		public TSilhouettableTexture(String Name, Borland.Vcl.TStream S, TTextureInt.ub Format = 0):base(Name, S, Format) {}
+		public TSilhouettableTexture(String Name, Borland.Vcl.TStream S, TTextureInt.CreateFromStream_In Format = 0):base(Name, S, Format) {}
 		[Borland.Delphi.TIdentifier(@"CreateFromBitmap")]
-		public TSilhouettableTexture(String Name, Borland.Vcl.TBitmap BMP, TTextureInt.uc Format = 0):base(Name, BMP, Format) {}
+		public TSilhouettableTexture(String Name, Borland.Vcl.TBitmap BMP, TTextureInt.CreateFromBitmap_In Format = 0):base(Name, BMP, Format) {}
 	}
 }
