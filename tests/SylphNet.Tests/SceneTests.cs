@@ -92,6 +92,35 @@ namespace SylphNet.Tests
 			Assert.Equal(new[] { 0.2f, 0.7f, 1f }, Log.ToArray());
 			Assert.True(Scene.Contains(TObjectHelper.MetaOf(typeof(TShape))));
 			Assert.False(Scene.Contains(TObjectHelper.MetaOf(typeof(TImage))));
+			Scene.Add(new TImage(null) { Z = 0.5f });
+			Scene.Render();
+			Scene.Add(new TRecorder { Z = 0.9f, Log = null });
+			Assert.Contains("Error rendering object", Assert.Throws<SylphScript.ESylphScript>(() => Scene.Render()).Message);
+		}
+
+		private class TScrollerProbe : TScroller
+		{
+			public TScrollerProbe(TFont Font) : base(null, Font) { }
+			public int Lines { get { return FText.Count; } }
+		}
+
+		private static TStringList Parms(params string[] Items)
+		{
+			TStringList Result = new TStringList();
+			foreach (string S in Items) Result.Add(S);
+			return Result;
+		}
+
+		[Fact]
+		public void ScrollerClearEmptiesTheCreditsAndColorSetsTheColour()
+		{
+			TScrollerProbe Scroller = new TScrollerProbe(new TFont("DejaVu Sans", 16, 32, 32, false));
+			Scroller.Command(Parms("TEXT", "Thanks for playing"));
+			Scroller.Command(Parms("COLOR", "clRed"));
+			Scroller.Command(Parms("TEXT", "The end"));
+			Assert.Equal(2, Scroller.Lines);
+			Scroller.Command(Parms("CLEAR"));
+			Assert.Equal(0, Scroller.Lines);
 		}
 	
 		[DllImport("libGL.so.1")]

@@ -15,6 +15,7 @@ using SylphSys;
 using SylphSys.Units;
 using SylphBattle;
 using SylphBattle.Units;
+using CsGL.OpenGL;
 
 namespace SylphTransition 
 {
@@ -38,6 +39,20 @@ namespace SylphTransition
             {
                 FColour = 0x0;
             }
+        }
+
+        public override void Render()
+        {
+            base.Render();
+            OpenGL.glDisable(OpenGL.GL_TEXTURE_2D);
+            SylphGLUtil.Units.SylphGLUtil.SetColour((uint)System.Math.Round(FAlphaFrom + (FAlphaTo - FAlphaFrom) * FProgress) << 24 | (FColour & 0xFFFFFF));
+            OpenGL.glBegin(OpenGL.GL_QUADS);
+            OpenGL.glVertex3f(-512, -384, FGetZ());
+            OpenGL.glVertex3f(512, -384, FGetZ());
+            OpenGL.glVertex3f(512, 384, FGetZ());
+            OpenGL.glVertex3f(-512, 384, FGetZ());
+            OpenGL.glEnd();
+            OpenGL.glEnable(OpenGL.GL_TEXTURE_2D);
         }
     }
 }
