@@ -123,6 +123,15 @@ namespace SylphNet.Tests
 			Assert.Equal(0, Scroller.Lines);
 		}
 	
+	}
+
+	[CollectionDefinition("SceneDisplay", DisableParallelization = true)]
+	public class SceneDisplayCollection { }
+
+	/// <summary>Drawing through a GLX context on a window (run alone: it uses the display).</summary>
+	[Collection("SceneDisplay")]
+	public class SceneWindowTests
+	{
 		[DllImport("libGL.so.1")]
 		private static extern void glReadPixels(int X, int Y, int Width, int Height, uint Format, uint Type, byte[] Pixels);
 
