@@ -14,6 +14,8 @@ namespace SylphNet.Tests
 		public int Paused, Proceeded;
 		public ISylphScene Scene { get { return null; } }
 		public string this[string Name] { get { return ""; } }
+		public ISylphScene FGetScene() { return null; }
+		public string FGetOption(string Name) { return ""; }
 		public string FGetConfig(string Name) { return ""; }
 		public void Proceed() { Proceeded++; }
 		public void Pause() { Paused++; }

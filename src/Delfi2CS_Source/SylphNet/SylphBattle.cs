@@ -9,8 +9,6 @@ using SylphScene;
 using SylphScene.Units;
 using SylphScript;
 using SylphScript.Units;
-using SylphTransition;
-using SylphTransition.Units;
 using SylphSys;
 using SylphSys.Units;
 using SylphBattle;
