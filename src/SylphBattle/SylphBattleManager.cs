@@ -20,7 +20,7 @@ namespace SylphBattle
     /// 2 when side 1 is, and Percentage the HP side 1 has left, in percent.
     /// </summary>
     [TUnitName("SylphBattle")]
-    public class TBattleManager : ISylphBattleProcess
+    public class TBattleManager : ISylphBattleProcess, ISylphElement
     {
         protected internal TSylphBattle FBattle;
         protected internal TBattleActionSelector FSelector;
@@ -71,13 +71,18 @@ namespace SylphBattle
                         Scene.Add(new TGaugeLink(C, G));
                     }
                 }
-                Scene.Add(FStatus);
-                UpdateStatus();
+                Scene.Add(this);
             }
         }
 
         public void Deactivate(ISylphScene Scene)
         {
+        }
+
+        public void Render()
+        {
+            UpdateStatus();
+            FStatus.Render();
         }
 
         /// <summary>
@@ -162,12 +167,13 @@ namespace SylphBattle
                 }
             }
             TBattleCharacter[] E = FBattle.FSides[1].FChars;
+            int SP = FBattle.FSides[1].FSP;
             for (int I = 0; I <= E.Length - 1; I++)
             {
                 if (E[I].CurrentHP > 0)
                 {
                     TActionProcess A = FNewAction(1, I);
-                    FChooseAction(A, E[I].FAI);
+                    FChooseAction(A, E[I].FAI, ref SP);
                     L.Add(A);
                 }
             }
@@ -186,12 +192,11 @@ namespace SylphBattle
         /// The AI's action: a type drawn by the AI's weights among those it can do (a spell type only when
         /// the side can pay for one of its spells, then one of those at random), and the target with the
         /// most weight: the most hurt opponent for an attack, a random ally (the less shielded the likelier)
-        /// for a shield, itself for Focus and Defend.
+        /// for a shield, itself for Focus and Defend. SP is what the side has left to spend this turn.
         /// </summary>
-        protected internal void FChooseAction(TActionProcess A, TSylphAI AI)
+        protected internal void FChooseAction(TActionProcess A, TSylphAI AI, ref int SP)
         {
             TBattleCharacter C = FBattle.FSides[A.FSourceSide].FChars[A.FSource];
-            int SP = FBattle.FSides[A.FSourceSide].FSP;
             double[] W = new double[6];
             int[] Spells = new int[6];
             double Total = 0;
@@ -236,6 +241,10 @@ namespace SylphBattle
             }
             A.FActionType = Chosen;
             A.FAction = Spells[Chosen];
+            if (Chosen <= 2)
+            {
+                SP = SP - FBattle.SpellCost(C, Chosen, A.FAction);
+            }
             A.FTargetSide = A.FSourceSide;
             A.FTarget = A.FSource;
             if (Chosen == 3 || Chosen == 4)

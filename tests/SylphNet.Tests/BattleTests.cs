@@ -63,6 +63,7 @@ namespace SylphNet.Tests
 		/// <summary>One frame, 50 ms after the last.</summary>
 		private static void Frame(TSylphBattle B)
 		{
+			Sys.SSys.FPeriod = 50;
 			Sys.SSys.FLast += 50;
 			B.Render();
 		}
@@ -178,7 +179,7 @@ namespace SylphNet.Tests
 		public void ActionsRunHighestInitiativeFirstAndTheAIFollowsItsWeights()
 		{
 			Directory.CreateDirectory("ai");
-			File.WriteAllText("ai/Miyako-test.txt", "Electromagnetism=0\nForce=0\nGravity=0\nFocus=0\nDefend=1\nAttack=0\n");
+			File.WriteAllText("ai/Miyako-test.txt", "Electromagnetism=1\nForce=0\nGravity=0\nFocus=0\nDefend=0\nAttack=0\n");
 			File.WriteAllText("ai/Chikako-test.txt", "Electromagnetism=1\nForce=0\nGravity=0\nFocus=0\nDefend=0\nAttack=0\n");
 			TSylphBattle B = Battle(100, 10, "-test");
 			File.Delete("ai/Miyako-test.txt");
@@ -189,7 +190,7 @@ namespace SylphNet.Tests
 			S.FSelections[0] = 2; S.FSelections[1] = 8;  // Gravity Ultimate, initiative 9
 			S.FSelections[3] = 3;  // Focus, initiative 3
 			S.FAction = TBattleAction.baDone;
-			B.FSides[1].FSP = 0;  // Chikako can pay for no spell
+			B.FSides[1].FSP = 1;  // a Shield for Miyako, nothing left for Chikako
 			while (B.FProcess.Count > 1) B.FProcess.Delete(B.FProcess.Count - 1);
 			M.Process();
 			Assert.Equal(5, B.FProcess.Count);
@@ -202,7 +203,8 @@ namespace SylphNet.Tests
 				if (A == null || A.FSourceSide != 1) continue;
 				if (A.FSource == 0)
 				{
-					Assert.Equal(4, A.FActionType);
+					Assert.Equal(0, A.FActionType);
+					Assert.Equal(0, A.FAction);
 					Assert.Equal(1, A.FTargetSide);
 				}
 				else
