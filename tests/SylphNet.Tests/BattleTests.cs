@@ -216,6 +216,20 @@ namespace SylphNet.Tests
 		}
 
 		[Fact]
+		public void AFailingBattleProcessRaisesESylphBattle()
+		{
+			TSylphBattle B = Battle(100, 10);
+			Frame(B);
+			B.FSides[0].FChars[0].AttackGraphic = "no-such-animation";
+			TActionProcess A = new TActionProcess(B, null);
+			A.FSourceSide = 0; A.FSource = 0; A.FActionType = 5; A.FTargetSide = 1; A.FTarget = 0;
+			B.Process(A);
+			ESylphBattle E = Assert.Throws<ESylphBattle>(() => Frame(B));
+			Assert.Contains("TActionProcess", E.Message);
+			Assert.Contains("no-such-animation", E.Message);
+		}
+
+		[Fact]
 		public void AnimationLoopsFromItsLoopStartFrame()
 		{
 			TBattleAnimation A = new TBattleAnimation("battle\\em.xml", 2000);
