@@ -425,7 +425,7 @@ namespace SylphScene
 				// STACK
 				if ((FStack.Count > 0) && (FScriptPos >= FScript.Count))
 				{
-					Load(FStack[FStack.Count - 1]);
+					Load(FStack.get_Names(FStack.Count - 1));
 					name = FStack.get_ValueFromIndex(FStack.Count - 1);
 					FStack.Delete(FStack.Count - 1);
 					JumpTo(this, name);
@@ -503,7 +503,7 @@ namespace SylphScene
 				else
 					location = "";
 				location = FLocations.get_Values(location);
-				dayName = fm.ENG_DAY[(day - 1) % 7];
+				dayName = SylphSceneConsts.ENG_DAY[(day - 1) % 7];
 				status = SysUtils.Format("Day: %d  (%s)      %s", new object[3] { day, dayName, location });
 				FStatus.Text = status;
 			}
@@ -532,6 +532,22 @@ namespace SylphScene
 			FBattle = new TSylphBattle(this, FAudio, FWhiteFont);
 			(FBattle as TSylphBattle).Mode = AMode;
 			(FBattle as TSylphBattle).Init(AScene, side1, side2);
+		}
+
+		SylphTypes.ISylphScene ISylphInterpreter.Scene
+		{
+			get
+			{
+				return this.FGetScene();
+			}
+		}
+
+		String ISylphInterpreter.this[String Name]
+		{
+			get
+			{
+				return this.FGetOption(Name);
+			}
 		}
 
 		SylphTypes.ISylphScene ISylphInterpreter.FGetScene()
@@ -604,8 +620,8 @@ namespace SylphScene
 				decrypted.Position = 0;
 				TStringList persisted = new TStringList();
 				persisted.LoadFromStream((TStream)decrypted);
-				FPersist.Text = persisted.get_Values("Variables");
-				FPersistS.Text = persisted.get_Values("VariablesS");
+				FPersist.CommaText = persisted.get_Values("Variables");
+				FPersistS.CommaText = persisted.get_Values("VariablesS");
 			}
 			FRegisterElements();
 		}
@@ -761,8 +777,8 @@ namespace SylphScene
 		public void SavePersistant()
 		{
 			TStringList persisted = new TStringList();
-			persisted.set_Values("Variables", FPersist.Text);
-			persisted.set_Values("VariablesS", FPersistS.Text);
+			persisted.set_Values("Variables", FPersist.CommaText);
+			persisted.set_Values("VariablesS", FPersistS.CommaText);
 			TMemoryStream plain = new TMemoryStream();
 			persisted.SaveToStream((TStream)plain);
 			plain.Position = 0;

@@ -64,13 +64,13 @@ namespace Borland.Delphi.Units
 			return string.CompareOrdinal(S1 ?? "", S2 ?? "");
 		}
 
-		/// <summary>ParamStr(0) is the executable's path; 1.. the command-line arguments.</summary>
+		/// <summary>ParamStr(0) is the executable's path in the application's folder; 1.. the command-line arguments.</summary>
 		public static string ParamStr(int Index)
 		{
 			if (Index == 0)
 			{
 				global::System.Reflection.Assembly Entry = global::System.Reflection.Assembly.GetEntryAssembly() ?? typeof(System).Assembly;
-				return Entry.Location;
+				return global::System.IO.Path.Combine(global::System.AppDomain.CurrentDomain.BaseDirectory, global::System.IO.Path.GetFileName(Entry.Location));
 			}
 			string[] Args = global::System.Environment.GetCommandLineArgs();
 			return Index < Args.Length ? Args[Index] : "";
