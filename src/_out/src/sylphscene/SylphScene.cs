@@ -403,6 +403,15 @@ namespace SylphScene
                 FOffset = value;
             }
         }
+        [System.Runtime.InteropServices.ComVisibleAttribute(false), System.CLSCompliantAttribute(false)]
+        public class sj : Borland.Delphi.TClass
+        {
+            public static sj awn = new sj();
+            public sj()
+            {
+                FInstanceTypeHandle = typeof(TInputWaiter).TypeHandle;
+            }
+        }
     }
 }
 namespace SylphGLUtil
