@@ -109,7 +109,7 @@ namespace Borland.Vcl.Units
 		private static readonly bool[] FKeys = new bool[256];
 		private static bool FQuit;
 		private static int FQuitCode;
-		private static uint FFocus, FActive;
+		private static uint FFocus, FActive, FTrackWindow;
 
 		private static uint NewHandle() { return FNextHandle++; }
 
@@ -881,7 +881,9 @@ namespace Borland.Vcl.Units
 			List<uint> Items;
 			if (!FMenus.TryGetValue(hMenu, out Items)) return;
 			Items.Add(uIDNewItem);
-			((WinForms.ContextMenu)FObjects[hMenu]).MenuItems.Add(new WinForms.MenuItem(lpNewItem) { Enabled = (uFlags & 1) == 0, Tag = uIDNewItem });
+			WinForms.MenuItem Item = new WinForms.MenuItem(lpNewItem) { Enabled = (uFlags & 1) == 0 };
+			Item.Click += (S, E) => PostMessage(FTrackWindow, 0x111, (int)uIDNewItem, 0);
+			((WinForms.ContextMenu)FObjects[hMenu]).MenuItems.Add(Item);
 		}
 
 		/// <summary>The window's system menu, made with the standard commands on first use.</summary>
@@ -925,17 +927,13 @@ namespace Borland.Vcl.Units
 		public static LongBool DrawMenuBar(uint hWnd) { return Find(hWnd) != null; }
 		public static uint GetSubMenu(uint hMenu, int nPos) { return 0; }
 
-		/// <summary>Shows the menu at (x, y) over the window; a chosen item is posted to hWnd as WM_COMMAND.</summary>
+		/// <summary>Shows the menu at (x, y) over the active form; a chosen item is posted to hWnd as WM_COMMAND.</summary>
 		public static LongBool TrackPopupMenu(uint hMenu, uint uFlags, int x, int y, int nReserved, uint hWnd, IntPtr prcRect)
 		{
 			object O;
 			WinForms.Form Owner = WinForms.Form.ActiveForm;
 			if (!FObjects.TryGetValue(hMenu, out O) || Owner == null) return false;
-			foreach (WinForms.MenuItem Item in ((WinForms.ContextMenu)O).MenuItems)
-			{
-				uint Id = (uint)Item.Tag;
-				Item.Click += (S, E) => PostMessage(hWnd, 0x111, (int)Id, 0);
-			}
+			FTrackWindow = hWnd;
 			((WinForms.ContextMenu)O).Show(Owner, Owner.PointToClient(new Point(x, y)));
 			return true;
 		}
