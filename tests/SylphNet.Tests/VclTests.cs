@@ -9,7 +9,11 @@ using WinForms = System.Windows.Forms;
 
 namespace SylphNet.Tests
 {
-	/// <summary>The project's VCL window framework on the host: TApplication, TCustomForm and the window procedure.</summary>
+	[CollectionDefinition("VclDisplay", DisableParallelization = true)]
+	public class VclDisplayCollection { }
+
+	/// <summary>The project's VCL window framework on the host: TApplication, TCustomForm and the window procedure (run alone: it uses the display).</summary>
+	[Collection("VclDisplay")]
 	public class VclTests
 	{
 		/// <summary>A form as a program writes one: handlers set in its constructor, its own metaclass.</summary>
