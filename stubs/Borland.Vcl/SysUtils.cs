@@ -167,14 +167,6 @@ namespace Borland.Vcl.Units
 		}
 	}
 
-	public static partial class SysConst
-	{
-	}
-
-	public static partial class RTLConsts
-	{
-	}
-
 	public static partial class StrUtils
 	{
 		/// <summary>1-based position of SubStr in S at or after Offset; 0 when there is none.</summary>

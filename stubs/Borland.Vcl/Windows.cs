@@ -1039,6 +1039,7 @@ namespace Borland.Vcl.Units
 			{
 				case 0x10: Windows.DestroyWindow(hWnd); return 0;
 				case 0x81: return 1;
+				case 0x104: return wParam == 0x73 ? SendMessage(hWnd, 0x112, 0xF060, 0) : 0;
 				case 0x80: return (int)Windows.SetClassLong(hWnd, wParam == 1 ? -14 : -34, lParam);
 				case 0x112:
 					switch (wParam & 0xFFF0)
