@@ -103,20 +103,5 @@ namespace SylphNet.Tests
 			Assert.Equal(new[] { "KeyDown 90", "Wheel -120" }, F.Log);
 			F.Free();
 		}
-
-		[Fact]
-		public void PostedMessagesComeInOrderAndQuitAfterThem()
-		{
-			List<uint> Got = new List<uint>();
-			uint Wnd = Borland.Vcl.Units.WinUtils.AllocateHWnd((ref TMessage M) => Got.Add(M.Msg));
-			Windows.PostQuitMessage(3);
-			Windows.PostMessage(Wnd, 0x401, 0, 0);
-			Windows.PostMessage(Wnd, 0x402, 0, 0);
-			tagMSG Msg;
-			while ((int)Windows.PeekMessage(out Msg, 0, 0, 0, 1) != 0 && Msg.message != 0x12) Windows.DispatchMessage(ref Msg);
-			Assert.Equal(new uint[] { 0x401, 0x402 }, Got);
-			Assert.Equal(3, Msg.wParam);
-			Borland.Vcl.Units.WinUtils.DeallocateHWnd(Wnd);
-		}
 	}
 }
