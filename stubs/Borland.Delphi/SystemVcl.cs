@@ -32,7 +32,7 @@ namespace Borland.Delphi.Units
 
 		public static int StringCompare(string S1, string S2)
 		{
-			return string.CompareOrdinal(S1 ?? "", S2 ?? "");
+			return CompareStr(S1, S2);
 		}
 
 		/// <summary>The text of a resource string "Unit:Name": the constant Name of the unit class UnitType.</summary>

@@ -324,22 +324,19 @@ namespace Borland.Vcl
 		public void WriteInteger(int Value) { FStream.Write(BitConverter.GetBytes(Value), 0, 4); }
 	}
 
-	/// <summary>An action: its OnExecute handler, else the components that handle it as a target.</summary>
+	/// <summary>An action: the components that handle it as a target carry it out (no OnExecute handler is ever set here).</summary>
 	public partial class TBasicAction : Component
 	{
 		internal TNotifyEvent FOnExecute;
 		public TBasicAction(Component AOwner) { TComponentHelper.Create(this, AOwner); }
 		public TNotifyEvent get_OnExecute() { return FOnExecute; }
-		public void set_OnExecute(TNotifyEvent Value) { FOnExecute = Value; }
 		public virtual bool HandlesTarget(object Target) { return false; }
 		public virtual void ExecuteTarget(object Target) { }
 		public virtual void UpdateTarget(object Target) { }
 
 		public virtual bool Execute()
 		{
-			if (FOnExecute == null) return Units.Forms.Application.ExecuteAction(this) || Units.Forms.Application.DispatchAction(true, this, false);
-			FOnExecute(this);
-			return true;
+			return Units.Forms.Application.ExecuteAction(this) || Units.Forms.Application.DispatchAction(true, this, false);
 		}
 	}
 

@@ -197,7 +197,6 @@ namespace Borland.Vcl
 		public bool IsControl { get; set; }
 		public TWinControl.TWinControlClass FloatingDockSiteClass { get { return FFloatingDockSiteClass; } set { FFloatingDockSiteClass = value; } }
 		public TWndMethod get_WindowProc() { return FWindowProc; }
-		public void set_WindowProc(TWndMethod Value) { FWindowProc = Value; }
 
 		public virtual void Invalidate() { if (FParent != null) FParent.Invalidate(); }
 

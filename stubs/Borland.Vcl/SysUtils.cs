@@ -17,7 +17,7 @@ namespace Borland.Vcl.Units
 
 		public static int CompareStr(string S1, string S2)
 		{
-			return string.CompareOrdinal(S1 ?? "", S2 ?? "");
+			return Borland.Delphi.Units.System.CompareStr(S1, S2);
 		}
 
 		public static string Trim(string S)

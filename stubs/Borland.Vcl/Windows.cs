@@ -211,9 +211,7 @@ namespace Borland.Vcl.Units
 		/// window's is (other handles are numbered above X's window ids); the class's procedure gets WM_NCCREATE and WM_CREATE.</summary>
 		public static uint CreateWindowEx(uint dwExStyle, string lpClassName, string lpWindowName, uint dwStyle, int X, int Y, int nWidth, int nHeight, uint hWndParent, uint hMenu, int hInstance, IntPtr lpParam)
 		{
-			TFNWndProc ClassProc;
 			TWnd W = new TWnd { Parent = hWndParent, Style = dwStyle, ExStyle = dwExStyle, ClassName = lpClassName, Text = lpWindowName ?? "" };
-			W.Proc = ProcPtr(FClasses.TryGetValue(lpClassName, out ClassProc) ? ClassProc : Forms.DefWindowProc);
 			TWnd Parent = Find(hWndParent);
 			if ((dwStyle & WS_CHILD) != 0 && Parent != null && Parent.Control != null)
 			{
@@ -232,10 +230,8 @@ namespace Borland.Vcl.Units
 			if (nWidth != int.MinValue) W.Control.Size = new Size(nWidth, nHeight);
 			W.Control.CreateControl();
 			W.Handle = (uint)(long)W.Control.Handle;
-			FWindows[W.Handle] = W;
 			Attach(W);
-			Send(W.Handle, 0x81, 0, 0);
-			Send(W.Handle, 0x1, 0, 0);
+			Created(W);
 			if ((dwStyle & WS_VISIBLE) != 0) ShowWindow(W.Handle, 5);
 			return W.Handle;
 		}
@@ -248,13 +244,19 @@ namespace Borland.Vcl.Units
 		/// <summary>A window kept as state only (the application's task-bar owner window): it has no counterpart on screen here.</summary>
 		public static uint CreateWindow(string lpClassName, string lpWindowName, uint dwStyle, int X, int Y, int nWidth, int nHeight, uint hWndParent, uint hMenu, int hInstance, IntPtr lpParam)
 		{
-			TFNWndProc ClassProc;
 			TWnd W = new TWnd { Handle = NewHandle(), Parent = hWndParent, Style = dwStyle, ClassName = lpClassName, Text = lpWindowName ?? "", Bounds = Types.Rect(X, Y, X + nWidth, Y + nHeight) };
-			W.Proc = ProcPtr(FClasses.TryGetValue(lpClassName, out ClassProc) ? ClassProc : Forms.DefWindowProc);
+			Created(W);
+			return W.Handle;
+		}
+
+		/// <summary>A new window gets its class's procedure, is kept under its handle and is sent WM_NCCREATE and WM_CREATE.</summary>
+		private static void Created(TWnd W)
+		{
+			TFNWndProc ClassProc;
+			W.Proc = ProcPtr(FClasses.TryGetValue(W.ClassName, out ClassProc) ? ClassProc : Forms.DefWindowProc);
 			FWindows[W.Handle] = W;
 			Send(W.Handle, 0x81, 0, 0);
 			Send(W.Handle, 0x1, 0, 0);
-			return W.Handle;
 		}
 
 		public static LongBool DestroyWindow(uint hWnd)
