@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using Borland.Delphi;
 using Borland.Vcl;
 using Borland.Vcl.Units;
@@ -8,8 +7,6 @@ using SylphBattle.Units;
 using SylphBattleType;
 using SylphGLUtil;
 using SylphTypes;
-
-[assembly: InternalsVisibleTo("SylphNet.Tests")]
 
 namespace SylphBattle
 {
@@ -59,8 +56,9 @@ namespace SylphBattle
                 FShown = true;
                 for (int J = 0; J <= 1; J++)
                 {
-                    foreach (TBattleCharacter C in FBattle.FSides[J].FChars)
+                    for (int I = 0; I <= FBattle.FSides[J].FChars.Length - 1; I++)
                     {
+                        TBattleCharacter C = FBattle.FSides[J].FChars[I];
                         TVertex P = C.CalcMid();
                         P.X = P.X - 50;
                         P.Y = C.FImage.Y + C.FImage.Height + 8;
@@ -101,9 +99,9 @@ namespace SylphBattle
 
         protected internal static bool FIsDown(TBattleSide S)
         {
-            foreach (TBattleCharacter C in S.FChars)
+            for (int I = 0; I <= S.FChars.Length - 1; I++)
             {
-                if (C.CurrentHP > 0)
+                if (S.FChars[I].CurrentHP > 0)
                 {
                     return false;
                 }
@@ -114,12 +112,13 @@ namespace SylphBattle
         protected internal void FCheckEnd()
         {
             int HP = 0, MaxHP = 0;
-            foreach (TBattleCharacter C in FBattle.FSides[0].FChars)
+            TBattleCharacter[] Chars = FBattle.FSides[0].FChars;
+            for (int I = 0; I <= Chars.Length - 1; I++)
             {
-                HP = HP + C.CurrentHP;
-                MaxHP = MaxHP + C.MaxHP;
+                HP = HP + Chars[I].CurrentHP;
+                MaxHP = MaxHP + Chars[I].MaxHP;
             }
-            FBattle.Percentage = (float)(100d * HP / System.Math.Max(MaxHP, 1));
+            FBattle.Percentage = (float)(100d * HP / MaxHP);
             if (FIsDown(FBattle.FSides[0]))
             {
                 FBattle.Result = 2;
@@ -177,9 +176,9 @@ namespace SylphBattle
                     L.Add(A);
                 }
             }
-            foreach (TActionProcess A in L)
+            for (int I = 0; I <= L.Count - 1; I++)
             {
-                A.CalcInitiative();
+                ((TActionProcess)L[I]).CalcInitiative();
             }
             L.Sort(new TListSortCompare(SylphBattle.Units.SylphBattle.SortByInitiative));
             for (int I = L.Count - 1; I >= 0; I--)

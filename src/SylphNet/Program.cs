@@ -1,5 +1,7 @@
 using System;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("SylphNet.Tests")]
+
 namespace SylphNet
 {
 	/// <summary>

@@ -45,7 +45,7 @@ namespace SylphNet
 			set_OnMouseUp(FormMouseUp);
 			set_OnMouseMove(FormMouseMove);
 			OnMouseWheel = FormMouseWheel;
-			FOnClose = FormClose;
+			set_OnClose(FormClose);
 			Borland.Vcl.Units.Forms.Application.set_OnIdle(ApplicationIdle);
 		}
 
@@ -80,8 +80,8 @@ namespace SylphNet
 		/// </summary>
 		protected internal uint ScenePos(int X, int Y)
 		{
-			int SX = X * 1024 / System.Math.Max(ClientWidth, 1) - 512;
-			int SY = 384 - Y * 768 / System.Math.Max(ClientHeight, 1);
+			int SX = X * 1024 / ClientWidth - 512;
+			int SY = 384 - Y * 768 / ClientHeight;
 			return ((uint)(ushort)SY << 16) | ((uint)SX & 0xFFFF);
 		}
 

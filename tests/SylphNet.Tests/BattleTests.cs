@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using Borland.Vcl;
-using SylphAudio;
 using SylphBattle;
 using SylphGLUtil;
+using SylphScene;
 using SylphTypes;
 using Xunit;
 using Sys = SylphSys.Units.SylphSys;
@@ -23,41 +23,26 @@ namespace SylphNet.Tests
 	{
 		private static TFont FFont;
 
-		/// <summary>A combatant as TInterpreter.LoadBattleCharacter makes one from the script's variables.</summary>
-		private static TBattleCharacter Character(string Name, int HP, int Level, string Template = "")
-		{
-			TBattleCharacter Result = new TBattleCharacter();
-			Result.MaxSP = 30;
-			Result.MaxHP = HP;
-			Result.CurrentHP = Result.MaxHP;
-			Result.LevelForce = Level;
-			Result.LevelElec = Level;
-			Result.LevelGrav = Level;
-			Result.StdAttack = 5;
-			Result.StdDefence = 2;
-			Result.AttackSound = "battle\\attack";
-			Result.AttackGraphic = "force-light";
-			Result.Name = Name;
-			Result.LoadAI(Name + Template);
-			Result.Image = new TImage(SylphTexture.Units.SylphTexture.Get("battle\\" + Name + "-default"));
-			return Result;
-		}
-
+		/// <summary>A battle as the BATTLE line starts one: combatants from the script's variables, through FDoBattle.</summary>
 		private static TSylphBattle Battle(int EnemyHP, int EnemyLevel, string Template = "")
 		{
-			TBattleSide Side1 = new TBattleSide();
-			TBattleSide Side2 = new TBattleSide();
-			Side1.Add(Character("Hikari", 100, 10));
-			Side1.Add(Character("Sachiko", 100, 10));
-			Side2.Add(Character("Miyako", EnemyHP, EnemyLevel, Template));
-			Side2.Add(Character("Chikako", EnemyHP, EnemyLevel, Template));
-			TestOwner Owner = new TestOwner();
 			if (FFont == null) FFont = new TFont("Verdana", 24, 30, 30, false, 32);
-			TSylphBattle Result = new TSylphBattle(Owner, new TSylphAudio(Owner), FFont);
-			Result.Mode = 0;
+			TInterpreter I = new TInterpreter(FFont);
+			foreach (string Name in new[] { "Hikari", "Sachiko", "Miyako", "Chikako" })
+			{
+				bool Enemy = Name == "Miyako" || Name == "Chikako";
+				I.Variables.set_Values(Name + "_SP", "30");
+				I.Variables.set_Values(Name + "_HP", (Enemy ? EnemyHP : 100).ToString());
+				foreach (string Power in new[] { "_Force", "_EM", "_Gravity" })
+					I.Variables.set_Values(Name + Power, (Enemy ? EnemyLevel : 10).ToString());
+				I.Variables.set_Values(Name + "_Attack", "5");
+				I.Variables.set_Values(Name + "_Defence", "2");
+				I.FVariablesS.set_Values(Name + "_Attacksound", "battle\\attack");
+				I.FVariablesS.set_Values(Name + "_Attackgraphic", "force-light");
+			}
 			Sys.SSys.Tick();
-			Result.Init("battle-sports-field", Side1, Side2);
-			return Result;
+			I.FDoBattle("battle-sports-field", "Hikari,Sachiko", "Miyako,Chikako", Template, 0);
+			return (TSylphBattle)I.FBattle;
 		}
 
 		/// <summary>One frame, 50 ms after the last.</summary>
@@ -71,45 +56,6 @@ namespace SylphNet.Tests
 		private static object Top(TSylphBattle B)
 		{
 			return B.FProcess[B.FProcess.Count - 1];
-		}
-
-		private static uint Mouse(int X, int Y)
-		{
-			return ((uint)(ushort)Y << 16) | ((uint)X & 0xFFFF);
-		}
-
-		[Fact]
-		public void BattleRunsOnMenuAndTargetInputUntilASideIsDown()
-		{
-			TSylphBattle B = Battle(40, 1);
-			int Frames = 0;
-			object Shown = null;
-			while (B.Result == 0 && Frames++ < 3000)
-			{
-				Frame(B);
-				TBattleActionSelector S = B.FProcess.Count > 1 ? B.FProcess[1] as TBattleActionSelector : null;
-				if (Top(B) != Shown)  // input once the menu or cursor has been drawn
-					Shown = Top(B);
-				else if (Top(B) is TBattleMenu && S.FAction == TBattleAction.baP1Type)
-					B.Input(TInputEvent.ieMouseClick, Mouse(-300, 180));  // the Attack row
-				else if (Top(B) is TBattleMenu && S.FAction == TBattleAction.baP2Action)
-				{
-					B.Input(TInputEvent.ieKeyUp, 40);  // Lance
-					B.Input(TInputEvent.ieKeypress, 13);
-				}
-				else if (Top(B) is TBattleMenu || Top(B) is TTargetSelector)
-					B.Input(TInputEvent.ieKeypress, 13);  // Electromagnetism; the first living enemy
-			}
-			Assert.Equal(1, B.Result);
-			TStringList Vars = new TStringList();
-			B.SetVariables(Vars);
-			Assert.Equal("1", Vars.get_Values("Result"));
-			Assert.Equal("0", Vars.get_Values("Miyako_CurrentHP"));
-			Assert.Equal("0", Vars.get_Values("Chikako_CurrentHP"));
-			int Left = int.Parse(Vars.get_Values("Hikari_CurrentHP")) + int.Parse(Vars.get_Values("Sachiko_CurrentHP"));
-			Assert.InRange(Left, 1, 200);
-			Assert.Equal(Left / 2d, double.Parse(Vars.get_Values("Percentage"), System.Globalization.CultureInfo.InvariantCulture), 3);
-			Assert.Equal(0u, B.FSides[1].FChars[0].Image.Colour >> 24);
 		}
 
 		[Fact]

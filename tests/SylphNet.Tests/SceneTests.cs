@@ -101,7 +101,7 @@ namespace SylphNet.Tests
 		private class TScrollerProbe : TScroller
 		{
 			public TScrollerProbe(TFont Font) : base(null, Font) { }
-			public int Lines { get { return FText.Count; } }
+			public TStringList Lines { get { return FText; } }
 		}
 
 		private static TStringList Parms(params string[] Items)
@@ -118,9 +118,9 @@ namespace SylphNet.Tests
 			Scroller.Command(Parms("TEXT", "Thanks for playing"));
 			Scroller.Command(Parms("COLOR", "clRed"));
 			Scroller.Command(Parms("TEXT", "The end"));
-			Assert.Equal(2, Scroller.Lines);
+			Assert.Equal(new object[] { uint.MaxValue, 0xFF0000FFu }, new[] { Scroller.Lines.get_Objects(0), Scroller.Lines.get_Objects(1) });
 			Scroller.Command(Parms("CLEAR"));
-			Assert.Equal(0, Scroller.Lines);
+			Assert.Equal(0, Scroller.Lines.Count);
 		}
 	
 	}

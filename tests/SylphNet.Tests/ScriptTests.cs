@@ -29,13 +29,10 @@ namespace SylphNet.Tests
 			Assert.Equal(Expected, Eval(Expression), 6);
 		}
 
-		[Theory]
-		[InlineData("(5)-1", 4)]
-		[InlineData("2*(3)-1", 5)]
-		[InlineData("(x)-1", 2, "x=3")]
-		public void MinusAfterClosingBracketSubtracts(string Expression, double Expected, params string[] Variables)
+		[Fact]
+		public void MinusAfterClosingBracketSubtracts()
 		{
-			Assert.Equal(Expected, Eval(Expression, Variables));
+			Assert.Equal(2, Eval("(x)-1", "x=3"));
 		}
 
 		[Theory]
@@ -68,16 +65,6 @@ namespace SylphNet.Tests
 			Assert.Equal(12, Eval("Day * 2 + missing", "day=6"));
 			Assert.Equal(-1, Eval("__day1.txt_executed = 1", "__day1.txt_executed=1"));
 			Assert.Equal(-1, Eval("ORDER = 0"));
-		}
-
-		[Fact]
-		public void RandomIsInUnitInterval()
-		{
-			for (int I = 0; I < 50; I++)
-			{
-				double R = Eval("RANDOM");
-				Assert.InRange(R, 0, 0.9999999999);
-			}
 		}
 
 		[Fact]

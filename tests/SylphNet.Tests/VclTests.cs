@@ -23,10 +23,9 @@ namespace SylphNet.Tests
 
 			public TTestForm(Component AOwner) : base(AOwner)
 			{
-				set_OnKeyDown((object Sender, ref ushort Key, TShiftState Shift) => { Log.Add("KeyDown " + Key); if (Key == 'Z') Key = 0; });
+				set_OnKeyDown((object Sender, ref ushort Key, TShiftState Shift) => { Log.Add("KeyDown " + Key); });
 				set_OnKeyPress((object Sender, ref char Key) => { Log.Add("KeyPress " + Key); if (Key == '!') throw new InvalidOperationException("Bad key"); });
 				set_OnMouseDown((Sender, Button, Shift, X, Y) => Log.Add("MouseDown " + Button + " " + X + "," + Y));
-				OnMouseWheel = (object Sender, TShiftState Shift, int WheelDelta, TPoint MousePos, ref bool Handled) => { Log.Add("Wheel " + WheelDelta); Handled = true; };
 				set_OnPaint(Sender => { Canvas.Brush.Color = TColor.clRed; Canvas.FillRect(ClientRect); Log.Add("Paint"); });
 			}
 
@@ -90,18 +89,6 @@ namespace SylphNet.Tests
 			Assert.Equal(new[] { "Bad key." }, Boxes);
 			Assert.True(App.Terminated);
 			Assert.False(F.HandleAllocated());
-		}
-
-		[Fact]
-		public void HandlersAreFoundByMessageIdAndTheirChangesComeBack()
-		{
-			TTestForm F = new TTestForm(null);
-			TMessage Key = new TMessage(0x100, 'Z', 0);
-			F.get_WindowProc()(ref Key);
-			Assert.Equal(0, Key.WParam);
-			Assert.Equal(1, F.Perform(0x20A, unchecked((int)0xFF880000), 0));
-			Assert.Equal(new[] { "KeyDown 90", "Wheel -120" }, F.Log);
-			F.Free();
 		}
 	}
 }

@@ -207,7 +207,7 @@ namespace SylphBattle {
         }
 
         public override void Render () {
-            if (FStarted == 0 || FAnim.Frames == null || FAnim.Frames.Length == 0) {return;}
+            if (FStarted == 0) {return;}
             TSylphAnimFrame Frame = FFrameAt(SylphSys.Units.SylphSys.SSys.TimeSince((uint)FStarted));
             FImage.Texture = SylphTexture.Units.SylphTexture.Get(Frame.ImageFile);
             FImage.Rotate = Frame.ImageRotate;
