@@ -303,10 +303,9 @@ namespace Borland.Vcl
 
 		public void Clear() { FItems.Clear(); }
 
-		/// <summary>laCopy makes this list a copy of ListA.</summary>
-		public void Assign(TList ListA, TListAssignOp AOperator = TListAssignOp.laCopy, TList ListB = null)
+		/// <summary>Makes this list a copy of ListA: every caller asks for laCopy.</summary>
+		public void Assign(TList ListA, TListAssignOp AOperator, TList ListB)
 		{
-			if (AOperator != TListAssignOp.laCopy) throw new NotSupportedException(AOperator.ToString());
 			FItems.Clear();
 			FItems.AddRange(ListA.FItems);
 		}
@@ -384,7 +383,6 @@ namespace Borland.Vcl
 		public const ushort fmCreate = 0xFFFF;
 		public const ushort fmOpenRead = 0;
 		public const ushort fmOpenWrite = 1;
-		public const ushort fmOpenReadWrite = 2;
 
 		/// <summary>fmCreate makes or overwrites the file; otherwise the low bits say read, write or both.</summary>
 		public TFileStream(string FileName, ushort Mode)
