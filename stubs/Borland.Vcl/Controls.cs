@@ -446,6 +446,7 @@ namespace Borland.Vcl
 		{
 			if (FHandle != 0) return;
 			CreateWnd();
+			Realign();
 			foreach (TControl C in FControls.ToArray())
 				if (C is TWinControl) ((TWinControl)C).UpdateControlState();
 		}
@@ -610,7 +611,7 @@ namespace Borland.Vcl
 		protected internal override void ChangeScale(int M, int D) { ScaleControls(M, D); base.ChangeScale(M, D); }
 		public void DisableAlign() { FAlignLevel++; }
 		public void EnableAlign() { if (--FAlignLevel == 0) Realign(); }
-		internal void Realign() { if (FAlignLevel == 0) { TRect R = ClientRect; AlignControls(null, ref R); } }
+		internal void Realign() { if (FAlignLevel == 0 && FHandle != 0 && (TComponentHelper.get_ComponentState(this) & TComponentState.csDestroying) == 0) { TRect R = ClientRect; AlignControls(null, ref R); } }
 		protected internal virtual void AdjustClientRect(ref TRect Rect) { }
 		protected internal virtual void DoFlipChildren() { }
 		protected internal virtual void SetChildOrder(Component Child, int Order) { TControl C = Child as TControl; if (C != null && FControls.Remove(C)) FControls.Insert(Math.Min(Order, FControls.Count), C); }

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Borland.Vcl;
+using Xunit;
+using Forms = Borland.Vcl.Units.Forms;
+
+namespace SylphNet.Tests
+{
+	/// <summary>What TCustomForm offers a program, under Xvfb with no window manager (uses the display).</summary>
+	[Collection("VclDisplay")]
+	public class FormTests
+	{
+		/// <summary>A form that logs its events; Enter closes it with mrOk, 'Z' is kept from its controls.</summary>
+		public class TLogForm : TForm
+		{
+			public readonly List<string> Log = new List<string>();
+
+			public TLogForm(Component AOwner) : base(AOwner)
+			{
+				set_OnShow(S => Log.Add("Show"));
+				set_OnHide(S => Log.Add("Hide"));
+				set_OnActivate(S => Log.Add("Activate"));
+				set_OnDeactivate(S => Log.Add("Deactivate"));
+				set_OnClose((object S, ref TCloseAction A) => Log.Add("Close"));
+				set_OnKeyDown((object S, ref ushort Key, TShiftState Shift) =>
+				{
+					Log.Add("Form " + Key);
+					if (Key == 13) ModalResult = (TModalResult)1;
+					if (Key == 'Z') Key = 0;
+				});
+			}
+
+			public class TLogFormClass : TFormClass
+			{
+				public static new TLogFormClass Instance = new TLogFormClass();
+				public TLogFormClass() { FInstanceTypeHandle = typeof(TLogForm).TypeHandle; FClassParent = TFormClass.Instance; }
+				public override object CreateInstance(Component AOwner) { return new TLogForm(AOwner); }
+			}
+		}
+
+		private static TLogForm NewForm() { return (TLogForm)TLogForm.TLogFormClass.Instance.CreateInstance(null); }
+
+		[Fact]
+		public void ClosingTheMainFormWithAChildEndsRun()
+		{
+			TApplication App = Forms.Application;
+			object Ref = null;
+			App.FTerminate = false;
+			App.CreateForm(TLogForm.TLogFormClass.Instance, ref Ref);
+			TLogForm F = (TLogForm)Ref;
+			TWinControl Child = new TWinControl(F) { Parent = F };
+			List<string> Errors = new List<string>();
+			int Idles = 0;
+			App.set_OnException((S, E) => Errors.Add(E.Message));
+			App.set_OnIdle((object S, ref bool Done) => { Done = false; if (Idles++ == 0) F.Close(); else App.FTerminate = true; });
+			App.Run();
+			App.set_OnException(null);
+			Assert.Empty(Errors);
+			Assert.Equal(1, Idles);
+			Assert.False(F.HandleAllocated() || Child.HandleAllocated());
+		}
+	}
+}
