@@ -66,6 +66,7 @@ namespace Borland.Vcl
 		public int Top { get { return FScreen.Bounds.Top; } }
 		public int Width { get { return FScreen.Bounds.Width; } }
 		public int Height { get { return FScreen.Bounds.Height; } }
+		public TRect BoundsRect { get { System.Drawing.Rectangle R = FScreen.Bounds; return Units.Types.Rect(R.Left, R.Top, R.Right, R.Bottom); } }
 		public TRect WorkareaRect { get { System.Drawing.Rectangle R = FScreen.WorkingArea; return Units.Types.Rect(R.Left, R.Top, R.Right, R.Bottom); } }
 	}
 
@@ -101,6 +102,8 @@ namespace Borland.Vcl
 		public TFont MenuFont { get { return FMenuFont; } }
 		public int PixelsPerInch { get { return FPixelsPerInch; } }
 		public int Width { get { return Units.MultiMon.GetSystemMetrics(0); } }
+		/// <summary>The rectangle all the monitors together cover.</summary>
+		public TRect DesktopRect { get { System.Drawing.Rectangle R = System.Windows.Forms.SystemInformation.VirtualScreen; return Units.Types.Rect(R.Left, R.Top, R.Right, R.Bottom); } }
 
 		internal void AddForm(TCustomForm AForm)
 		{

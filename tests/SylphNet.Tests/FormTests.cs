@@ -60,5 +60,20 @@ namespace SylphNet.Tests
 			Assert.Equal(1, Idles);
 			Assert.False(F.HandleAllocated() || Child.HandleAllocated());
 		}
+
+		[Fact]
+		public void AShownFormIsPlacedAndHearsShowActivationAndHide()
+		{
+			TLogForm F = NewForm(), G = NewForm();
+			F.Position = TPosition.poScreenCenter;
+			F.SetBounds(0, 0, 300, 200);
+			F.Show();
+			Assert.Equal(new[] { 362, 284 }, new[] { F.Left, F.Top });
+			G.Show();
+			F.Hide();
+			Assert.Equal(new[] { "Show", "Activate", "Deactivate", "Hide" }, F.Log);
+			F.Free();
+			G.Free();
+		}
 	}
 }

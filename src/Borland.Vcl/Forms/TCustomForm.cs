@@ -1519,6 +1519,18 @@ namespace Borland.Vcl
 			}
 		}
 
+		[Borland.Delphi.MessageMethod(45056)]
+		public virtual void CMActivate(ref TMessage Message)
+		{
+			Activate();
+		}
+
+		[Borland.Delphi.MessageMethod(45057)]
+		public virtual void CMDeactivate(ref TMessage Message)
+		{
+			Deactivate();
+		}
+
 		[Borland.Delphi.MessageMethod(45079)]
 		public virtual void CMAppSysCommand(ref TMessage Message)
 		{
@@ -1648,6 +1660,43 @@ namespace Borland.Vcl
 		public virtual void CMRelease(ref TMessage Message)
 		{
 			Free();
+		}
+
+		[Borland.Delphi.MessageMethod(45081)]
+		public virtual void CMShowingChanged(ref TMessage Message)
+		{
+			if (Showing)
+			{
+				DoShow();
+				if (FPosition >= TPosition.poScreenCenter)
+				{
+					TCustomForm CenterForm = null;
+					TRect Area = Monitor.BoundsRect;
+					switch (FPosition)
+					{
+						case TPosition.poDesktopCenter:
+							Area = Forms.Screen.DesktopRect;
+							break;
+						case TPosition.poMainFormCenter:
+							CenterForm = Forms.Application.MainForm;
+							break;
+						case TPosition.poOwnerFormCenter:
+							CenterForm = TComponentHelper.get_Owner(this) as TCustomForm;
+							break;
+					}
+					if ((CenterForm != null) && !object.Equals(CenterForm, this))
+					{
+						Area = CenterForm.BoundsRect;
+					}
+					SetBounds(Area.Left + (Area.Right - Area.Left - Width) / 2, Area.Top + (Area.Bottom - Area.Top - Height) / 2, Width, Height);
+				}
+				Windows.ShowWindow(Handle, WindowStateConsts.ShowCommands[(Byte) FWindowState]);
+			}
+			else
+			{
+				DoHide();
+				Windows.ShowWindow(Handle, 0);
+			}
 		}
 
 		[Borland.Delphi.MessageMethod(45074)]
