@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Borland.Vcl;
 using Xunit;
 using Forms = Borland.Vcl.Units.Forms;
+using Windows = Borland.Vcl.Units.Windows;
 
 namespace SylphNet.Tests
 {
@@ -74,6 +75,27 @@ namespace SylphNet.Tests
 			Assert.Equal(new[] { "Show", "Activate", "Deactivate", "Hide" }, F.Log);
 			F.Free();
 			G.Free();
+		}
+
+		[Fact]
+		public void ShowModalRunsTheDialogUntilItsHandlerSetsModalResult()
+		{
+			TLogForm Main = NewForm(), Dlg = NewForm();
+			List<bool> MainEnabled = new List<bool>();
+			Main.Show();
+			Forms.Application.FTerminate = false;
+			Forms.Application.set_OnIdle((object S, ref bool Done) =>
+			{
+				Done = false;
+				MainEnabled.Add(Windows.IsWindowEnabled(Main.Handle));
+				Dlg.Perform(0x100, 13, 0);
+			});
+			Assert.Equal(1, Dlg.ShowModal());
+			Assert.Equal(new[] { false }, MainEnabled);
+			Assert.True(Windows.IsWindowEnabled(Main.Handle));
+			Assert.Equal(new[] { "Show", "Activate", "Form 13", "Close", "Hide", "Deactivate" }, Dlg.Log);
+			Main.Free();
+			Dlg.Free();
 		}
 	}
 }

@@ -3503,6 +3503,58 @@ namespace Borland.Vcl
 			BringToFront();
 		}
 
+		public virtual Int32 ShowModal()
+		{
+			Int32 Result;
+			Forms.Application.ModalStarted();
+			try
+			{
+				FFormState = FFormState | TFormState.fsModal;
+				UInt32 ActiveWindow = Windows.GetActiveWindow();
+				Object WindowList = Forms.DisableTaskWindows(0u);
+				try
+				{
+					ModalResult = (TModalResult) 0;
+					Show();
+					try
+					{
+						do
+						{
+							Forms.Application.HandleMessage();
+							if (Forms.Application.Terminated)
+							{
+								ModalResult = (TModalResult) 2;
+							}
+							else if (ModalResult != (TModalResult) 0)
+							{
+								CloseModal();
+							}
+						}
+						while (ModalResult == (TModalResult) 0);
+						Result = (Int32) ModalResult;
+					}
+					finally
+					{
+						Hide();
+					}
+				}
+				finally
+				{
+					Forms.EnableTaskWindows(WindowList);
+					if (ActiveWindow != 0u)
+					{
+						Windows.SetActiveWindow(ActiveWindow);
+					}
+				}
+			}
+			finally
+			{
+				FFormState = FFormState & ~TFormState.fsModal;
+				Forms.Application.ModalFinished();
+			}
+			return Result;
+		}
+
 		public virtual Boolean WantChildKey(TControl Child, ref TMessage Message)
 		{
 			Boolean Result = false;
