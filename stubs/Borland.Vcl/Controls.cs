@@ -702,9 +702,11 @@ namespace Borland.Vcl
 			return Result;
 		}
 
-		/// <summary>OnKeyDown (OnKeyUp) with the key; true when the handler swallowed it (set it to 0).</summary>
+		/// <summary>OnKeyDown (OnKeyUp) with the key, the parent form's first with KeyPreview; true when a handler swallowed it (set it to 0).</summary>
 		protected internal bool DoKey(TWMKey Message, bool Down)
 		{
+			TCustomForm Form = Forms.GetParentForm(this, true);
+			if (Form != null && Form != this && Form.KeyPreview && Form.DoKey(Message, Down)) return true;
 			ushort Key = Message.CharCode;
 			if (Down) KeyDown(ref Key, KeyDataToShiftState(Message.KeyData)); else KeyUp(ref Key, KeyDataToShiftState(Message.KeyData));
 			Message.CharCode = Key;
@@ -713,6 +715,8 @@ namespace Borland.Vcl
 
 		protected internal bool DoKeyPress(TWMKey Message)
 		{
+			TCustomForm Form = Forms.GetParentForm(this, true);
+			if (Form != null && Form != this && Form.KeyPreview && Form.DoKeyPress(Message)) return true;
 			char Key = (char)Message.CharCode;
 			KeyPress(ref Key);
 			Message.CharCode = Key;

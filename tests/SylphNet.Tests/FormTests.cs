@@ -97,5 +97,18 @@ namespace SylphNet.Tests
 			Main.Free();
 			Dlg.Free();
 		}
+
+		[Fact]
+		public void WithKeyPreviewTheFormHearsAChildsKeysFirst()
+		{
+			TLogForm F = NewForm();
+			TWinControl Child = new TWinControl(F) { Parent = F };
+			Child.set_OnKeyDown((object S, ref ushort Key, TShiftState Shift) => F.Log.Add("Child " + Key));
+			F.KeyPreview = true;
+			Child.Perform(0x100, 'A', 0);
+			Child.Perform(0x100, 'Z', 0);
+			Assert.Equal(new[] { "Form 65", "Child 65", "Form 90" }, F.Log);
+			F.Free();
+		}
 	}
 }
