@@ -71,10 +71,12 @@ namespace Borland.Vcl.Units
 		internal sealed class TWnd
 		{
 			public uint Handle, Parent, Style, ExStyle, Menu, PaintDC;
+			public int SizeType;
 			public string ClassName, Text = "";
 			public IntPtr Proc;
 			public WinForms.Control Control;
 			public TRect Bounds;
+			public Rectangle NormalBounds;
 			public bool Visible, Enabled = true, Destroying;
 			public readonly Dictionary<int, int> Longs = new Dictionary<int, int>();
 		}
@@ -171,6 +173,21 @@ namespace Borland.Vcl.Units
 			Send(H, 6, Active ? 1 : 0, 0);
 		}
 
+		/// <summary>WM_SIZE with the window's state (SIZE_RESTORED 0, SIZE_MINIMIZED 1, SIZE_MAXIMIZED 2) and client size.</summary>
+		private static void Sized(TWnd W) { Send(W.Handle, 5, W.SizeType, MakeLong(W.Control.ClientSize.Width, W.Control.ClientSize.Height)); }
+
+		/// <summary>Maximizes (2), minimizes (1) or restores (0) a top-level window here, as no window manager may run: maximized
+		/// it covers its screen's work area, restored it gets back the bounds it had; WM_SIZE tells the new state.</summary>
+		private static void SetSizeType(TWnd W, int SizeType)
+		{
+			if (SizeType == W.SizeType) return;
+			Rectangle Was = W.Control.Bounds;
+			if (W.SizeType == 0) W.NormalBounds = Was;
+			W.SizeType = SizeType;
+			W.Control.Bounds = SizeType == 2 ? WinForms.Screen.FromControl(W.Control).WorkingArea : SizeType == 0 ? W.NormalBounds : Was;
+			if (W.Control.Bounds == Was) Sized(W);
+		}
+
 		/// <summary>Turns the control's events into messages for the window: input is posted, the rest sent.</summary>
 		private static void Attach(TWnd W)
 		{
@@ -183,12 +200,7 @@ namespace Borland.Vcl.Units
 			C.MouseUp += (S, E) => PostMouse(H, E, 0x202);
 			C.MouseMove += (S, E) => PostMessage(H, 0x200, MouseKeys(), MakeLong(E.X, E.Y));
 			C.MouseWheel += (S, E) => { Point P = C.PointToScreen(E.Location); PostMessage(H, 0x20A, MakeLong(MouseKeys(), E.Delta), MakeLong(P.X, P.Y)); };
-			C.Resize += (S, E) =>
-			{
-				WinForms.Form F = C as WinForms.Form;
-				int Type = F == null ? 0 : F.WindowState == WinForms.FormWindowState.Minimized ? 1 : F.WindowState == WinForms.FormWindowState.Maximized ? 2 : 0;
-				Send(H, 5, Type, MakeLong(C.ClientSize.Width, C.ClientSize.Height));
-			};
+			C.Resize += (S, E) => Sized(W);
 			C.Move += (S, E) => Send(H, 3, 0, MakeLong(C.Left, C.Top));
 			C.GotFocus += (S, E) => { FFocus = H; Activate(C.FindForm() != null ? (uint)(long)C.FindForm().Handle : H, true); Send(H, 7, 0, 0); };
 			C.LostFocus += (S, E) => { if (FFocus == H) FFocus = 0; Send(H, 8, 0, 0); };
@@ -387,7 +399,7 @@ namespace Borland.Vcl.Units
 			if (Show != Was) Send(hWnd, 0x18, Show ? 1 : 0, 0);
 			W.Visible = Show;
 			WinForms.Form F = W.Control as WinForms.Form;
-			if (F != null && Show) F.WindowState = nCmdShow == 3 ? WinForms.FormWindowState.Maximized : nCmdShow == 2 || nCmdShow == 6 || nCmdShow == 7 ? WinForms.FormWindowState.Minimized : nCmdShow == 1 || nCmdShow == 9 ? WinForms.FormWindowState.Normal : F.WindowState;
+			if (F != null && Show) SetSizeType(W, nCmdShow == 3 ? 2 : nCmdShow == 2 || nCmdShow == 6 || nCmdShow == 7 ? 1 : nCmdShow == 1 || nCmdShow == 9 ? 0 : W.SizeType);
 			if (W.Control != null) W.Control.Visible = Show;
 			if (F != null && Show && nCmdShow != 4 && nCmdShow != 7 && nCmdShow != 8) F.Activate();
 			return Was;
@@ -465,8 +477,8 @@ namespace Borland.Vcl.Units
 
 		public static LongBool IsWindowVisible(uint hWnd) { TWnd W = Find(hWnd); return W != null && (W.Control != null ? W.Control.Visible : W.Visible); }
 		public static LongBool IsWindowEnabled(uint hWnd) { TWnd W = Find(hWnd); return W != null && (W.Control != null ? W.Control.Enabled : W.Enabled); }
-		public static LongBool IsIconic(uint hWnd) { WinForms.Form F = Find(hWnd)?.Control as WinForms.Form; return F != null && F.WindowState == WinForms.FormWindowState.Minimized; }
-		public static LongBool IsZoomed(uint hWnd) { WinForms.Form F = Find(hWnd)?.Control as WinForms.Form; return F != null && F.WindowState == WinForms.FormWindowState.Maximized; }
+		public static LongBool IsIconic(uint hWnd) { TWnd W = Find(hWnd); return W != null && W.SizeType == 1; }
+		public static LongBool IsZoomed(uint hWnd) { TWnd W = Find(hWnd); return W != null && W.SizeType == 2; }
 		public static uint GetParent(uint hWnd) { TWnd W = Find(hWnd); return W != null ? W.Parent : 0; }
 
 		public static LongBool IsChild(uint hWndParent, uint hWnd)

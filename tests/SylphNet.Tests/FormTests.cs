@@ -110,5 +110,19 @@ namespace SylphNet.Tests
 			Assert.Equal(new[] { "Form 65", "Child 65", "Form 90" }, F.Log);
 			F.Free();
 		}
+
+		[Fact]
+		public void AMaximizedFormFillsTheScreenAndIsRestored()
+		{
+			TLogForm F = NewForm();
+			F.Show();
+			F.SetBounds(10, 10, 300, 200);
+			F.WindowState = TWindowState.wsMaximized;
+			Assert.Equal(TWindowState.wsMaximized, F.WindowState);
+			Assert.Equal(new[] { 0, 0, 1024, 768 }, new[] { F.Left, F.Top, F.Width, F.Height });
+			F.WindowState = TWindowState.wsNormal;
+			Assert.Equal(new[] { 10, 10, 300, 200 }, new[] { F.Left, F.Top, F.Width, F.Height });
+			F.Free();
+		}
 	}
 }
