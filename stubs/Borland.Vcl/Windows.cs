@@ -232,11 +232,8 @@ namespace Borland.Vcl.Units
 			}
 			else
 			{
-				WinForms.Form F = new WinForms.Form { Text = W.Text, StartPosition = WinForms.FormStartPosition.Manual, KeyPreview = false };
-				F.FormBorderStyle = (dwStyle & WS_CAPTION) != WS_CAPTION ? WinForms.FormBorderStyle.None : (dwStyle & WS_THICKFRAME) != 0 ? WinForms.FormBorderStyle.Sizable : WinForms.FormBorderStyle.FixedSingle;
-				F.MinimizeBox = (dwStyle & 0x20000) != 0;
-				F.MaximizeBox = (dwStyle & 0x10000) != 0;
-				W.Control = F;
+				W.Control = new WinForms.Form { Text = W.Text, StartPosition = WinForms.FormStartPosition.Manual, KeyPreview = false };
+				ApplyStyles(W);
 			}
 			if (X != int.MinValue) W.Control.Location = new Point(X, Y);
 			if (nWidth != int.MinValue) W.Control.Size = new Size(nWidth, nHeight);
@@ -251,6 +248,16 @@ namespace Borland.Vcl.Units
 		public static uint CreateWindowEx(uint dwExStyle, string lpClassName, string lpWindowName, uint dwStyle, int X, int Y, int nWidth, int nHeight, uint hWndParent, uint hMenu, int hInstance, ref tagCLIENTCREATESTRUCT lpParam)
 		{
 			return CreateWindowEx(dwExStyle, lpClassName, lpWindowName, dwStyle, X, Y, nWidth, nHeight, hWndParent, hMenu, hInstance, IntPtr.Zero);
+		}
+
+		/// <summary>A top-level window's Form gets the frame (WS_CAPTION, WS_THICKFRAME) and boxes (WS_MINIMIZEBOX, WS_MAXIMIZEBOX) of its styles.</summary>
+		private static void ApplyStyles(TWnd W)
+		{
+			WinForms.Form F = W.Control as WinForms.Form;
+			if (F == null) return;
+			F.FormBorderStyle = (W.Style & WS_CAPTION) != WS_CAPTION ? WinForms.FormBorderStyle.None : (W.Style & WS_THICKFRAME) != 0 ? WinForms.FormBorderStyle.Sizable : WinForms.FormBorderStyle.FixedSingle;
+			F.MinimizeBox = (W.Style & 0x20000) != 0;
+			F.MaximizeBox = (W.Style & 0x10000) != 0;
 		}
 
 		/// <summary>A window kept as state only (the application's task-bar owner window): it has no counterpart on screen here.</summary>
@@ -405,7 +412,8 @@ namespace Borland.Vcl.Units
 			return Was;
 		}
 
-		/// <summary>Moves, sizes, orders, shows or hides a window (SWP_NOSIZE 1, NOMOVE 2, NOZORDER 4, SHOWWINDOW 0x40, HIDEWINDOW 0x80).</summary>
+		/// <summary>Moves, sizes, orders, shows or hides a window (SWP_NOSIZE 1, NOMOVE 2, NOZORDER 4, SHOWWINDOW 0x40, HIDEWINDOW 0x80);
+		/// FRAMECHANGED (0x20) applies its styles again.</summary>
 		public static LongBool SetWindowPos(uint hWnd, uint hWndInsertAfter, int X, int Y, int cx, int cy, uint uFlags)
 		{
 			TWnd W = Find(hWnd);
@@ -417,6 +425,7 @@ namespace Borland.Vcl.Units
 				WinForms.Form F = W.Control as WinForms.Form;
 				if ((uFlags & 4) == 0 && F != null && (hWndInsertAfter == 0xFFFFFFFF || hWndInsertAfter == 0xFFFFFFFE)) F.TopMost = hWndInsertAfter == 0xFFFFFFFF;
 				else if ((uFlags & 4) == 0 && hWndInsertAfter == 0) W.Control.BringToFront();
+				if ((uFlags & 0x20) != 0) ApplyStyles(W);
 			}
 			else
 			{

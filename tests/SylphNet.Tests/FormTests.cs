@@ -124,5 +124,16 @@ namespace SylphNet.Tests
 			Assert.Equal(new[] { 10, 10, 300, 200 }, new[] { F.Left, F.Top, F.Width, F.Height });
 			F.Free();
 		}
+
+		[Fact]
+		public void BorderStyleNoneTakesTheFrameOfAShownFormAway()
+		{
+			TLogForm F = NewForm();
+			F.Show();
+			Assert.NotEqual(F.Width, F.ClientWidth);
+			F.BorderStyle = TFormBorderStyle.bsNone;
+			Assert.Equal(new[] { F.Width, F.Height }, new[] { F.ClientWidth, F.ClientHeight });
+			F.Free();
+		}
 	}
 }
