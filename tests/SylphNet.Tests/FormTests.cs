@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Borland.Vcl;
@@ -57,6 +56,7 @@ namespace SylphNet.Tests
 			App.set_OnIdle((object S, ref bool Done) => { Done = false; if (Idles++ == 0) F.Close(); else App.FTerminate = true; });
 			App.Run();
 			App.set_OnException(null);
+			App.FTerminate = false;
 			Assert.Empty(Errors);
 			Assert.Equal(1, Idles);
 			Assert.False(F.HandleAllocated() || Child.HandleAllocated());
