@@ -446,6 +446,7 @@ namespace Borland.Vcl
 		{
 			if (FHandle != 0) return;
 			CreateWnd();
+			Realign();
 			foreach (TControl C in FControls.ToArray())
 				if (C is TWinControl) ((TWinControl)C).UpdateControlState();
 		}
@@ -610,7 +611,7 @@ namespace Borland.Vcl
 		protected internal override void ChangeScale(int M, int D) { ScaleControls(M, D); base.ChangeScale(M, D); }
 		public void DisableAlign() { FAlignLevel++; }
 		public void EnableAlign() { if (--FAlignLevel == 0) Realign(); }
-		internal void Realign() { if (FAlignLevel == 0) { TRect R = ClientRect; AlignControls(null, ref R); } }
+		internal void Realign() { if (FAlignLevel == 0 && FHandle != 0 && (TComponentHelper.get_ComponentState(this) & TComponentState.csDestroying) == 0) { TRect R = ClientRect; AlignControls(null, ref R); } }
 		protected internal virtual void AdjustClientRect(ref TRect Rect) { }
 		protected internal virtual void DoFlipChildren() { }
 		protected internal virtual void SetChildOrder(Component Child, int Order) { TControl C = Child as TControl; if (C != null && FControls.Remove(C)) FControls.Insert(Math.Min(Order, FControls.Count), C); }
@@ -701,9 +702,11 @@ namespace Borland.Vcl
 			return Result;
 		}
 
-		/// <summary>OnKeyDown (OnKeyUp) with the key; true when the handler swallowed it (set it to 0).</summary>
+		/// <summary>OnKeyDown (OnKeyUp) with the key, the parent form's first with KeyPreview; true when a handler swallowed it (set it to 0).</summary>
 		protected internal bool DoKey(TWMKey Message, bool Down)
 		{
+			TCustomForm Form = Forms.GetParentForm(this, true);
+			if (Form != null && Form != this && Form.KeyPreview && Form.DoKey(Message, Down)) return true;
 			ushort Key = Message.CharCode;
 			if (Down) KeyDown(ref Key, KeyDataToShiftState(Message.KeyData)); else KeyUp(ref Key, KeyDataToShiftState(Message.KeyData));
 			Message.CharCode = Key;
@@ -712,6 +715,8 @@ namespace Borland.Vcl
 
 		protected internal bool DoKeyPress(TWMKey Message)
 		{
+			TCustomForm Form = Forms.GetParentForm(this, true);
+			if (Form != null && Form != this && Form.KeyPreview && Form.DoKeyPress(Message)) return true;
 			char Key = (char)Message.CharCode;
 			KeyPress(ref Key);
 			Message.CharCode = Key;

@@ -1519,6 +1519,18 @@ namespace Borland.Vcl
 			}
 		}
 
+		[Borland.Delphi.MessageMethod(45056)]
+		public virtual void CMActivate(ref TMessage Message)
+		{
+			Activate();
+		}
+
+		[Borland.Delphi.MessageMethod(45057)]
+		public virtual void CMDeactivate(ref TMessage Message)
+		{
+			Deactivate();
+		}
+
 		[Borland.Delphi.MessageMethod(45079)]
 		public virtual void CMAppSysCommand(ref TMessage Message)
 		{
@@ -1648,6 +1660,43 @@ namespace Borland.Vcl
 		public virtual void CMRelease(ref TMessage Message)
 		{
 			Free();
+		}
+
+		[Borland.Delphi.MessageMethod(45081)]
+		public virtual void CMShowingChanged(ref TMessage Message)
+		{
+			if (Showing)
+			{
+				DoShow();
+				if (FPosition >= TPosition.poScreenCenter)
+				{
+					TCustomForm CenterForm = null;
+					TRect Area = Monitor.BoundsRect;
+					switch (FPosition)
+					{
+						case TPosition.poDesktopCenter:
+							Area = Forms.Screen.DesktopRect;
+							break;
+						case TPosition.poMainFormCenter:
+							CenterForm = Forms.Application.MainForm;
+							break;
+						case TPosition.poOwnerFormCenter:
+							CenterForm = TComponentHelper.get_Owner(this) as TCustomForm;
+							break;
+					}
+					if ((CenterForm != null) && !object.Equals(CenterForm, this))
+					{
+						Area = CenterForm.BoundsRect;
+					}
+					SetBounds(Area.Left + (Area.Right - Area.Left - Width) / 2, Area.Top + (Area.Bottom - Area.Top - Height) / 2, Width, Height);
+				}
+				Windows.ShowWindow(Handle, WindowStateConsts.ShowCommands[(Byte) FWindowState]);
+			}
+			else
+			{
+				DoHide();
+				Windows.ShowWindow(Handle, 0);
+			}
 		}
 
 		[Borland.Delphi.MessageMethod(45074)]
@@ -3452,6 +3501,58 @@ namespace Borland.Vcl
 		{
 			Visible = true;
 			BringToFront();
+		}
+
+		public virtual Int32 ShowModal()
+		{
+			Int32 Result;
+			Forms.Application.ModalStarted();
+			try
+			{
+				FFormState = FFormState | TFormState.fsModal;
+				UInt32 ActiveWindow = Windows.GetActiveWindow();
+				Object WindowList = Forms.DisableTaskWindows(0u);
+				try
+				{
+					ModalResult = (TModalResult) 0;
+					Show();
+					try
+					{
+						do
+						{
+							Forms.Application.HandleMessage();
+							if (Forms.Application.Terminated)
+							{
+								ModalResult = (TModalResult) 2;
+							}
+							else if (ModalResult != (TModalResult) 0)
+							{
+								CloseModal();
+							}
+						}
+						while (ModalResult == (TModalResult) 0);
+						Result = (Int32) ModalResult;
+					}
+					finally
+					{
+						Hide();
+					}
+				}
+				finally
+				{
+					Forms.EnableTaskWindows(WindowList);
+					if (ActiveWindow != 0u)
+					{
+						Windows.SetActiveWindow(ActiveWindow);
+					}
+				}
+			}
+			finally
+			{
+				FFormState = FFormState & ~TFormState.fsModal;
+				Forms.Application.ModalFinished();
+			}
+			return Result;
 		}
 
 		public virtual Boolean WantChildKey(TControl Child, ref TMessage Message)
