@@ -373,6 +373,7 @@ namespace Borland.Vcl
 		internal TKeyPressEvent FOnKeyPress;
 		internal TAlignInsertBeforeEvent FOnAlignInsertBefore;
 		internal TAlignPositionEvent FOnAlignPosition;
+		internal TPadding FPadding;
 
 		public TWinControl(Component AOwner) : base(AOwner) { }
 
@@ -611,7 +612,20 @@ namespace Borland.Vcl
 		public void DisableAlign() { FAlignLevel++; }
 		public void EnableAlign() { if (--FAlignLevel == 0) Realign(); }
 		internal void Realign() { if (FAlignLevel == 0) { TRect R = ClientRect; AlignControls(null, ref R); } }
-		protected internal virtual void AdjustClientRect(ref TRect Rect) { }
+
+		/// <summary>The space kept inside the client area around the aligned children (made on first use); a change realigns them.</summary>
+		public TPadding Padding { get { if (FPadding == null) { FPadding = new TPadding(this); FPadding.FOnChange = Sender => Realign(); } return FPadding; } }
+
+		/// <summary>The area the aligned children fill: the client area less the padding.</summary>
+		protected internal virtual void AdjustClientRect(ref TRect Rect)
+		{
+			if (FPadding == null) return;
+			Rect.Left += (int)FPadding.Left;
+			Rect.Top += (int)FPadding.Top;
+			Rect.Right -= (int)FPadding.Right;
+			Rect.Bottom -= (int)FPadding.Bottom;
+		}
+
 		protected internal virtual void DoFlipChildren() { }
 		protected internal virtual void SetChildOrder(Component Child, int Order) { TControl C = Child as TControl; if (C != null && FControls.Remove(C)) FControls.Insert(Math.Min(Order, FControls.Count), C); }
 		public virtual void GetChildren(TGetChildProc Proc, Component Root) { foreach (TControl C in FControls) if (TComponentHelper.get_Owner(C) == Root) Proc(C); }
@@ -825,12 +839,18 @@ namespace Borland.Vcl
 		}
 	}
 
-	/// <summary>The space kept around a control.</summary>
+	/// <summary>The space kept around a control; its class's InitDefaults gives the starting sizes, a change calls OnChange.</summary>
 	public partial class TMargins
 	{
 		private readonly TControl FControl;
-		public TMarginSize Left, Top, Right, Bottom;
-		public TMargins(TControl Control) { FControl = Control; ls.aqb.InitDefaults(this); }
+		private TMarginSize FLeft, FTop, FRight, FBottom;
+		internal TNotifyEvent FOnChange;
+		public TMargins(TControl Control) { FControl = Control; ((ls)TObjectHelper.ClassType(this)).InitDefaults(this); }
+		public TMarginSize Left { get { return FLeft; } set { FLeft = value; Change(); } }
+		public TMarginSize Top { get { return FTop; } set { FTop = value; Change(); } }
+		public TMarginSize Right { get { return FRight; } set { FRight = value; Change(); } }
+		public TMarginSize Bottom { get { return FBottom; } set { FBottom = value; Change(); } }
+		private void Change() { if (FOnChange != null) FOnChange(this); }
 
 		public class ls : TClass
 		{
