@@ -17,7 +17,7 @@ public class TIcon : TGraphic, IDisposable {
   internal uint GetHandle() {
       uint Result;
     HandleNeeded();
-    if (FImage.FIcon != null) Result = (uint)(Int64)FImage.FIcon.Handle; else Result = 0;
+    Result = Borland.Vcl.Units.Windows.IconHandle(FImage.FIcon);
     return Result;
   }
   internal void HandleNeeded() {
@@ -87,7 +87,7 @@ public class TIcon : TGraphic, IDisposable {
     if (Value == 0) {
       NewImage(null, null);
     } else {
-      NewImage(System.Drawing.Icon.FromHandle(new System.IntPtr((int)Value)), null);
+      NewImage(Borland.Vcl.Units.Windows.ObjectOfHandle(Value) as System.Drawing.Icon, null);
     }
     Changed(this);
   }

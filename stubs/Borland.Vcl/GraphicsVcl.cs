@@ -106,6 +106,9 @@ namespace Borland.Vcl
 		/// <summary>A device context for what the canvas draws on.</summary>
 		protected internal virtual void CreateHandle() { if (FGraphics != null) FHandle = Units.Windows.DCOfGraphics(FGraphics); }
 
+		/// <summary>Draws the graphic at its own size with its top left at (X, Y).</summary>
+		public void Draw(int X, int Y, TGraphic Graphic) { Graphic.Draw(this, Units.Types.Rect(X, Y, X + Graphic.Width, Y + Graphic.Height)); FChanges++; }
+
 		public void Lock() { System.Threading.Monitor.Enter(FLock); }
 		public void Unlock() { System.Threading.Monitor.Exit(FLock); }
 		public void Free() { }

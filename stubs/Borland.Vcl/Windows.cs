@@ -119,6 +119,13 @@ namespace Borland.Vcl.Units
 			return FWindows.TryGetValue(hWnd, out W) ? W : null;
 		}
 
+		/// <summary>What a GDI or user handle (bitmap, brush, icon, menu) stands for; null for none.</summary>
+		internal static object ObjectOfHandle(uint Handle)
+		{
+			object O;
+			return FObjects.TryGetValue(Handle, out O) ? O : null;
+		}
+
 		/// <summary>The handle under which a window procedure is kept (the value GWL_WNDPROC holds).</summary>
 		internal static IntPtr ProcPtr(TFNWndProc Proc)
 		{
@@ -846,7 +853,8 @@ namespace Borland.Vcl.Units
 			return S == null ? 0 : IconHandle(new Icon(S));
 		}
 
-		private static uint IconHandle(Icon I)
+		/// <summary>The handle of the icon in the table (kept there on first use); 0 for none.</summary>
+		internal static uint IconHandle(Icon I)
 		{
 			if (I == null) return 0;
 			foreach (KeyValuePair<uint, object> P in FObjects) if (P.Value == I) return P.Key;

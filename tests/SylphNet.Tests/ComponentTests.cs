@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using Borland.Vcl;
 using Xunit;
 using Types = Borland.Vcl.Units.Types;
@@ -21,5 +22,27 @@ namespace SylphNet.Tests
 			Box.Free();
 		}
 
+		[Fact]
+		public void AnIconHandleIsTheHostsOnACanvasAFormAndATrayIcon()
+		{
+			uint H = Windows.LoadIcon(0, 32516);  // IDI_ASTERISK
+			TIcon Icon = new TIcon();
+			Icon.LoadFromResourceID(0, 32516);
+			Assert.Equal(H, Icon.Handle);
+			TBitmap B = new TBitmap { Width = 32, Height = 32 };
+			B.Canvas.Draw(0, 0, Icon);
+			long Sum = 0;
+			for (int Y = 0; Y < 32; Y++)
+				for (int X = 0; X < 96; X++) Sum += Marshal.ReadByte(B[Y], X);
+			Assert.True(Sum > 0);
+			TForm F = new TForm(null);
+			Assert.NotEqual(H, Windows.GetClassLong(F.Handle, -14));  // GCL_HICON: the application's icon
+			F.Icon = Icon;
+			Assert.Equal(H, Windows.GetClassLong(F.Handle, -14));
+			TCustomTrayIcon Tray = new TCustomTrayIcon(null) { Icon = Icon, Visible = true };
+			Assert.Equal(H, Tray.Data.hIcon);
+			Tray.Free();
+			F.Free();
+		}
 	}
 }
