@@ -292,10 +292,19 @@ namespace Borland.Vcl
 		[MessageMethod(0x206)] public virtual void WMRButtonDblClk(ref TWMMouse Message) { DoMouseDown(Message, TMouseButton.mbRight, TShiftState.ssDouble); }
 		[MessageMethod(0x209)] public virtual void WMMButtonDblClk(ref TWMMouse Message) { DoMouseDown(Message, TMouseButton.mbMiddle, TShiftState.ssDouble); }
 		[MessageMethod(0x202)] public virtual void WMLButtonUp(ref TWMMouse Message) { DoMouseUp(Message, TMouseButton.mbLeft); }
-		[MessageMethod(0x205)] public virtual void WMRButtonUp(ref TWMMouse Message) { DoMouseUp(Message, TMouseButton.mbRight); }
+		[MessageMethod(0x205)] public virtual void WMRButtonUp(ref TWMMouse Message) { Default(Message); DoMouseUp(Message, TMouseButton.mbRight); }
 		[MessageMethod(0x208)] public virtual void WMMButtonUp(ref TWMMouse Message) { DoMouseUp(Message, TMouseButton.mbMiddle); }
 		[MessageMethod(0x200)] public virtual void WMMouseMove(ref TWMMouse Message) { MouseMove(KeysToShiftState(Message.Keys), Message.XPos, Message.YPos); }
 		[MessageMethod(0x20A)] public virtual void WMMouseWheel(ref TMessage Message) { MouseWheelHandler(ref Message); }
+
+		/// <summary>The context menu is asked for at a screen point: the PopupMenu pops up there when it pops up by itself.</summary>
+		[MessageMethod(0x7B)]
+		public virtual void WMContextMenu(ref TMessage Message)
+		{
+			if (FPopupMenu == null || !FPopupMenu.AutoPopup) { Default(Message); return; }
+			FPopupMenu.PopupComponent = this;
+			FPopupMenu.Popup((short)Message.LParam, (short)(Message.LParam >> 16));
+		}
 
 		[MessageMethod(45123)]
 		public virtual void CMMouseWheel(ref TMessage Message)

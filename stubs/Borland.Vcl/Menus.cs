@@ -32,6 +32,7 @@ namespace Borland.Vcl
 		public int Count { get { return FItems.Count; } }
 		public TMenuItem this[int Index] { get { return FItems[Index]; } }
 		public void set_OnClick(TNotifyEvent Value) { FOnClick = Value; }
+		public void Add(TMenuItem Item) { Item.FParent = this; FItems.Add(Item); }
 		public virtual void Click() { if (Enabled && FOnClick != null) FOnClick(this); }
 		public void FreeNotification(Component AComponent) { TComponentHelper.FreeNotification(this, AComponent); }
 		public void InitiateAction() { }

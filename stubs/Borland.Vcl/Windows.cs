@@ -881,9 +881,9 @@ namespace Borland.Vcl.Units
 
 		public static LongBool DrawIcon(uint hDC, int X, int Y, uint hIcon) { return DrawIconEx(hDC, X, Y, hIcon, 0, 0, 0, 0, 3); }
 
-		// Menus: kept as lists of command ids, shown by TrackPopupMenu as a WinForms context menu
+		// Menus: kept as lists of command ids, shown by TrackPopupMenu as a WinForms context menu strip
 
-		internal static uint CreatePopupMenu() { uint Result = NewHandle(); FMenus[Result] = new List<uint>(); FObjects[Result] = new WinForms.ContextMenu(); return Result; }
+		internal static uint CreatePopupMenu() { uint Result = NewHandle(); FMenus[Result] = new List<uint>(); FObjects[Result] = new WinForms.ContextMenuStrip(); return Result; }
 		internal static void DestroyMenu(uint hMenu) { FMenus.Remove(hMenu); DeleteObject(hMenu); }
 
 		internal static void AppendMenu(uint hMenu, uint uFlags, uint uIDNewItem, string lpNewItem)
@@ -891,9 +891,9 @@ namespace Borland.Vcl.Units
 			List<uint> Items;
 			if (!FMenus.TryGetValue(hMenu, out Items)) return;
 			Items.Add(uIDNewItem);
-			WinForms.MenuItem Item = new WinForms.MenuItem(lpNewItem) { Enabled = (uFlags & 1) == 0 };
+			WinForms.ToolStripMenuItem Item = new WinForms.ToolStripMenuItem(lpNewItem) { Enabled = (uFlags & 1) == 0 };
 			Item.Click += (S, E) => PostMessage(FTrackWindow, 0x111, (int)uIDNewItem, 0);
-			((WinForms.ContextMenu)FObjects[hMenu]).MenuItems.Add(Item);
+			((WinForms.ContextMenuStrip)FObjects[hMenu]).Items.Add(Item);
 		}
 
 		/// <summary>The window's system menu, made with the standard commands on first use.</summary>
@@ -937,14 +937,13 @@ namespace Borland.Vcl.Units
 		public static LongBool DrawMenuBar(uint hWnd) { return Find(hWnd) != null; }
 		public static uint GetSubMenu(uint hMenu, int nPos) { return 0; }
 
-		/// <summary>Shows the menu at (x, y) over the active form; a chosen item is posted to hWnd as WM_COMMAND.</summary>
+		/// <summary>Shows the menu for hWnd with its top left at the screen point (x, y) and returns; a chosen item is posted to hWnd as WM_COMMAND.</summary>
 		public static LongBool TrackPopupMenu(uint hMenu, uint uFlags, int x, int y, int nReserved, uint hWnd, IntPtr prcRect)
 		{
 			object O;
-			WinForms.Form Owner = WinForms.Form.ActiveForm;
-			if (!FObjects.TryGetValue(hMenu, out O) || Owner == null) return false;
+			if (!FObjects.TryGetValue(hMenu, out O)) return false;
 			FTrackWindow = hWnd;
-			((WinForms.ContextMenu)O).Show(Owner, Owner.PointToClient(new Point(x, y)));
+			((WinForms.ContextMenuStrip)O).Show(new Point(x, y));
 			return true;
 		}
 	}
@@ -1050,6 +1049,10 @@ namespace Borland.Vcl.Units
 				case 0x10: Windows.DestroyWindow(hWnd); return 0;
 				case 0x81: return 1;
 				case 0x104: return wParam == 0x73 ? SendMessage(hWnd, 0x112, 0xF060, 0) : 0;
+				case 0x205:  // the right button's release asks for the context menu (WM_CONTEXTMENU) at the screen point
+					TPoint P = Types.Point((short)lParam, (short)(lParam >> 16));
+					Windows.ClientToScreen(hWnd, ref P);
+					return SendMessage(hWnd, 0x7B, (int)hWnd, WinUtils.PointToLParam(P));
 				case 0x80: return (int)Windows.SetClassLong(hWnd, wParam == 1 ? -14 : -34, lParam);
 				case 0x112:
 					switch (wParam & 0xFFF0)

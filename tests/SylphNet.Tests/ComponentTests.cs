@@ -1,8 +1,10 @@
 using System.Runtime.InteropServices;
 using Borland.Vcl;
 using Xunit;
+using Forms = Borland.Vcl.Units.Forms;
 using Types = Borland.Vcl.Units.Types;
 using Windows = Borland.Vcl.Units.Windows;
+using WinForms = System.Windows.Forms;
 
 namespace SylphNet.Tests
 {
@@ -10,6 +12,40 @@ namespace SylphNet.Tests
 	[Collection("VclDisplay")]
 	public class ComponentTests
 	{
+		/// <summary>The menu shows at the point; a click on its second item runs that item's OnClick (once).</summary>
+		private static void ChooseSecondItem(TPopupMenu Menu, TPoint At, ref int Clicks)
+		{
+			Forms.Application.ProcessMessages();
+			WinForms.ContextMenuStrip Shown = (WinForms.ContextMenuStrip)Windows.ObjectOfHandle(Menu.Handle);
+			Assert.True(Shown.Visible);
+			Assert.Equal(new System.Drawing.Point(At.X, At.Y), Shown.Location);
+			int Was = Clicks;
+			Shown.Items[1].PerformClick();
+			Forms.Application.ProcessMessages();
+			Assert.Equal(Was + 1, Clicks);
+		}
+
+		[Fact]
+		public void APopupMenuPopsUpByItselfAndOnARightClick()
+		{
+			TForm F = new TForm(null);
+			F.SetBounds(40, 30, 300, 200);
+			TPopupMenu Menu = new TPopupMenu(F);
+			Menu.Items.Add(new TMenuItem(Menu) { Caption = "One" });
+			Menu.Items.Add(new TMenuItem(Menu) { Caption = "Two" });
+			int Clicks = 0;
+			Menu.Items[1].set_OnClick(Sender => Clicks++);
+			F.PopupMenu = Menu;
+			F.Show();
+			Menu.Popup(100, 120);
+			ChooseSecondItem(Menu, Types.Point(100, 120), ref Clicks);
+			WinForms.Control Window = WinForms.Control.FromHandle(new System.IntPtr(F.Handle));
+			VclTests.Input(Window, 0x204, 2, (20 << 16) | 10);  // WM_RBUTTONDOWN at (10, 20)
+			VclTests.Input(Window, 0x205, 0, (20 << 16) | 10);
+			ChooseSecondItem(Menu, F.ClientToScreen(Types.Point(10, 20)), ref Clicks);
+			F.Free();
+		}
+
 		[Fact]
 		public void AnAlignedChildFillsTheClientAreaLessThePadding()
 		{

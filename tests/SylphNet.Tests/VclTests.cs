@@ -39,7 +39,7 @@ namespace SylphNet.Tests
 		}
 
 		/// <summary>What the X server would hand the window: a message given to the WinForms control's own WndProc.</summary>
-		private static void Input(WinForms.Control Control, int Msg, int WParam, int LParam)
+		internal static void Input(WinForms.Control Control, int Msg, int WParam, int LParam)
 		{
 			WinForms.Message M = WinForms.Message.Create(Control.Handle, Msg, new IntPtr(WParam), new IntPtr(LParam));
 			typeof(WinForms.Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Control, new object[] { M });
