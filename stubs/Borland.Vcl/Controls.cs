@@ -295,7 +295,7 @@ namespace Borland.Vcl
 		[MessageMethod(0x205)] public virtual void WMRButtonUp(ref TWMMouse Message) { Default(Message); DoMouseUp(Message, TMouseButton.mbRight); }
 		[MessageMethod(0x208)] public virtual void WMMButtonUp(ref TWMMouse Message) { DoMouseUp(Message, TMouseButton.mbMiddle); }
 		[MessageMethod(0x200)] public virtual void WMMouseMove(ref TWMMouse Message) { MouseMove(KeysToShiftState(Message.Keys), Message.XPos, Message.YPos); }
-		[MessageMethod(0x20A)] public virtual void WMMouseWheel(ref TMessage Message) { MouseWheelHandler(ref Message); }
+		[MessageMethod(0x20A)] public virtual void WMMouseWheel(ref TMessage Message) { MouseWheelHandler(ref Message); if (Message.Result == 0) Default(Message); }
 
 		/// <summary>The context menu is asked for at a screen point: the PopupMenu pops up there when it pops up by itself.</summary>
 		[MessageMethod(0x7B)]
@@ -621,6 +621,13 @@ namespace Borland.Vcl
 		public void DisableAlign() { FAlignLevel++; }
 		public void EnableAlign() { if (--FAlignLevel == 0) Realign(); }
 		internal void Realign() { if (FAlignLevel == 0) { TRect R = ClientRect; AlignControls(null, ref R); } }
+
+		/// <summary>Scrolls the client area: the children (and their windows) move by the distance.</summary>
+		public void ScrollBy(int DeltaX, int DeltaY)
+		{
+			foreach (TControl C in FControls.ToArray()) C.SetBounds(C.FLeft + DeltaX, C.FTop + DeltaY, C.FWidth, C.FHeight);
+			Invalidate();
+		}
 
 		/// <summary>The space kept inside the client area around the aligned children (made on first use); a change realigns them.</summary>
 		public TPadding Padding { get { if (FPadding == null) { FPadding = new TPadding(this); FPadding.FOnChange = Sender => Realign(); } return FPadding; } }

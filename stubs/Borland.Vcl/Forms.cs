@@ -170,7 +170,20 @@ namespace Borland.Vcl
 		public int Margin { get { return FMargin; } set { FMargin = value; } }
 		public bool Visible { get { return FVisible; } set { FVisible = value; Update(false, true); } }
 		public int Range { get { return FRange; } set { FRange = Math.Max(value, 0); Update(true, false); } }
-		public int Position { get { return FPosition; } set { FPosition = Math.Max(0, Math.Min(value, FRange - ClientSize)); } }
+
+		/// <summary>Kept inside the range; a change scrolls the control by the difference.</summary>
+		public int Position
+		{
+			get { return FPosition; }
+			set
+			{
+				int Old = FPosition;
+				FPosition = Math.Max(0, Math.Min(value, FRange - ClientSize));
+				if (FPosition == Old) return;
+				if (FKind == TScrollBarKind.sbHorizontal) FControl.ScrollBy(Old - FPosition, 0); else FControl.ScrollBy(0, Old - FPosition);
+				Update(false, false);
+			}
+		}
 
 		public void Assign(MarshalByRefObject Source)
 		{
@@ -187,7 +200,7 @@ namespace Borland.Vcl
 		internal bool IsScrollBarVisible() { return FVisible && NeedsScrollBarVisible(); }
 		internal void ChangeBiDiPosition() { Position = FPosition; }
 
-		/// <summary>With AutoScroll the range is the far edge of the furthest child.</summary>
+		/// <summary>With AutoScroll the range is the far edge of the furthest child, where it lies at position 0.</summary>
 		internal void CalcAutoRange()
 		{
 			if (!FControl.AutoScroll) return;
@@ -195,14 +208,21 @@ namespace Borland.Vcl
 			for (int I = 0; I < FControl.ControlCount; I++)
 			{
 				TControl C = FControl.get_Controls(I);
-				if (C.Visible) NewRange = Math.Max(NewRange, FKind == TScrollBarKind.sbHorizontal ? C.Left + C.Width : C.Top + C.Height);
+				if (C.Visible) NewRange = Math.Max(NewRange, FPosition + (FKind == TScrollBarKind.sbHorizontal ? C.Left + C.Width : C.Top + C.Height));
 			}
 			FRange = NewRange + FMargin;
 			Update(true, false);
 		}
 
-		/// <summary>Keeps the position inside the range after a change.</summary>
-		internal void Update(bool ControlSB, bool AssumeSB) { Position = FPosition; }
+		/// <summary>Keeps the position inside the range after a change; the window's scroll bar gets range, page and position, shown while the range passes the client size.</summary>
+		internal void Update(bool ControlSB, bool AssumeSB)
+		{
+			Position = FPosition;
+			if (!FControl.HandleAllocated()) return;
+			tagSCROLLINFO Info = new tagSCROLLINFO { nMax = FRange - 1, nPage = (uint)ClientSize, nPos = FPosition };
+			if (IsScrollBarVisible()) Windows.SetScrollInfo(FControl.Handle, (int)FKind, ref Info, true);
+			Windows.ShowScrollBar(FControl.Handle, (int)FKind, IsScrollBarVisible());
+		}
 
 		/// <summary>SB_LINEUP/DOWN, SB_PAGEUP/DOWN, SB_THUMBPOSITION/TRACK, SB_TOP/BOTTOM.</summary>
 		internal void ScrollMessage(ref TWMScroll Msg)

@@ -37,6 +37,7 @@ namespace Borland.Vcl
 	public partial struct tagCLIENTCREATESTRUCT { public int hWindowMenu; public uint idFirstChild; }
 	public partial struct tagHELPINFO { public uint cbSize; public int iContextType, iCtrlId, hItemHandle; }
 	public partial struct tagMONITORINFO { public uint cbSize; public TRect rcMonitor, rcWork; public uint dwFlags; }
+	public partial struct tagSCROLLINFO { public int nMin, nMax; public uint nPage; public int nPos; }
 	public partial struct tagLOGFONT { }
 	public partial struct tagTEXTMETRIC { }
 	public struct TSmallPoint { public short X, Y; }
@@ -74,6 +75,7 @@ namespace Borland.Vcl.Units
 			public string ClassName, Text = "";
 			public IntPtr Proc;
 			public WinForms.Control Control;
+			public readonly WinForms.ScrollBar[] Bars = new WinForms.ScrollBar[2];
 			public TRect Bounds;
 			public bool Visible, Enabled = true, Destroying;
 			public readonly Dictionary<int, int> Longs = new Dictionary<int, int>();
@@ -94,6 +96,7 @@ namespace Borland.Vcl.Units
 		public const int VK_SHIFT = 0x10, VK_CONTROL = 0x11, VK_MENU = 0x12;
 		public const int SIZENORMAL = 0, SIZEICONIC = 1, SIZEFULLSCREEN = 2;
 		private const uint WS_CHILD = 0x40000000, WS_VISIBLE = 0x10000000, WS_CAPTION = 0xC00000, WS_THICKFRAME = 0x40000;
+		private const uint WS_HSCROLL = 0x100000, WS_VSCROLL = 0x200000;
 		private static uint FNextHandle = 0x7F000000;
 		private static readonly Dictionary<uint, TWnd> FWindows = new Dictionary<uint, TWnd>();
 		private static readonly List<TFNWndProc> FProcs = new List<TFNWndProc>();
@@ -440,7 +443,59 @@ namespace Borland.Vcl.Units
 			lpRect = default(TRect);
 			if (W == null) return false;
 			lpRect = W.Control != null ? Types.Rect(0, 0, W.Control.ClientSize.Width, W.Control.ClientSize.Height) : Types.Rect(0, 0, W.Bounds.Right - W.Bounds.Left, W.Bounds.Bottom - W.Bounds.Top);
+			if ((W.Style & WS_VSCROLL) != 0) lpRect.Right -= W.Bars[1].Width;
+			if ((W.Style & WS_HSCROLL) != 0) lpRect.Bottom -= W.Bars[0].Height;
 			return true;
+		}
+
+		// Scroll bars: WinForms scroll bars at the window's bottom and right edges
+
+		/// <summary>The window's scroll bar (SB_HORZ 0, SB_VERT 1), made on first use; its use is posted to the window as WM_HSCROLL/WM_VSCROLL.</summary>
+		private static WinForms.ScrollBar ScrollBarOf(TWnd W, int nBar)
+		{
+			if (W.Bars[nBar] != null) return W.Bars[nBar];
+			WinForms.ScrollBar B = nBar == 0 ? (WinForms.ScrollBar)new WinForms.HScrollBar { Dock = WinForms.DockStyle.Bottom } : new WinForms.VScrollBar { Dock = WinForms.DockStyle.Right };
+			uint H = W.Handle;
+			B.Visible = false;
+			B.Scroll += (S, E) => PostMessage(H, 0x114u + (uint)nBar, MakeLong((int)E.Type, E.NewValue), 0);
+			W.Control.Controls.Add(B);
+			return W.Bars[nBar] = B;
+		}
+
+		/// <summary>Gives the window's scroll bar its range (nMin..nMax), page and position.</summary>
+		public static int SetScrollInfo(uint hWnd, int nBar, ref tagSCROLLINFO lpsi, LongBool bRedraw)
+		{
+			TWnd W = Find(hWnd);
+			if (W == null) return 0;
+			WinForms.ScrollBar B = ScrollBarOf(W, nBar);
+			B.Minimum = lpsi.nMin;
+			B.Maximum = lpsi.nMax;
+			B.LargeChange = (int)lpsi.nPage;
+			B.Value = lpsi.nPos;
+			return lpsi.nPos;
+		}
+
+		/// <summary>Shows or hides the window's scroll bar (its style WS_HSCROLL/WS_VSCROLL): a shown one takes its edge of the client area.</summary>
+		public static LongBool ShowScrollBar(uint hWnd, int wBar, LongBool bShow)
+		{
+			TWnd W = Find(hWnd);
+			if (W == null) return false;
+			WinForms.ScrollBar B = ScrollBarOf(W, wBar);
+			W.Style = bShow ? W.Style | (wBar == 0 ? WS_HSCROLL : WS_VSCROLL) : W.Style & ~(wBar == 0 ? WS_HSCROLL : WS_VSCROLL);
+			B.Visible = bShow;
+			B.BringToFront();
+			return true;
+		}
+
+		/// <summary>A wheel turn no one took scrolls the window's shown vertical bar, a line (SB_LINEUP/DOWN) per notch and wheel line; a child window hands it to its parent.</summary>
+		internal static int WheelScroll(uint hWnd, int wParam, int lParam)
+		{
+			TWnd W = Find(hWnd);
+			if (W == null) return 0;
+			if ((W.Style & WS_VSCROLL) == 0) return (W.Style & WS_CHILD) != 0 ? Send(W.Parent, 0x20A, wParam, lParam) : 0;
+			short Delta = (short)(wParam >> 16);
+			for (int I = System.Math.Abs(Delta) / 120 * WinForms.SystemInformation.MouseWheelScrollLines; I > 0; I--) Send(hWnd, 0x115, Delta > 0 ? 0 : 1, 0);
+			return 0;
 		}
 
 		public static LongBool ClientToScreen(uint hWnd, ref TPoint lpPoint)
@@ -1054,6 +1109,7 @@ namespace Borland.Vcl.Units
 					Windows.ClientToScreen(hWnd, ref P);
 					return SendMessage(hWnd, 0x7B, (int)hWnd, WinUtils.PointToLParam(P));
 				case 0x80: return (int)Windows.SetClassLong(hWnd, wParam == 1 ? -14 : -34, lParam);
+				case 0x20A: return Windows.WheelScroll(hWnd, wParam, lParam);
 				case 0x112:
 					switch (wParam & 0xFFF0)
 					{

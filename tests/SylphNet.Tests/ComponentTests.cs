@@ -47,6 +47,39 @@ namespace SylphNet.Tests
 		}
 
 		[Fact]
+		public void AFormScrollsItsChildWithScrollInViewTheBarAndTheWheel()
+		{
+			TForm F = new TForm(null) { AutoScroll = true };
+			F.SetBounds(0, 0, 200, 200);
+			TWinControl Child = new TWinControl(F);
+			Child.SetBounds(20, 300, 50, 40);
+			Child.Parent = F;
+			F.Show();
+			WinForms.Control Window = WinForms.Control.FromHandle(new System.IntPtr(F.Handle)), ChildWindow = WinForms.Control.FromHandle(new System.IntPtr(Child.Handle));
+			WinForms.ScrollBar Bar = null;
+			foreach (WinForms.Control C in Window.Controls) if (C is WinForms.VScrollBar) Bar = (WinForms.ScrollBar)C;
+			System.Action<int> Scrolled = Position =>
+			{
+				Forms.Application.ProcessMessages();
+				Assert.Equal(Position, F.VertScrollBar.Position);
+				Assert.Equal(Position, Bar.Value);
+				Assert.Equal(300 - Position, Child.Top);
+				Assert.Equal(300 - Position, ChildWindow.Top);
+			};
+			F.ScrollInView(Child);  // (showing the form may have done it: its focused child comes into view)
+			Scrolled(340 - F.ClientHeight);
+			VclTests.Input(Bar, 0x201, 1, (20 << 16) | 5);  // a click on the bar above its thumb: a page up
+			VclTests.Input(Bar, 0x202, 0, (20 << 16) | 5);
+			Scrolled(0);
+			VclTests.Input(Window, 0x20A, -120 << 16, (100 << 16) | 100);  // a notch down: three lines of 8
+			Scrolled(24);
+			F.ScrollInView(Child);
+			Scrolled(340 - F.ClientHeight);
+			Child.Free();
+			F.Free();
+		}
+
+		[Fact]
 		public void AnAlignedChildFillsTheClientAreaLessThePadding()
 		{
 			TScrollBox Box = new TScrollBox(null);
