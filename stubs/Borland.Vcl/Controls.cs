@@ -292,10 +292,19 @@ namespace Borland.Vcl
 		[MessageMethod(0x206)] public virtual void WMRButtonDblClk(ref TWMMouse Message) { DoMouseDown(Message, TMouseButton.mbRight, TShiftState.ssDouble); }
 		[MessageMethod(0x209)] public virtual void WMMButtonDblClk(ref TWMMouse Message) { DoMouseDown(Message, TMouseButton.mbMiddle, TShiftState.ssDouble); }
 		[MessageMethod(0x202)] public virtual void WMLButtonUp(ref TWMMouse Message) { DoMouseUp(Message, TMouseButton.mbLeft); }
-		[MessageMethod(0x205)] public virtual void WMRButtonUp(ref TWMMouse Message) { DoMouseUp(Message, TMouseButton.mbRight); }
+		[MessageMethod(0x205)] public virtual void WMRButtonUp(ref TWMMouse Message) { Default(Message); DoMouseUp(Message, TMouseButton.mbRight); }
 		[MessageMethod(0x208)] public virtual void WMMButtonUp(ref TWMMouse Message) { DoMouseUp(Message, TMouseButton.mbMiddle); }
 		[MessageMethod(0x200)] public virtual void WMMouseMove(ref TWMMouse Message) { MouseMove(KeysToShiftState(Message.Keys), Message.XPos, Message.YPos); }
-		[MessageMethod(0x20A)] public virtual void WMMouseWheel(ref TMessage Message) { MouseWheelHandler(ref Message); }
+		[MessageMethod(0x20A)] public virtual void WMMouseWheel(ref TMessage Message) { MouseWheelHandler(ref Message); if (Message.Result == 0) Default(Message); }
+
+		/// <summary>The context menu is asked for at a screen point: the PopupMenu pops up there when it pops up by itself.</summary>
+		[MessageMethod(0x7B)]
+		public virtual void WMContextMenu(ref TMessage Message)
+		{
+			if (FPopupMenu == null || !FPopupMenu.AutoPopup) { Default(Message); return; }
+			FPopupMenu.PopupComponent = this;
+			FPopupMenu.Popup((short)Message.LParam, (short)(Message.LParam >> 16));
+		}
 
 		[MessageMethod(45123)]
 		public virtual void CMMouseWheel(ref TMessage Message)
@@ -373,6 +382,7 @@ namespace Borland.Vcl
 		internal TKeyPressEvent FOnKeyPress;
 		internal TAlignInsertBeforeEvent FOnAlignInsertBefore;
 		internal TAlignPositionEvent FOnAlignPosition;
+		internal TPadding FPadding;
 
 		public TWinControl(Component AOwner) : base(AOwner) { }
 
@@ -612,7 +622,27 @@ namespace Borland.Vcl
 		public void DisableAlign() { FAlignLevel++; }
 		public void EnableAlign() { if (--FAlignLevel == 0) Realign(); }
 		internal void Realign() { if (FAlignLevel == 0 && FHandle != 0 && (TComponentHelper.get_ComponentState(this) & TComponentState.csDestroying) == 0) { TRect R = ClientRect; AlignControls(null, ref R); } }
-		protected internal virtual void AdjustClientRect(ref TRect Rect) { }
+
+		/// <summary>Scrolls the client area: the children (and their windows) move by the distance.</summary>
+		public void ScrollBy(int DeltaX, int DeltaY)
+		{
+			foreach (TControl C in FControls.ToArray()) C.SetBounds(C.FLeft + DeltaX, C.FTop + DeltaY, C.FWidth, C.FHeight);
+			Invalidate();
+		}
+
+		/// <summary>The space kept inside the client area around the aligned children (made on first use); a change realigns them.</summary>
+		public TPadding Padding { get { if (FPadding == null) { FPadding = new TPadding(this); FPadding.FOnChange = Sender => Realign(); } return FPadding; } }
+
+		/// <summary>The area the aligned children fill: the client area less the padding.</summary>
+		protected internal virtual void AdjustClientRect(ref TRect Rect)
+		{
+			if (FPadding == null) return;
+			Rect.Left += (int)FPadding.Left;
+			Rect.Top += (int)FPadding.Top;
+			Rect.Right -= (int)FPadding.Right;
+			Rect.Bottom -= (int)FPadding.Bottom;
+		}
+
 		protected internal virtual void DoFlipChildren() { }
 		protected internal virtual void SetChildOrder(Component Child, int Order) { TControl C = Child as TControl; if (C != null && FControls.Remove(C)) FControls.Insert(Math.Min(Order, FControls.Count), C); }
 		public virtual void GetChildren(TGetChildProc Proc, Component Root) { foreach (TControl C in FControls) if (TComponentHelper.get_Owner(C) == Root) Proc(C); }
@@ -830,12 +860,18 @@ namespace Borland.Vcl
 		}
 	}
 
-	/// <summary>The space kept around a control.</summary>
+	/// <summary>The space kept around a control; its class's InitDefaults gives the starting sizes, a change calls OnChange.</summary>
 	public partial class TMargins
 	{
 		private readonly TControl FControl;
-		public TMarginSize Left, Top, Right, Bottom;
-		public TMargins(TControl Control) { FControl = Control; ls.aqb.InitDefaults(this); }
+		private TMarginSize FLeft, FTop, FRight, FBottom;
+		internal TNotifyEvent FOnChange;
+		public TMargins(TControl Control) { FControl = Control; ((ls)TObjectHelper.ClassType(this)).InitDefaults(this); }
+		public TMarginSize Left { get { return FLeft; } set { FLeft = value; Change(); } }
+		public TMarginSize Top { get { return FTop; } set { FTop = value; Change(); } }
+		public TMarginSize Right { get { return FRight; } set { FRight = value; Change(); } }
+		public TMarginSize Bottom { get { return FBottom; } set { FBottom = value; Change(); } }
+		private void Change() { if (FOnChange != null) FOnChange(this); }
 
 		public class ls : TClass
 		{

@@ -37,6 +37,7 @@ namespace Borland.Vcl
 	public partial struct tagCLIENTCREATESTRUCT { public int hWindowMenu; public uint idFirstChild; }
 	public partial struct tagHELPINFO { public uint cbSize; public int iContextType, iCtrlId, hItemHandle; }
 	public partial struct tagMONITORINFO { public uint cbSize; public TRect rcMonitor, rcWork; public uint dwFlags; }
+	public partial struct tagSCROLLINFO { public int nMin, nMax; public uint nPage; public int nPos; }
 	public partial struct tagLOGFONT { }
 	public partial struct tagTEXTMETRIC { }
 	public struct TSmallPoint { public short X, Y; }
@@ -75,6 +76,7 @@ namespace Borland.Vcl.Units
 			public string ClassName, Text = "";
 			public IntPtr Proc;
 			public WinForms.Control Control;
+			public readonly WinForms.ScrollBar[] Bars = new WinForms.ScrollBar[2];
 			public TRect Bounds;
 			public Rectangle NormalBounds;
 			public bool Visible, Enabled = true, Destroying;
@@ -96,6 +98,7 @@ namespace Borland.Vcl.Units
 		public const int VK_SHIFT = 0x10, VK_CONTROL = 0x11, VK_MENU = 0x12;
 		public const int SIZENORMAL = 0, SIZEICONIC = 1, SIZEFULLSCREEN = 2;
 		private const uint WS_CHILD = 0x40000000, WS_VISIBLE = 0x10000000, WS_CAPTION = 0xC00000, WS_THICKFRAME = 0x40000;
+		private const uint WS_HSCROLL = 0x100000, WS_VSCROLL = 0x200000;
 		private static uint FNextHandle = 0x7F000000;
 		private static readonly Dictionary<uint, TWnd> FWindows = new Dictionary<uint, TWnd>();
 		private static readonly List<TFNWndProc> FProcs = new List<TFNWndProc>();
@@ -119,6 +122,13 @@ namespace Borland.Vcl.Units
 		{
 			TWnd W;
 			return FWindows.TryGetValue(hWnd, out W) ? W : null;
+		}
+
+		/// <summary>What a GDI or user handle (bitmap, brush, icon, menu) stands for; null for none.</summary>
+		internal static object ObjectOfHandle(uint Handle)
+		{
+			object O;
+			return FObjects.TryGetValue(Handle, out O) ? O : null;
 		}
 
 		/// <summary>The handle under which a window procedure is kept (the value GWL_WNDPROC holds).</summary>
@@ -454,7 +464,59 @@ namespace Borland.Vcl.Units
 			lpRect = default(TRect);
 			if (W == null) return false;
 			lpRect = W.Control != null ? Types.Rect(0, 0, W.Control.ClientSize.Width, W.Control.ClientSize.Height) : Types.Rect(0, 0, W.Bounds.Right - W.Bounds.Left, W.Bounds.Bottom - W.Bounds.Top);
+			if ((W.Style & WS_VSCROLL) != 0) lpRect.Right -= W.Bars[1].Width;
+			if ((W.Style & WS_HSCROLL) != 0) lpRect.Bottom -= W.Bars[0].Height;
 			return true;
+		}
+
+		// Scroll bars: WinForms scroll bars at the window's bottom and right edges
+
+		/// <summary>The window's scroll bar (SB_HORZ 0, SB_VERT 1), made on first use; its use is posted to the window as WM_HSCROLL/WM_VSCROLL.</summary>
+		private static WinForms.ScrollBar ScrollBarOf(TWnd W, int nBar)
+		{
+			if (W.Bars[nBar] != null) return W.Bars[nBar];
+			WinForms.ScrollBar B = nBar == 0 ? (WinForms.ScrollBar)new WinForms.HScrollBar { Dock = WinForms.DockStyle.Bottom } : new WinForms.VScrollBar { Dock = WinForms.DockStyle.Right };
+			uint H = W.Handle;
+			B.Visible = false;
+			B.Scroll += (S, E) => PostMessage(H, 0x114u + (uint)nBar, MakeLong((int)E.Type, E.NewValue), 0);
+			W.Control.Controls.Add(B);
+			return W.Bars[nBar] = B;
+		}
+
+		/// <summary>Gives the window's scroll bar its range (nMin..nMax), page and position.</summary>
+		public static int SetScrollInfo(uint hWnd, int nBar, ref tagSCROLLINFO lpsi, LongBool bRedraw)
+		{
+			TWnd W = Find(hWnd);
+			if (W == null) return 0;
+			WinForms.ScrollBar B = ScrollBarOf(W, nBar);
+			B.Minimum = lpsi.nMin;
+			B.Maximum = lpsi.nMax;
+			B.LargeChange = (int)lpsi.nPage;
+			B.Value = lpsi.nPos;
+			return lpsi.nPos;
+		}
+
+		/// <summary>Shows or hides the window's scroll bar (its style WS_HSCROLL/WS_VSCROLL): a shown one takes its edge of the client area.</summary>
+		public static LongBool ShowScrollBar(uint hWnd, int wBar, LongBool bShow)
+		{
+			TWnd W = Find(hWnd);
+			if (W == null) return false;
+			WinForms.ScrollBar B = ScrollBarOf(W, wBar);
+			W.Style = bShow ? W.Style | (wBar == 0 ? WS_HSCROLL : WS_VSCROLL) : W.Style & ~(wBar == 0 ? WS_HSCROLL : WS_VSCROLL);
+			B.Visible = bShow;
+			B.BringToFront();
+			return true;
+		}
+
+		/// <summary>A wheel turn no one took scrolls the window's shown vertical bar, a line (SB_LINEUP/DOWN) per notch and wheel line; a child window hands it to its parent.</summary>
+		internal static int WheelScroll(uint hWnd, int wParam, int lParam)
+		{
+			TWnd W = Find(hWnd);
+			if (W == null) return 0;
+			if ((W.Style & WS_VSCROLL) == 0) return (W.Style & WS_CHILD) != 0 ? Send(W.Parent, 0x20A, wParam, lParam) : 0;
+			short Delta = (short)(wParam >> 16);
+			for (int I = System.Math.Abs(Delta) / 120 * WinForms.SystemInformation.MouseWheelScrollLines; I > 0; I--) Send(hWnd, 0x115, Delta > 0 ? 0 : 1, 0);
+			return 0;
 		}
 
 		public static LongBool ClientToScreen(uint hWnd, ref TPoint lpPoint)
@@ -867,7 +929,8 @@ namespace Borland.Vcl.Units
 			return S == null ? 0 : IconHandle(new Icon(S));
 		}
 
-		private static uint IconHandle(Icon I)
+		/// <summary>The handle of the icon in the table (kept there on first use); 0 for none.</summary>
+		internal static uint IconHandle(Icon I)
 		{
 			if (I == null) return 0;
 			foreach (KeyValuePair<uint, object> P in FObjects) if (P.Value == I) return P.Key;
@@ -894,9 +957,9 @@ namespace Borland.Vcl.Units
 
 		public static LongBool DrawIcon(uint hDC, int X, int Y, uint hIcon) { return DrawIconEx(hDC, X, Y, hIcon, 0, 0, 0, 0, 3); }
 
-		// Menus: kept as lists of command ids, shown by TrackPopupMenu as a WinForms context menu
+		// Menus: kept as lists of command ids, shown by TrackPopupMenu as a WinForms context menu strip
 
-		internal static uint CreatePopupMenu() { uint Result = NewHandle(); FMenus[Result] = new List<uint>(); FObjects[Result] = new WinForms.ContextMenu(); return Result; }
+		internal static uint CreatePopupMenu() { uint Result = NewHandle(); FMenus[Result] = new List<uint>(); FObjects[Result] = new WinForms.ContextMenuStrip(); return Result; }
 		internal static void DestroyMenu(uint hMenu) { FMenus.Remove(hMenu); DeleteObject(hMenu); }
 
 		internal static void AppendMenu(uint hMenu, uint uFlags, uint uIDNewItem, string lpNewItem)
@@ -904,9 +967,9 @@ namespace Borland.Vcl.Units
 			List<uint> Items;
 			if (!FMenus.TryGetValue(hMenu, out Items)) return;
 			Items.Add(uIDNewItem);
-			WinForms.MenuItem Item = new WinForms.MenuItem(lpNewItem) { Enabled = (uFlags & 1) == 0 };
+			WinForms.ToolStripMenuItem Item = new WinForms.ToolStripMenuItem(lpNewItem) { Enabled = (uFlags & 1) == 0 };
 			Item.Click += (S, E) => PostMessage(FTrackWindow, 0x111, (int)uIDNewItem, 0);
-			((WinForms.ContextMenu)FObjects[hMenu]).MenuItems.Add(Item);
+			((WinForms.ContextMenuStrip)FObjects[hMenu]).Items.Add(Item);
 		}
 
 		/// <summary>The window's system menu, made with the standard commands on first use.</summary>
@@ -950,14 +1013,13 @@ namespace Borland.Vcl.Units
 		public static LongBool DrawMenuBar(uint hWnd) { return Find(hWnd) != null; }
 		public static uint GetSubMenu(uint hMenu, int nPos) { return 0; }
 
-		/// <summary>Shows the menu at (x, y) over the active form; a chosen item is posted to hWnd as WM_COMMAND.</summary>
+		/// <summary>Shows the menu for hWnd with its top left at the screen point (x, y) and returns; a chosen item is posted to hWnd as WM_COMMAND.</summary>
 		public static LongBool TrackPopupMenu(uint hMenu, uint uFlags, int x, int y, int nReserved, uint hWnd, IntPtr prcRect)
 		{
 			object O;
-			WinForms.Form Owner = WinForms.Form.ActiveForm;
-			if (!FObjects.TryGetValue(hMenu, out O) || Owner == null) return false;
+			if (!FObjects.TryGetValue(hMenu, out O)) return false;
 			FTrackWindow = hWnd;
-			((WinForms.ContextMenu)O).Show(Owner, Owner.PointToClient(new Point(x, y)));
+			((WinForms.ContextMenuStrip)O).Show(new Point(x, y));
 			return true;
 		}
 	}
@@ -1063,7 +1125,12 @@ namespace Borland.Vcl.Units
 				case 0x10: Windows.DestroyWindow(hWnd); return 0;
 				case 0x81: return 1;
 				case 0x104: return wParam == 0x73 ? SendMessage(hWnd, 0x112, 0xF060, 0) : 0;
+				case 0x205:  // the right button's release asks for the context menu (WM_CONTEXTMENU) at the screen point
+					TPoint P = Types.Point((short)lParam, (short)(lParam >> 16));
+					Windows.ClientToScreen(hWnd, ref P);
+					return SendMessage(hWnd, 0x7B, (int)hWnd, WinUtils.PointToLParam(P));
 				case 0x80: return (int)Windows.SetClassLong(hWnd, wParam == 1 ? -14 : -34, lParam);
+				case 0x20A: return Windows.WheelScroll(hWnd, wParam, lParam);
 				case 0x112:
 					switch (wParam & 0xFFF0)
 					{
