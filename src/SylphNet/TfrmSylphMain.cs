@@ -44,7 +44,7 @@ namespace SylphNet
 			set_OnMouseDown(FormMouseDown);
 			set_OnMouseUp(FormMouseUp);
 			set_OnMouseMove(FormMouseMove);
-			OnMouseWheel = FormMouseWheel;
+			set_OnMouseWheel(FormMouseWheel);
 			set_OnClose(FormClose);
 			Borland.Vcl.Units.Forms.Application.set_OnIdle(ApplicationIdle);
 		}

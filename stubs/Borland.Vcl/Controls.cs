@@ -41,7 +41,6 @@ namespace Borland.Vcl
 		internal TMouseEvent FOnMouseDown, FOnMouseUp;
 		internal TMouseMoveEvent FOnMouseMove;
 		internal TMouseWheelEvent FOnMouseWheel;
-		internal TMouseWheelUpDownEvent FOnMouseWheelUp, FOnMouseWheelDown;
 		public TControlState ControlState;
 		public TControlStyle ControlStyle = TControlStyle.csCaptureMouse | TControlStyle.csClickEvents | TControlStyle.csSetCaption | TControlStyle.csDoubleClicks;
 		public TScalingFlags ScalingFlags;
@@ -158,7 +157,7 @@ namespace Borland.Vcl
 
 		public TWinControl Parent { get { return FParent; } set { SetParent(value); } }
 		public bool Visible { get { return FVisible; } set { SetVisible(value); } }
-		public bool Enabled { get { return FEnabled; } set { if (FEnabled != value) { FEnabled = value; Perform(Messages.CM_ENABLEDCHANGED, 0, 0); } } }
+		public bool Enabled { get { return FEnabled; } }
 		public string Caption
 		{
 			get { return FText; }
@@ -170,7 +169,7 @@ namespace Borland.Vcl
 				Perform(Messages.CM_TEXTCHANGED, 0, 0);
 			}
 		}
-		public string Hint { get { return FHint; } set { FHint = value ?? ""; } }
+		public string Hint { get { return FHint; } }
 		public TColor Color { get { return FColor; } set { if (FColor != value) { FColor = value; FParentColor = false; Perform((uint)Messages.CM_COLORCHANGED, 0, 0); } } }
 		public bool stored_Color() { return !FParentColor; }
 		public TFont Font { get { return FFont; } set { FFont.Assign(value); FParentFont = false; Perform((uint)Messages.CM_FONTCHANGED, 0, 0); } }
@@ -182,19 +181,19 @@ namespace Borland.Vcl
 		public bool Ctl3D { get { return FCtl3D; } set { if (FCtl3D != value) { FCtl3D = value; Perform(0xB010, 0, 0); } } }
 		public bool stored_Ctl3D() { return true; }
 		public bool stored_Visible() { return true; }
-		public bool ShowHint { get { return FShowHint; } set { FShowHint = value; } }
-		public bool AutoSize { get { return FAutoSize; } set { FAutoSize = value; } }
+		public bool ShowHint { get { return FShowHint; } }
+		public bool AutoSize { get { return FAutoSize; } }
 		public TAlign Align { get { return FAlign; } set { FAlign = value; RequestAlign(); } }
-		public TDragKind DragKind { get { return FDragKind; } set { FDragKind = value; } }
-		public THelpType HelpType { get { return FHelpType; } set { FHelpType = value; } }
-		public THelpContext HelpContext { get { return FHelpContext; } set { FHelpContext = value; } }
-		public string HelpKeyword { get { return FHelpKeyword; } set { FHelpKeyword = value ?? ""; } }
+		public TDragKind DragKind { get { return FDragKind; } }
+		public THelpType HelpType { get { return FHelpType; } }
+		public THelpContext HelpContext { get { return FHelpContext; } }
+		public string HelpKeyword { get { return FHelpKeyword; } }
 		public TBasicAction Action { get { return FAction; } set { FAction = value; } }
 		public TPopupMenu PopupMenu { get { return FPopupMenu; } set { FPopupMenu = value; } }
 		public TSizeConstraints Constraints { get { return FConstraints; } }
 		public bool Floating { get { return GetFloating(); } }
 		public TWinControl HostDockSite { get { return null; } }
-		public bool IsControl { get; set; }
+		public bool IsControl { get; }
 		public TWinControl.TWinControlClass FloatingDockSiteClass { get { return FFloatingDockSiteClass; } set { FFloatingDockSiteClass = value; } }
 		public TWndMethod get_WindowProc() { return FWindowProc; }
 
@@ -246,13 +245,11 @@ namespace Borland.Vcl
 			else Message.Result = Perform(45123u, Message.WParam, Message.LParam);
 		}
 
-		/// <summary>OnMouseWheel, else OnMouseWheelDown/Up for the sign of the turn.</summary>
+		/// <summary>OnMouseWheel: true when it took the turn.</summary>
 		protected internal virtual bool DoMouseWheel(TShiftState Shift, int WheelDelta, TPoint MousePos)
 		{
 			bool Result = false;
 			if (FOnMouseWheel != null) FOnMouseWheel(this, Shift, WheelDelta, MousePos, ref Result);
-			if (!Result && WheelDelta < 0 && FOnMouseWheelDown != null) FOnMouseWheelDown(this, Shift, MousePos, ref Result);
-			if (!Result && WheelDelta > 0 && FOnMouseWheelUp != null) FOnMouseWheelUp(this, Shift, MousePos, ref Result);
 			return Result;
 		}
 
@@ -350,9 +347,7 @@ namespace Borland.Vcl
 		public TMouseMoveEvent get_OnMouseMove() { return FOnMouseMove; }
 		public void set_OnMouseMove(TMouseMoveEvent Value) { FOnMouseMove = Value; }
 		public event TMouseMoveEvent OnMouseMove { add { FOnMouseMove = value; } remove { if (FOnMouseMove == value) FOnMouseMove = null; } }
-		public TMouseWheelEvent OnMouseWheel { get { return FOnMouseWheel; } set { FOnMouseWheel = value; } }
-		public TMouseWheelUpDownEvent OnMouseWheelUp { get { return FOnMouseWheelUp; } set { FOnMouseWheelUp = value; } }
-		public TMouseWheelUpDownEvent OnMouseWheelDown { get { return FOnMouseWheelDown; } set { FOnMouseWheelDown = value; } }
+		public void set_OnMouseWheel(TMouseWheelEvent Value) { FOnMouseWheel = Value; }
 
 		public class MetaTControl : TClass
 		{
@@ -591,12 +586,12 @@ namespace Borland.Vcl
 		public uint Handle { get { HandleNeeded(); return FHandle; } }
 		public uint WindowHandle { get { return FHandle; } }
 		public bool HandleAllocated() { return FHandle != 0; }
-		public uint ParentWindow { get { return FParentWindow; } set { if (FParentWindow != value && FParent == null) { FParentWindow = value; RecreateWnd(); } } }
+		public uint ParentWindow { get { return FParentWindow; } }
 		public bool Showing { get { return FShowing; } }
 		public TBrush Brush { get { return FBrush; } }
-		public TTabOrder TabOrder { get { return FTabOrder; } set { FTabOrder = value; } }
-		public bool DockSite { get { return FDockSite; } set { FDockSite = value; } }
-		public bool UseDockManager { get { return FUseDockManager; } set { FUseDockManager = value; } }
+		public TTabOrder TabOrder { get { return FTabOrder; } }
+		public bool DockSite { get { return FDockSite; } }
+		public bool UseDockManager { get { return FUseDockManager; } }
 		public int ControlCount { get { return FControls.Count; } }
 		public TControl get_Controls(int Index) { return FControls[Index]; }
 

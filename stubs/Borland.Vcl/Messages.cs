@@ -179,8 +179,6 @@ namespace Borland.Vcl
 	{
 		public TWMSize(TMessage M) : base(M) { }
 		public int SizeType { get { return WParam; } }
-		public int Width { get { return (ushort)LParam; } }
-		public int Height { get { return (ushort)(LParam >> 16); } }
 	}
 
 	public partial class TWMScroll : TMessage
@@ -258,8 +256,8 @@ namespace Borland.Vcl.Units
 {
 	public static partial class Messages
 	{
-		public const int WM_CREATE = 0x1, WM_DESTROY = 0x2, WM_SIZE = 0x5, WM_ACTIVATE = 0x6, WM_SETFOCUS = 0x7, WM_KILLFOCUS = 0x8;
-		public const int WM_SETTEXT = 0xC, WM_PAINT = 0xF, WM_CLOSE = 0x10, WM_QUERYENDSESSION = 0x11, WM_QUIT = 0x12;
+		public const int WM_DESTROY = 0x2, WM_SIZE = 0x5, WM_ACTIVATE = 0x6, WM_SETFOCUS = 0x7, WM_KILLFOCUS = 0x8;
+		public const int WM_PAINT = 0xF, WM_CLOSE = 0x10, WM_QUERYENDSESSION = 0x11, WM_QUIT = 0x12;
 		public const int WM_ERASEBKGND = 0x14, WM_SHOWWINDOW = 0x18, WM_ENDSESSION = 0x16, WM_SETICON = 0x80;
 		public const int WM_KEYDOWN = 0x100, WM_KEYUP = 0x101, WM_CHAR = 0x102, WM_SYSKEYDOWN = 0x104, WM_SYSKEYUP = 0x105, WM_SYSCHAR = 0x106;
 		public const int WM_SYSCOMMAND = 0x112, WM_MOUSEMOVE = 0x200, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202, WM_LBUTTONDBLCLK = 0x203;
