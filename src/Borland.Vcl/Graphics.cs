@@ -28,7 +28,7 @@ public class TIcon : TGraphic, IDisposable {
       Image.FMemoryImage.Position = 0;
       switch (Borland.Vcl.Units.Graphics.GetStoredIconType(Image.FMemoryImage)) {
         case 0:
-          Icon = System.Drawing.Icon.FromHandle(new System.IntPtr((int)(uint)Borland.Vcl.Units.Graphics.StockIcon));
+          Icon = Borland.Vcl.Units.Windows.ObjectOfHandle(Borland.Vcl.Units.Graphics.StockIcon) as System.Drawing.Icon;
           break;
         case 1:
           Icon = new System.Drawing.Icon((TStream)Image.FMemoryImage);
@@ -241,7 +241,7 @@ public class TIcon : TGraphic, IDisposable {
     if (Image.FRefCount > 1) {
       NewImage(Image.FIcon.Clone() as System.Drawing.Icon, null);
     }
-    Result = Borland.Vcl.Units.Windows.CopyIcon((uint)(Int64)Image.FIcon.Handle);
+    Result = Borland.Vcl.Units.Windows.CopyIcon(Borland.Vcl.Units.Windows.IconHandle(Image.FIcon));
     TObjectHelper.Free(Image.FIcon);
     Image.FIcon = null;
     Changed(this);
