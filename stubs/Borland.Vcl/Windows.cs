@@ -496,13 +496,14 @@ namespace Borland.Vcl.Units
 			return lpsi.nPos;
 		}
 
-		/// <summary>Shows or hides the window's scroll bar (its style WS_HSCROLL/WS_VSCROLL): a shown one takes its edge of the client area.</summary>
+		/// <summary>Shows or hides the window's scroll bar (its style WS_HSCROLL/WS_VSCROLL): a shown one takes its edge of the client area; one never shown is not made.</summary>
 		public static LongBool ShowScrollBar(uint hWnd, int wBar, LongBool bShow)
 		{
 			TWnd W = Find(hWnd);
 			if (W == null) return false;
-			WinForms.ScrollBar B = ScrollBarOf(W, wBar);
 			W.Style = bShow ? W.Style | (wBar == 0 ? WS_HSCROLL : WS_VSCROLL) : W.Style & ~(wBar == 0 ? WS_HSCROLL : WS_VSCROLL);
+			if (!bShow && W.Bars[wBar] == null) return true;
+			WinForms.ScrollBar B = ScrollBarOf(W, wBar);
 			B.Visible = bShow;
 			B.BringToFront();
 			return true;
