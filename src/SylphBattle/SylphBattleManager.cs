@@ -191,7 +191,8 @@ namespace SylphBattle
         /// The AI's action: a type drawn by the AI's weights among those it can do (a spell type only when
         /// the side can pay for one of its spells, then one of those at random), and the target with the
         /// most weight: the most hurt opponent for an attack, a random ally (the less shielded the likelier)
-        /// for a shield, itself for Focus and Defend. SP is what the side has left to spend this turn.
+        /// for a shield, itself for Focus and Defend. SP is what the side has left to spend this turn. Without
+        /// AI data (a character made without LoadAI) every action weighs 1, as with an AI that has no file.
         /// </summary>
         protected internal void FChooseAction(TActionProcess A, TSylphAI AI, ref int SP)
         {
@@ -201,7 +202,7 @@ namespace SylphBattle
             double Total = 0;
             for (int T = 0; T <= 5; T++)
             {
-                W[T] = System.Math.Max(0, AI.Weight(SylphBattle.Units.SylphBattle.ACTIONS[T]));
+                W[T] = AI == null ? 1 : System.Math.Max(0, AI.Weight(SylphBattle.Units.SylphBattle.ACTIONS[T]));
                 if (T <= 2)
                 {
                     TList Affordable = new TList();

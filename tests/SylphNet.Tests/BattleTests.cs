@@ -176,6 +176,34 @@ namespace SylphNet.Tests
 		}
 
 		[Fact]
+		public void PracticeBattleOfTestPlaysToItsEndAndTheScriptGoesOn()
+		{
+			if (FFont == null) FFont = new TFont("Verdana", 24, 30, 30, false, 32);
+			TInterpreter I = new TInterpreter(FFont);
+			Sys.SSys.Tick();
+			TSylphBattle B = new TSylphBattle(I, I.FAudio, I.FWhiteFont);
+			B.Test();
+			I.FBattle = B;
+			I.Pause();
+			foreach (TBattleCharacter C in B.FSides[0].FChars) C.CurrentHP = 10;
+			// the players attack round after round (Attack is the sixth entry), which Test's stats let defence
+			// absorb, until the foes, choosing without AI data, bring them down
+			for (int F = 0; F < 100000 && B.Result == 0; F++)
+			{
+				object P = Top(B);
+				if (P is TBattleMenu)
+					for (int K = 0; K < 5; K++) B.Input(TInputEvent.ieKeyUp, 40);
+				if (P is TBattleMenu || P is TTargetSelector)
+					B.Input(TInputEvent.ieKeypress, 13);
+				Frame(B);
+			}
+			I.Render();
+			Assert.Null(I.FBattle);
+			Assert.Equal("2", I.Variables.get_Values("Result"));
+			Assert.True(I.FScriptActive);
+		}
+
+		[Fact]
 		public void AnimationLoopsFromItsLoopStartFrame()
 		{
 			TBattleAnimation A = new TBattleAnimation("battle\\em.xml", 2000);
