@@ -23,11 +23,17 @@ namespace SylphNet.Tests
 	{
 		private static TFont FFont;
 
+		/// <summary>An interpreter to start battles in, all on one font.</summary>
+		private static TInterpreter Interpreter()
+		{
+			if (FFont == null) FFont = new TFont("Verdana", 24, 30, 30, false, 32);
+			return new TInterpreter(FFont);
+		}
+
 		/// <summary>A battle as the BATTLE line starts one: combatants from the script's variables, through FDoBattle.</summary>
 		private static TSylphBattle Battle(int EnemyHP, int EnemyLevel, string Template = "")
 		{
-			if (FFont == null) FFont = new TFont("Verdana", 24, 30, 30, false, 32);
-			TInterpreter I = new TInterpreter(FFont);
+			TInterpreter I = Interpreter();
 			foreach (string Name in new[] { "Hikari", "Sachiko", "Miyako", "Chikako" })
 			{
 				bool Enemy = Name == "Miyako" || Name == "Chikako";
@@ -178,8 +184,7 @@ namespace SylphNet.Tests
 		[Fact]
 		public void PracticeBattleOfTestPlaysToItsEndAndTheScriptGoesOn()
 		{
-			if (FFont == null) FFont = new TFont("Verdana", 24, 30, 30, false, 32);
-			TInterpreter I = new TInterpreter(FFont);
+			TInterpreter I = Interpreter();
 			Sys.SSys.Tick();
 			TSylphBattle B = new TSylphBattle(I, I.FAudio, I.FWhiteFont);
 			B.Test();
