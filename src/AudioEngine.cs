@@ -21,7 +21,7 @@ namespace SylphAudio
 
         protected internal void FAssert(FMOD.RESULT R, string Msg)
         {
-            if (R == (FMOD.RESULT) 22)
+            if (R != FMOD.RESULT.OK)
             {
                 throw ESylphAudio.CreateFmt(ESylphAudio.se.awi, "FMOD call %s failed; error %d", new object [] { Msg, (int) R });
             }
@@ -82,10 +82,14 @@ namespace SylphAudio
                 if (Instant)
                 {
                     FMChannel.stop();
+                    FMusic.release();
                 }
                 else
                 {
                     FChildren.Add(new TSylphFader(this, FMChannel, true, 1000));
+                    // released with the sounds once the fade has stopped it
+                    FSounds.Add(FMusic);
+                    FChannels.Add(FMChannel);
                 }
             }
             FMChannel = null;

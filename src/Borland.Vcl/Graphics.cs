@@ -240,6 +240,7 @@ public class TIcon : TGraphic, IDisposable {
     Image = FImage;
     if (Image.FRefCount > 1) {
       NewImage(Image.FIcon.Clone() as System.Drawing.Icon, null);
+      Image = FImage;
     }
     Result = Borland.Vcl.Units.Windows.CopyIcon(Borland.Vcl.Units.Windows.IconHandle(Image.FIcon));
     TObjectHelper.Free(Image.FIcon);

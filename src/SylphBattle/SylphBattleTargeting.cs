@@ -123,6 +123,7 @@ namespace SylphBattle
                     if (Parameter == 37 || Parameter == 39)
                     {
                         FSide = 1 - FSide;
+                        FTarget = Math.Min(FTarget, FBattle.FSides[FSide].FChars.Length - 1);
                     }
                 }
                 if (Event == TInputEvent.ieKeyUp && Parameter == 40)

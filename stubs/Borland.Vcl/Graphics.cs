@@ -201,6 +201,12 @@ namespace Borland.Vcl.Units
 {
 	public static partial class Graphics
 	{
+		/// <summary>A system colour (clBtnFace…) as its RGB value; other colours as they are.</summary>
+		public static int ColorToRGB(TColor Color)
+		{
+			return (int)Color < 0 ? (int)Windows.GetSysColor((int)Color & 0xFF) : (int)Color;
+		}
+
 		public static System.Drawing.Color ToNetColor(TColor Color)
 		{
 			int C = (int)Color;

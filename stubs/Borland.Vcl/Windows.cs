@@ -746,6 +746,23 @@ namespace Borland.Vcl.Units
 
 		public static int GetSystemMetrics(int nIndex) { return MultiMon.GetSystemMetrics(nIndex); }
 
+		/// <summary>The COLOR_ indexes 0..30 as the desktop's own colours.</summary>
+		private static readonly KnownColor[] SysColors = {
+			KnownColor.ScrollBar, KnownColor.Desktop, KnownColor.ActiveCaption, KnownColor.InactiveCaption, KnownColor.Menu,
+			KnownColor.Window, KnownColor.WindowFrame, KnownColor.MenuText, KnownColor.WindowText, KnownColor.ActiveCaptionText,
+			KnownColor.ActiveBorder, KnownColor.InactiveBorder, KnownColor.AppWorkspace, KnownColor.Highlight, KnownColor.HighlightText,
+			KnownColor.Control, KnownColor.ControlDark, KnownColor.GrayText, KnownColor.ControlText, KnownColor.InactiveCaptionText,
+			KnownColor.ControlLightLight, KnownColor.ControlDarkDark, KnownColor.ControlLight, KnownColor.InfoText, KnownColor.Info,
+			KnownColor.Control, KnownColor.HotTrack, KnownColor.GradientActiveCaption, KnownColor.GradientInactiveCaption,
+			KnownColor.MenuHighlight, KnownColor.MenuBar };
+
+		/// <summary>A system colour as 0x00BBGGRR.</summary>
+		public static uint GetSysColor(int nIndex)
+		{
+			Color C = Color.FromKnownColor(SysColors[nIndex]);
+			return (uint)(C.R | C.G << 8 | C.B << 16);
+		}
+
 		/// <summary>A modal box with the text and an OK button, over the owner's window.</summary>
 		public static int MessageBox(uint hWnd, string lpText, string lpCaption, uint uType)
 		{

@@ -68,6 +68,7 @@ namespace SylphNet.Tests
 			TSylphAudio Audio = new TSylphAudio(new TestOwner());
 			Assert.Throws<ESylphAudio>(() => Audio.PlaySound("no-such-sound.wav", Parms("no-such-sound.wav")));
 			Assert.Throws<ESylphAudio>(() => Audio.PlayMusic("no-such-music.mp3", Parms("no-such-music.mp3"), false));
+			Assert.Throws<ESylphAudio>(() => Audio.FAssert(FMOD.RESULT.ERR_INVALID_HANDLE, "SetVolume"));  // any failure, not one code
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace SylphNet.Tests
 		}
 
 		/// <summary>A battle as the BATTLE line starts one: combatants from the script's variables, through FDoBattle.</summary>
-		private static TSylphBattle Battle(int EnemyHP, int EnemyLevel, string Template = "")
+		private static TSylphBattle Battle(int EnemyHP, int EnemyLevel, string Template = "", string Foes = "Miyako,Chikako")
 		{
 			TInterpreter I = Interpreter();
 			foreach (string Name in new[] { "Hikari", "Sachiko", "Miyako", "Chikako" })
@@ -47,7 +47,7 @@ namespace SylphNet.Tests
 				I.FVariablesS.set_Values(Name + "_Attackgraphic", "force-light");
 			}
 			Sys.SSys.Tick();
-			I.FDoBattle("battle-sports-field", "Hikari,Sachiko", "Miyako,Chikako", Template, 0);
+			I.FDoBattle("battle-sports-field", "Hikari,Sachiko", Foes, Template, 0);
 			return (TSylphBattle)I.FBattle;
 		}
 
@@ -165,6 +165,20 @@ namespace SylphNet.Tests
 					Assert.Equal(0, A.FTargetSide);
 				}
 			}
+		}
+
+		[Fact]
+		public void TheCursorStaysOnASideWithFewerCombatants()
+		{
+			TSylphBattle B = Battle(100, 10, "", "Miyako");
+			Frame(B);
+			for (int K = 0; K < 5; K++) B.Input(TInputEvent.ieKeyUp, 40);
+			B.Input(TInputEvent.ieKeypress, 13);  // Attack
+			Frame(B);
+			TTargetSelector T = (TTargetSelector)Top(B);
+			foreach (uint Key in new uint[] { 37, 40, 39 }) B.Input(TInputEvent.ieKeyUp, Key);  // Sachiko, then back to the foes
+			Frame(B);
+			Assert.Equal(new[] { 1, 0 }, new[] { T.FSide, T.FTarget });
 		}
 
 		[Fact]

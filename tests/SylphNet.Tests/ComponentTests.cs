@@ -111,6 +111,10 @@ namespace SylphNet.Tests
 			Assert.Equal(H, Windows.GetClassLong(F.Handle, -14));
 			TCustomTrayIcon Tray = new TCustomTrayIcon(null) { Icon = Icon, Visible = true };
 			Assert.Equal(H, Tray.Data.hIcon);
+			TIcon Shared = new TIcon();
+			Shared.Assign(Icon);
+			Assert.NotEqual(0u, Shared.ReleaseHandle());
+			Assert.Equal(H, Icon.Handle);  // the icon that shared the image keeps it
 			Tray.Free();
 			F.Free();
 		}

@@ -131,8 +131,14 @@ namespace SylphNet.Tests
 			TLogForm F = NewForm();
 			F.Show();
 			Assert.NotEqual(F.Width, F.ClientWidth);
+			F.AutoScroll = false;
+			Assert.True(F.stored_AutoScroll());  // off is not a sizeable form's default
 			F.BorderStyle = TFormBorderStyle.bsNone;
 			Assert.Equal(new[] { F.Width, F.Height }, new[] { F.ClientWidth, F.ClientHeight });
+			Assert.False(F.stored_AutoScroll());
+			F.TransparentColorValue = TColor.clBtnFace;
+			F.TransparentColor = true;
+			Assert.Equal(System.Drawing.SystemColors.Control.ToArgb(), ((System.Windows.Forms.Form)Windows.Find(F.Handle).Control).TransparencyKey.ToArgb());
 			F.Free();
 		}
 	}

@@ -98,6 +98,26 @@ namespace SylphNet.Tests
 			Assert.Contains("Error rendering object", Assert.Throws<SylphScript.ESylphScript>(() => Scene.Render()).Message);
 		}
 
+		private class TSelfRemover : ISylphStackableElement, ISylphInputHandler
+		{
+			public TScene Scene;
+			public int Inputs;
+			public float FGetZ() { return 0.5f; }
+			public void Render() { }
+			public void Input(TInputEvent Event, uint Parameter) { Inputs++; Scene.Remove(this); }
+		}
+
+		[Fact]
+		public void InputReachesEveryHandlerWhileOneLeavesTheScene()
+		{
+			TScene Scene = new TScene();
+			TSelfRemover First = new TSelfRemover { Scene = Scene }, Second = new TSelfRemover { Scene = Scene };
+			Scene.Add(First);
+			Scene.Add(Second);
+			Scene.Input(TInputEvent.ieKeypress, 13);
+			Assert.Equal(new[] { 1, 1 }, new[] { First.Inputs, Second.Inputs });
+		}
+
 		private class TScrollerProbe : TScroller
 		{
 			public TScrollerProbe(TFont Font) : base(null, Font) { }

@@ -33,6 +33,8 @@ namespace SylphNet.Tests
 		public void MinusAfterClosingBracketSubtracts()
 		{
 			Assert.Equal(2, Eval("(x)-1", "x=3"));
+			Assert.Equal(-5, Eval("2*-x+1", "x=3"));  // a leading minus negates a name or a bracket
+			Assert.Equal(-9, Eval("-(1+2)*3"));
 		}
 
 		[Theory]

@@ -455,7 +455,7 @@ namespace Borland.Vcl
 
 		internal Boolean IsAutoScrollStored()
 		{
-			Boolean Result = IsForm() && (AutoScroll == ((BorderStyle == TFormBorderStyle.bsSizeable) || (BorderStyle == TFormBorderStyle.bsSizeToolWin)));
+			Boolean Result = IsForm() && (AutoScroll != ((BorderStyle == TFormBorderStyle.bsSizeable) || (BorderStyle == TFormBorderStyle.bsSizeToolWin)));
 			return Result;
 		}
 
@@ -1492,8 +1492,8 @@ namespace Borland.Vcl
 						if ((WindowPos.cx == Width) && (WindowPos.cy == Height))
 						{
 							TRect WorkArea = Monitor.WorkareaRect;
-							Boolean Snapped = SnapEdge(this, ref WindowPos.x, WorkArea.Left, Monitor.WorkareaRect.Left);
-							Snapped = SnapEdge(this, ref WindowPos.y, WorkArea.Top, Monitor.WorkareaRect.Top) | Snapped;
+							Boolean Snapped = SnapEdge(this, ref WindowPos.x, WorkArea.Left, 0);
+							Snapped = SnapEdge(this, ref WindowPos.y, WorkArea.Top, 0) | Snapped;
 							Snapped = SnapEdge(this, ref WindowPos.x, WorkArea.Right, Width) | Snapped;
 							Snapped = SnapEdge(this, ref WindowPos.y, WorkArea.Bottom, Height) | Snapped;
 							if (Snapped)
@@ -1843,7 +1843,7 @@ namespace Borland.Vcl
 					{
 						Windows.SetWindowLong(Handle, -20, ExStyle | 524288);
 					}
-					Windows.SetLayeredWindowAttributes((Int32) Handle, (UInt32) (Int32) FTransparentColorValue, FAlphaBlendValue, (UInt32) (LayeredAttribConsts.cUseAlpha[FAlphaBlend ? 1 : 0] | LayeredAttribConsts.cUseColorKey[FTransparentColor ? 1 : 0]));
+					Windows.SetLayeredWindowAttributes((Int32) Handle, (UInt32) Borland.Vcl.Units.Graphics.ColorToRGB(FTransparentColorValue), FAlphaBlendValue, (UInt32) (LayeredAttribConsts.cUseAlpha[FAlphaBlend ? 1 : 0] | LayeredAttribConsts.cUseColorKey[FTransparentColor ? 1 : 0]));
 				}
 				else
 				{

@@ -50,7 +50,9 @@ namespace SylphScene
 		}
 		public void Input(TInputEvent Event, uint Parameter)
 		{
-			foreach (var Obj in FElements)
+			TList SList = new TList();
+			SList.Assign(FElements, TListAssignOp.laCopy, null);
+			foreach (var Obj in SList)
 			{
 				if (Obj is ISylphInputHandler)
 				{

@@ -20,7 +20,7 @@ namespace SylphGLUtil
 	
 		public void Transition(ISylphInterpreter Owner, TStrings Parms, Boolean Remove)
 		{
-			if (((System.String.CompareOrdinal(Parms.get_Values("transition"), "none") == 0) || (System.String.CompareOrdinal(Parms.get_Values("transition"), "") == 0)))
+			if (((System.String.CompareOrdinal(Parms.get_Values("transition"), "fadein") != 0) && (System.String.CompareOrdinal(Parms.get_Values("transition"), "fadeout") != 0)))
 			{
 				if (Remove)
 				{
