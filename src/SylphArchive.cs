@@ -35,15 +35,19 @@ namespace SylphArchive.Units
 		/// </summary>
 		public static void DoCrypt(TStream Source, TStream Dest, string Password, bool Encrypt)
 		{
-			Rfc2898DeriveBytes Key = new Rfc2898DeriveBytes(Password, SALT, 1000);
-			Rijndael Cipher = Rijndael.Create();
-			Cipher.Key = Key.GetBytes(32);
-			Cipher.IV = Key.GetBytes(16);
-			ICryptoTransform Transform = Encrypt ? Cipher.CreateEncryptor() : Cipher.CreateDecryptor();
-			MemoryStream Data = new MemoryStream();
-			Source.CopyTo(Data);
-			byte[] Result = Transform.TransformFinalBlock(Data.GetBuffer(), 0, (int)Data.Length);
-			Dest.Write(Result, 0, Result.Length);
+			using (Rfc2898DeriveBytes Key = new Rfc2898DeriveBytes(Password, SALT, 1000))
+			using (Rijndael Cipher = Rijndael.Create())
+			{
+				Cipher.Key = Key.GetBytes(32);
+				Cipher.IV = Key.GetBytes(16);
+				using (ICryptoTransform Transform = Encrypt ? Cipher.CreateEncryptor() : Cipher.CreateDecryptor())
+				using (MemoryStream Data = new MemoryStream())
+				{
+					Source.CopyTo(Data);
+					byte[] Result = Transform.TransformFinalBlock(Data.GetBuffer(), 0, (int)Data.Length);
+					Dest.Write(Result, 0, Result.Length);
+				}
+			}
 		}
 	}
 }

@@ -57,7 +57,7 @@ namespace SylphGLUtil.Units
 			while (I < Lines.Count)
 			{
 				string S = Lines[I];
-				if (Font.TextWidth(S) > Width)
+				if (Font.TextWidth(S) > Width && S.Length > 1)
 				{
 					int P = S.LastIndexOf(' ');
 					while (P > 0 && Font.TextWidth(S.Substring(0, P)) > Width)

@@ -362,6 +362,9 @@ namespace SylphScene {
     }
     public void Command(TStrings Parms) {
       if (Parms.Count > 0) {
+        if (Parms.Count == 1) {
+          Parms.Add("");
+        }
         if (SysUtils.CompareText(Parms[0], "WAIT") == 0) {
           if (FText.Count > 0) {
             FOwner.Pause();

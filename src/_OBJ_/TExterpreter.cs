@@ -594,7 +594,9 @@ namespace SylphScene
 			if (SysUtils.FileExists("config"))
 				FConfig.LoadFromFile("config");
 			FLocations = new TStringList();
-			FLocations.LoadFromStream(SylphData.Units.SylphData.Manager.Get("back\\Mapping.txt"));
+			TStream mapping = SylphData.Units.SylphData.Manager.Get("back\\Mapping.txt");
+			FLocations.LoadFromStream(mapping);
+			mapping.Free();
 			FBack = new SylphGLUtil.TBackground(null);
 			FBack.X = -512;
 			FBack.Y = -384;
@@ -615,8 +617,14 @@ namespace SylphScene
 			{
 				TMemoryStream decrypted = new TMemoryStream();
 				TFileStream persistFile = new TFileStream("persist", fmOpenRead);
-				SylphArchive.Units.SylphArchive.DoCrypt(persistFile, decrypted, SylphArchive.Units.SylphArchive.PWD(), false);
-				persistFile.Free();
+				try
+				{
+					SylphArchive.Units.SylphArchive.DoCrypt(persistFile, decrypted, SylphArchive.Units.SylphArchive.PWD(), false);
+				}
+				finally
+				{
+					persistFile.Free();
+				}
 				decrypted.Position = 0;
 				TStringList persisted = new TStringList();
 				persisted.LoadFromStream((TStream)decrypted);
@@ -708,20 +716,26 @@ namespace SylphScene
 			if (!String.IsNullOrEmpty(Source))
 			{
 				file = new TFileStream(Source, fmOpenRead);
-				file.Read(ref header);
-				if (header == SylphScene.Units.SylphScene.BIN_SAVE)
+				try
 				{
-					decrypted = new TMemoryStream();
-					SylphArchive.Units.SylphArchive.DoCrypt(file, decrypted, SylphArchive.Units.SylphArchive.PWD(), false);
-					decrypted.Position = 0;
-					FSnapshot.LoadFromStream((TStream)decrypted);
+					file.Read(ref header);
+					if (header == SylphScene.Units.SylphScene.BIN_SAVE)
+					{
+						decrypted = new TMemoryStream();
+						SylphArchive.Units.SylphArchive.DoCrypt(file, decrypted, SylphArchive.Units.SylphArchive.PWD(), false);
+						decrypted.Position = 0;
+						FSnapshot.LoadFromStream((TStream)decrypted);
+					}
+					else
+					{
+						file.Position = 0L;
+						FSnapshot.LoadFromStream((TStream)file);
+					}
 				}
-				else
+				finally
 				{
-					file.Position = 0L;
-					FSnapshot.LoadFromStream((TStream)file);
+					file.Free();
 				}
-				file.Free();
 			}
 			else
 			{
@@ -739,7 +753,7 @@ namespace SylphScene
 			FStack.CommaText = FSnapshot.get_Values("Stack");
 			FTexts.CommaText = FSnapshot.get_Values("Texts");
 			FChoices.CommaText = FSnapshot.get_Values("Choices");
-			FSetBackColour((uint)SysUtils.StrToIntDef(FSnapshot.get_Values("BackColour"), 0));
+			FSetBackColour((uint)(long)SylphTypes.Units.SylphTypes.SToFDef(FSnapshot.get_Values("BackColour"), 0));
 			if (!String.IsNullOrEmpty(Source))
 			{
 				Load(FSnapshot.get_Values("Script"));

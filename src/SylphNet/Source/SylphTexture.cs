@@ -67,7 +67,7 @@ namespace SylphTexture
                     DestFmt = OpenGL.GL_RGBA;
                     H = 4;
                     break;
-                default: throw ESylphTexture.CreateFmt("Unsupported texture format %s", new object[] { BMP.PixelFormat.ToString() });
+                default: Dispose(); throw ESylphTexture.CreateFmt("Unsupported texture format %s", new object[] { BMP.PixelFormat.ToString() });
             }
             FWidth = Units.SylphTexture.GetPOT(BMP.Width);
             FHeight = Units.SylphTexture.GetPOT(BMP.Height);
@@ -111,7 +111,7 @@ namespace SylphTexture
                     DestFmt = OpenGL.GL_RGBA;
                     BPP = 4;
                     break;
-                default: throw ESylphTexture.CreateFmt("Unsupported texture format %s", new object[] { BMP.PixelFormat.ToString() });
+                default: Dispose(); throw ESylphTexture.CreateFmt("Unsupported texture format %s", new object[] { BMP.PixelFormat.ToString() });
             }
             FWidth = Units.SylphTexture.GetPOT(BMP.Width);
             FHeight = Units.SylphTexture.GetPOT(BMP.Height);
@@ -143,7 +143,14 @@ namespace SylphTexture
             if (S == default)
                 throw ESylphTexture.CreateFmt("Could not load texture \"%s\", no data; file may be missing?", new object[] { Name });
             BMP = new System.Drawing.Bitmap((System.IO.Stream)S);
-            FLoadFromNETBMP(BMP);
+            try
+            {
+                FLoadFromNETBMP(BMP);
+            }
+            finally
+            {
+                BMP.Dispose();
+            }
         }
         protected internal override string FGetName() { return FName; }
         protected internal override int FGetWidth() { return FWidth; }

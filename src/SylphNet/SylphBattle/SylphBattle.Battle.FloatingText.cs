@@ -19,6 +19,7 @@ namespace SylphBattle {
         protected internal float FZ;
 
         protected internal uint FColour;
+        protected internal bool FShadow;
 
         protected internal float FGetZ () {
             float _GetZ = FZ;
@@ -40,6 +41,7 @@ namespace SylphBattle {
             FDuration = Duration;
             FStarted = 0;
             FColour = Colour;
+            FShadow = Shadow;
             FFloat = 0;
             FX = X;
             FY = Y;
@@ -67,7 +69,7 @@ namespace SylphBattle {
         }
 
         public void Render () {
-            FFont.Draw(FX,(float)(FY + FFloat),FZ,FText, false,FColour, false);
+            FFont.Draw(FX,(float)(FY + FFloat),FZ,FText, false,FColour, FShadow);
         }
     }
 }

@@ -256,12 +256,12 @@ namespace Borland.Vcl {
         internal bool DispatchActionCall(bool Execute, TBasicAction Action) {
             bool Result = false;
             TCustomForm ActiveForm = Borland.Vcl.Units.Forms.Screen.ActiveForm;
-            if ((object)ActiveForm != null) {
+            if ((object)ActiveForm != null || (object)MainForm != null) {
                 if (Execute) {
-                    Result = ActiveForm.ActionExecute(Action) ||
+                    Result = ((object)ActiveForm != null && ActiveForm.ActionExecute(Action)) ||
                         (!object.Equals(MainForm, ActiveForm) && (object)MainForm != null && MainForm.ActionExecute(Action));
                 } else {
-                    Result = ActiveForm.ActionUpdate(Action) ||
+                    Result = ((object)ActiveForm != null && ActiveForm.ActionUpdate(Action)) ||
                         (!object.Equals(MainForm, ActiveForm) && (object)MainForm != null && MainForm.ActionUpdate(Action));
                 }
             }
