@@ -759,8 +759,7 @@ namespace Borland.Vcl.Units
 		/// <summary>A system colour as 0x00BBGGRR.</summary>
 		public static uint GetSysColor(int nIndex)
 		{
-			Color C = Color.FromKnownColor(SysColors[nIndex]);
-			return (uint)(C.R | C.G << 8 | C.B << 16);
+			return (uint)ColorTranslator.ToWin32(Color.FromKnownColor(SysColors[nIndex]));
 		}
 
 		/// <summary>A modal box with the text and an OK button, over the owner's window.</summary>
