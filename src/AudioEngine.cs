@@ -23,7 +23,7 @@ namespace SylphAudio
         {
             if (R != FMOD.RESULT.OK)
             {
-                throw ESylphAudio.CreateFmt(ESylphAudio.se.awi, "FMOD call %s failed; error %d", new object [] { Msg, (int) R });
+                throw ESylphAudio.CreateFmt(ESylphAudio.ESylphAudioClass.Instance, "FMOD call %s failed; error %d", new object [] { Msg, (int) R });
             }
         }
 

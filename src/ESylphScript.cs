@@ -12,16 +12,16 @@ namespace SylphScript
 	{
 		public ESylphScript(string Msg) : base(Msg) { }
 
-		public static ESylphScript CreateFmt(rv Self, string Msg, object[] Args)
+		public static ESylphScript CreateFmt(ESylphScriptClass Self, string Msg, object[] Args)
 		{
 			return (ESylphScript)ExceptionHelper.CreateFmt(Self, Msg, Args);
 		}
 
 		[System.Runtime.InteropServices.ComVisibleAttribute(false), System.CLSCompliantAttribute(false)]
-		public class rv : TClass
+		public class ESylphScriptClass : TClass
 		{
-			public static rv avz = new rv();
-			public rv()
+			public static ESylphScriptClass Instance = new ESylphScriptClass();
+			public ESylphScriptClass()
 			{
 				FInstanceTypeHandle = typeof(ESylphScript).TypeHandle;
 			}

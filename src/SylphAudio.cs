@@ -33,18 +33,18 @@ namespace SylphAudio
 		{
 		}
 
-		public static Exception CreateFmt(se Self, string Msg, object[] Args)
+		public static Exception CreateFmt(ESylphAudioClass Self, string Msg, object[] Args)
 		{
 			return ExceptionHelper.CreateFmt(Self, Msg, Args);
 		}
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class se : TClass
+		public class ESylphAudioClass : TClass
 		{
-			public static se awi = new se();
+			public static ESylphAudioClass Instance = new ESylphAudioClass();
 
-			public se()
+			public ESylphAudioClass()
 			{
 				FInstanceTypeHandle = typeof(ESylphAudio).TypeHandle;
 			}

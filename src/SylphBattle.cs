@@ -646,18 +646,18 @@ namespace SylphBattle
 		{
 		}
 
-		public static Exception CreateFmt(tu Self, string Msg, object[] Args)
+		public static Exception CreateFmt(ESylphBattleClass Self, string Msg, object[] Args)
 		{
 			return Borland.Vcl.ExceptionHelper.CreateFmt(Self, Msg, Args);
 		}
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class tu : TClass
+		public class ESylphBattleClass : TClass
 		{
-			public static tu axy = new tu();
+			public static ESylphBattleClass Instance = new ESylphBattleClass();
 
-			public tu()
+			public ESylphBattleClass()
 			{
 				this.FInstanceTypeHandle = typeof(ESylphBattle).TypeHandle;
 			}

@@ -284,7 +284,7 @@ namespace SylphBattle {
                 FScene.Render();
             } catch (System.Exception E) {
                 System.Exception _E = E;
-                throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle error rendering scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E)), _E.Message});
+                throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle error rendering scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E)), _E.Message});
             }
             try {
                 if (FProcess.Count > 0) {
@@ -296,7 +296,7 @@ namespace SylphBattle {
                         Result = PBP.Process();
                     } catch (System.Exception E1) {
                         System.Exception _E1 = E1;
-                        throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle render processing stack element %s; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(PBP)), Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E1)), _E1.Message});
+                        throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle render processing stack element %s; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(PBP)), Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E1)), _E1.Message});
                     }
                     if (!Result) {
                         var tmp2 = FProcess;
@@ -319,7 +319,7 @@ namespace SylphBattle {
                 throw;
             } catch (System.Exception E2) {
                 System.Exception _E2 = E2;
-                throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle error processing scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E2)), _E2.Message});
+                throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle error processing scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E2)), _E2.Message});
             }
         }
         

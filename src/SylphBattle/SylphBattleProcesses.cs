@@ -158,7 +158,7 @@ namespace SylphBattle {
 
         public TBattleAnimation(string XmlName, int Duration) {
             TStream S = SylphData.Units.SylphData.Manager.Get(XmlName);
-            if (S == null) {throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Animation %s not found", new object[] { XmlName });}
+            if (S == null) {throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Animation %s not found", new object[] { XmlName });}
             FAnim = SylphBattleType.Units.SylphBattleType.GetAnim(S);
             S.Free();
             FImage = new TImage(null);

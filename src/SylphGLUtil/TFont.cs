@@ -163,18 +163,18 @@ namespace SylphGLUtil
 			return Result;
 		}
 		[System.Runtime.InteropServices.ComVisibleAttribute(false), System.CLSCompliantAttribute(false)]
-		public class rt : Borland.Delphi.TClass
+		public class TFontClass : Borland.Delphi.TClass
 		{
-			public static rt avx = new rt();
-			public rt()
+			public static TFontClass Instance = new TFontClass();
+			public TFontClass()
 			{
 				FInstanceTypeHandle = typeof(TFont).TypeHandle;
 			}
-			static rt()
+			static TFontClass()
 			{
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TFont).TypeHandle);
 			}
-			public virtual object __n44d8890f883820620ec58307(string FontName, int FontSize, int CellX, int CellY, bool AsBlack, [System.Runtime.InteropServices.DefaultParameterValue(32)] int StartChar)
+			public virtual object CreateInstance(string FontName, int FontSize, int CellX, int CellY, bool AsBlack, [System.Runtime.InteropServices.DefaultParameterValue(32)] int StartChar)
 			{
 				object Self = new TFont(FontName, FontSize, CellX, CellY, AsBlack, StartChar);
 				return Self;
@@ -191,38 +191,38 @@ namespace SylphGLUtil
 			return TObjectHelper.ClassType(this);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.String ClassName(rt Self)
+		public static System.String ClassName(TFontClass Self)
 		{
 			return TObjectHelper.ClassName(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Boolean ClassNameIs(rt Self, [System.Runtime.InteropServices.In] System.String Name)
+		public static System.Boolean ClassNameIs(TFontClass Self, [System.Runtime.InteropServices.In] System.String Name)
 		{
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
 		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
-		public static Borland.Delphi.TClass ClassParent(rt Self)
+		public static Borland.Delphi.TClass ClassParent(TFontClass Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Type ClassInfo(rt Self)
+		public static System.Type ClassInfo(TFontClass Self)
 		{
 			return TObjectHelper.ClassInfo(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Boolean InheritsFrom(rt Self, Borland.Delphi.TClass AClass)
+		public static System.Boolean InheritsFrom(TFontClass Self, Borland.Delphi.TClass AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Reflection.MemberInfo MethodAddress(rt Self, [System.Runtime.InteropServices.In] System.String AName)
+		public static System.Reflection.MemberInfo MethodAddress(TFontClass Self, [System.Runtime.InteropServices.In] System.String AName)
 		{
 			return TObjectHelper.MethodAddress(Self, AName);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.String MethodName(rt Self, System.Reflection.MemberInfo ACode)
+		public static System.String MethodName(TFontClass Self, System.Reflection.MemberInfo ACode)
 		{
 			return TObjectHelper.MethodName(Self, ACode);
 		}

@@ -209,18 +209,18 @@ namespace SylphScene
 			}
 		}
 		[System.Runtime.InteropServices.ComVisibleAttribute(false), System.CLSCompliantAttribute(false)]
-		public class rw : Borland.Delphi.TClass
+		public class TCharactersClass : Borland.Delphi.TClass
 		{
-			public static rw awa = new rw();
-			public rw()
+			public static TCharactersClass Instance = new TCharactersClass();
+			public TCharactersClass()
 			{
 				FInstanceTypeHandle = typeof(TCharacters).TypeHandle;
 			}
-			static rw()
+			static TCharactersClass()
 			{
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCharacters).TypeHandle);
 			}
-			public virtual object __n44d8890f883820620ec58307(ISylphInterpreter Owner)
+			public virtual object CreateInstance(ISylphInterpreter Owner)
 			{
 				object Self = new TCharacters(Owner);
 				return Self;
@@ -237,38 +237,38 @@ namespace SylphScene
 			return TObjectHelper.ClassType(this);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.String ClassName(rw Self)
+		public static System.String ClassName(TCharactersClass Self)
 		{
 			return TObjectHelper.ClassName(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Boolean ClassNameIs(rw Self, [System.Runtime.InteropServices.In] System.String Name)
+		public static System.Boolean ClassNameIs(TCharactersClass Self, [System.Runtime.InteropServices.In] System.String Name)
 		{
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
 		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
-		public static Borland.Delphi.TClass ClassParent(rw Self)
+		public static Borland.Delphi.TClass ClassParent(TCharactersClass Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Type ClassInfo(rw Self)
+		public static System.Type ClassInfo(TCharactersClass Self)
 		{
 			return TObjectHelper.ClassInfo(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Boolean InheritsFrom(rw Self, Borland.Delphi.TClass AClass)
+		public static System.Boolean InheritsFrom(TCharactersClass Self, Borland.Delphi.TClass AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Reflection.MemberInfo MethodAddress(rw Self, [System.Runtime.InteropServices.In] System.String AName)
+		public static System.Reflection.MemberInfo MethodAddress(TCharactersClass Self, [System.Runtime.InteropServices.In] System.String AName)
 		{
 			return TObjectHelper.MethodAddress(Self, AName);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.String MethodName(rw Self, System.Reflection.MemberInfo ACode)
+		public static System.String MethodName(TCharactersClass Self, System.Reflection.MemberInfo ACode)
 		{
 			return TObjectHelper.MethodName(Self, ACode);
 		}

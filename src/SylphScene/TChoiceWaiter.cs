@@ -195,7 +195,7 @@ namespace SylphScene
                     SL.set_Strings(i, Line.Substring(1));
                     int S = Borland.Delphi.Units.System.Pos("]", SL.get_Strings(i));
                     if (S < 2)
-                        throw SylphScript.ESylphScript.CreateFmt(SylphScript.ESylphScript.rv.avz, "Bad choice line \"[%s\"", new object[]{SL.get_Strings(i)});
+                        throw SylphScript.ESylphScript.CreateFmt(SylphScript.ESylphScript.ESylphScriptClass.Instance, "Bad choice line \"[%s\"", new object[]{SL.get_Strings(i)});
                     string Variable = SL.get_Strings(i).Substring(0, S - 1);
                     SL.set_Strings(i, SL.get_Strings(i).Substring(S));
 

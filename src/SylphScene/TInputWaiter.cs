@@ -404,10 +404,10 @@ namespace SylphScene
             }
         }
         [System.Runtime.InteropServices.ComVisibleAttribute(false), System.CLSCompliantAttribute(false)]
-        public class sj : Borland.Delphi.TClass
+        public class TInputWaiterClass : Borland.Delphi.TClass
         {
-            public static sj awn = new sj();
-            public sj()
+            public static TInputWaiterClass Instance = new TInputWaiterClass();
+            public TInputWaiterClass()
             {
                 FInstanceTypeHandle = typeof(TInputWaiter).TypeHandle;
             }

@@ -61,7 +61,7 @@ namespace SylphScene
 				{
 					text = Copy(SysUtils.Trim(Script[line]), 9, Script[line] == null ? 0 : Script[line].Length);
 					if (String.IsNullOrEmpty(text))
-						throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Bad preprocessor directive %s", new object[] { Script[line] });
+						throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Bad preprocessor directive %s", new object[] { Script[line] });
 					if (text[text.Length - 1] == '%')
 						chance = (float)(SylphTypes.Units.SylphTypes.SToF(Copy(text, 1, text.Length - 1)) / 100);
 					else
@@ -212,7 +212,7 @@ namespace SylphScene
 						else if (SysUtils.CompareText(command, "SHOW") == 0)
 						{
 							if (parameters.Count < 1)
-								throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Bad SHOW command: %s", new object[] { line });
+								throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Bad SHOW command: %s", new object[] { line });
 							FChars.Show(parameters[0], parameters);
 						}
 						// HIDE IMAGE
@@ -265,7 +265,7 @@ namespace SylphScene
 							name = SysUtils.Trim(Copy(rest, 1, Pos("=", rest) - 1));
 							rest = SysUtils.Trim(Copy(rest, Pos("=", rest) + 1, rest == null ? 0 : rest.Length));
 							if (String.IsNullOrEmpty(name))
-								throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Expression \"%s\" badly formed", new object[] { line });
+								throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Expression \"%s\" badly formed", new object[] { line });
 							// SET: String
 							if (name[0] == '$')
 								FVariablesS.set_Values(Copy(name, 2, name.Length), rest);
@@ -277,7 +277,7 @@ namespace SylphScene
 									name = Copy(name, 2, name.Length);
 								}
 								if (String.IsNullOrEmpty(rest))
-									throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Expression \"%s\" badly formed", new object[] { line });
+									throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Expression \"%s\" badly formed", new object[] { line });
 								value = SylphScript.Units.SylphScript.EvaluateRP(SylphScript.Units.SylphScript.InfixToRP(rest, FVariables));
 								FVariables.set_Values(name, SylphTypes.Units.SylphTypes.FToS(value));
 							}
@@ -291,12 +291,12 @@ namespace SylphScene
 						else if (SysUtils.CompareText(command, "IF") == 0)
 						{
 							if (parameters.Count < 2)
-								throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Conditional \"%s\" badly formed", new object[] { line });
+								throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Conditional \"%s\" badly formed", new object[] { line });
 							name = parameters[parameters.Count - 1];
 							if (SysUtils.CompareText(name, "RETURN") != 0)
 							{
 								if (SysUtils.CompareText(parameters[parameters.Count - 2], "GOTO") != 0)
-									throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Conditional \"%s\" badly formed", new object[] { line });
+									throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Conditional \"%s\" badly formed", new object[] { line });
 								parameters.Delete(parameters.Count - 2);
 							}
 							rest = "";
@@ -343,7 +343,7 @@ namespace SylphScene
 						else if (SysUtils.CompareText(command, "CALL") == 0)
 						{
 							if (SysUtils.CompareText(parameters[1], "RETURN") != 0)
-								throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Bad call line: %s", new object[] { line });
+								throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Bad call line: %s", new object[] { line });
 							FStack.Add(FScriptName + "=" + parameters[2]);
 							Load(parameters[0]);
 						}
@@ -367,7 +367,7 @@ namespace SylphScene
 								case 5:
 									break;
 								default:
-									throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Bad battle line \"%s\": incorrect parameters", new object[] { line });
+									throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Bad battle line \"%s\": incorrect parameters", new object[] { line });
 							}
 							number = SysUtils.StrToIntDef(parameters[3], 0);
 							if (number <= 0)
@@ -391,7 +391,7 @@ namespace SylphScene
 						else if (SysUtils.CompareText(command, "PERSIST") == 0)
 						{
 							if (parameters.Count != 2)
-								throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Bad persist command: %s", new object[] { line });
+								throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Bad persist command: %s", new object[] { line });
 							// PERSIST: IMPORT
 							if (SysUtils.CompareText(parameters[0], "IMPORT") == 0)
 							{
@@ -660,7 +660,7 @@ namespace SylphScene
 			{
 				SylphGLUtil.TShape shade = FShade;
 				int visible = 0;
-				if (FBack.Texture == null && !FScene.Contains(TInputWaiter.sj.awn))
+				if (FBack.Texture == null && !FScene.Contains(TInputWaiter.TInputWaiterClass.Instance))
 					visible = 0;
 				else
 					visible = 1;
@@ -695,7 +695,7 @@ namespace SylphScene
 				stream = SylphData.Units.SylphData.Manager.Get("script\\" + ScriptName);
 			}
 			if (stream == null)
-				throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Script %s not found", new object[] { ScriptName });
+				throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Script %s not found", new object[] { ScriptName });
 			FScript.LoadFromStream(stream);
 			NormalizeLineBreaks(this);
 			stream.Free();
@@ -766,7 +766,7 @@ namespace SylphScene
 						break;
 					}
 					if (line == (FScript.Count - 1))
-						throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Cannot load game: script point %s:%s not found", new object[] { FScriptName, scriptPoint });
+						throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Cannot load game: script point %s:%s not found", new object[] { FScriptName, scriptPoint });
 				}
 				FTakeSnapshot();
 				FSnapshot.set_Values("ScriptPoint", scriptPoint);
@@ -984,7 +984,7 @@ namespace SylphScene
 					Self.FSnapshot.set_Values("ScriptPoint", Target);
 					return;
 				}
-			throw ESylphScript.CreateFmt(ESylphScript.rv.avz, "Bad jump target: %s", new object[] { Target });
+			throw ESylphScript.CreateFmt(ESylphScript.ESylphScriptClass.Instance, "Bad jump target: %s", new object[] { Target });
 		}
 
 		private static bool IsIfLine(String Line)

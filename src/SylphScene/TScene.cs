@@ -75,18 +75,18 @@ namespace SylphScene
 			return Result;
 		}
 		[System.Runtime.InteropServices.ComVisibleAttribute(false), System.CLSCompliantAttribute(false)]
-		public class ru : Borland.Delphi.TClass
+		public class TSceneClass : Borland.Delphi.TClass
 		{
-			public static ru avy = new ru();
-			public ru()
+			public static TSceneClass Instance = new TSceneClass();
+			public TSceneClass()
 			{
 				FInstanceTypeHandle = typeof(TScene).TypeHandle;
 			}
-			static ru()
+			static TSceneClass()
 			{
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TScene).TypeHandle);
 			}
-			public virtual object __n44d8890f883820620ec58307()
+			public virtual object CreateInstance()
 			{
 				object Self = new TScene();
 				return Self;
@@ -103,38 +103,38 @@ namespace SylphScene
 			return TObjectHelper.ClassType(this);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.String ClassName(ru Self)
+		public static System.String ClassName(TSceneClass Self)
 		{
 			return TObjectHelper.ClassName(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Boolean ClassNameIs(ru Self, [System.Runtime.InteropServices.In] System.String Name)
+		public static System.Boolean ClassNameIs(TSceneClass Self, [System.Runtime.InteropServices.In] System.String Name)
 		{
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
 		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.TClass))]
-		public static Borland.Delphi.TClass ClassParent(ru Self)
+		public static Borland.Delphi.TClass ClassParent(TSceneClass Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Type ClassInfo(ru Self)
+		public static System.Type ClassInfo(TSceneClass Self)
 		{
 			return TObjectHelper.ClassInfo(Self);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Boolean InheritsFrom(ru Self, Borland.Delphi.TClass AClass)
+		public static System.Boolean InheritsFrom(TSceneClass Self, Borland.Delphi.TClass AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.Reflection.MemberInfo MethodAddress(ru Self, [System.Runtime.InteropServices.In] System.String AName)
+		public static System.Reflection.MemberInfo MethodAddress(TSceneClass Self, [System.Runtime.InteropServices.In] System.String AName)
 		{
 			return TObjectHelper.MethodAddress(Self, AName);
 		}
 		[Borland.Delphi.TMethodAttribute(4)]
-		public static System.String MethodName(ru Self, System.Reflection.MemberInfo ACode)
+		public static System.String MethodName(TSceneClass Self, System.Reflection.MemberInfo ACode)
 		{
 			return TObjectHelper.MethodName(Self, ACode);
 		}

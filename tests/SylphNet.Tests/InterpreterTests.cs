@@ -43,7 +43,7 @@ namespace SylphNet.Tests
 
 		private static bool Waiting(TInterpreter I)
 		{
-			return I.FScene.Contains(TInputWaiter.sj.awn);
+			return I.FScene.Contains(TInputWaiter.TInputWaiterClass.Instance);
 		}
 
 		private static string Var(TInterpreter I, string Name)
