@@ -149,7 +149,7 @@ namespace SylphBattle {
             
             S1 = new TBattleSide();
             S2 = new TBattleSide();
-            fl h = new fl();
+            SetupFrame h = new SetupFrame();
             h.Chr = new TBattleCharacter();
             setup(ref h);
             h.Chr.FName = "Sachiko";
@@ -174,7 +174,7 @@ namespace SylphBattle {
             Init("battle-sports-field", S1, S2);
         }
 
-        private static void setup([In] ref fl h) {
+        private static void setup([In] ref SetupFrame h) {
             h.Chr.FMaxSP = 25;
             h.Chr.FMaxHP = 100;
             h.Chr.FCurrentHP = 100;

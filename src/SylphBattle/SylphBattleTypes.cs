@@ -66,7 +66,7 @@ namespace SylphBattle
 	/// Record to pass to composite process event.
 	/// </summary>
 	[StructLayout(LayoutKind.Auto)]
-	internal struct fj
+	internal struct CompositeFrame
 	{
 		public TCompositeProcess Composite;
 		public TBattleCharacter SourceChar;
@@ -76,7 +76,7 @@ namespace SylphBattle
 	/// Record to pass to spell composite process event.
 	/// </summary>
 	[StructLayout(LayoutKind.Auto)]
-	internal struct fk
+	internal struct SpellCompositeFrame
 	{
 		public TCompositeProcess Pre, Comp, Post;
 		public TBattleCharacter SourceChar;
@@ -86,7 +86,7 @@ namespace SylphBattle
 	/// Record to pass to action data creation.
 	/// </summary>
 	[StructLayout(LayoutKind.Auto)]
-	internal struct fl
+	internal struct SetupFrame
 	{
 		public TBattleCharacter Chr;
 	};

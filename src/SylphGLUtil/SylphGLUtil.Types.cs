@@ -41,7 +41,7 @@ namespace SylphGLUtil
 	/// Record to pass to quad drawing method.
 	/// </summary>
 	[StructLayout(LayoutKind.Auto)]
-	internal struct fc
+	internal struct QuadDrawFrame
 	{
 		public bool Shadow;
 		public uint Colour;

@@ -23,7 +23,7 @@ namespace SylphScene
 	/// Miscellaneous private constants.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Pack=1, Size=1)]
-	internal unsafe struct ff
+	internal unsafe struct IdentCharSets
 	{
 		/// <summary>Identifier start characters (A-Z a-z _) as a 256-bit set: bit C and 7 of byte C shr 3.</summary>
 		internal static readonly byte[] IDENT_START = {
@@ -42,7 +42,7 @@ namespace SylphScene
 	/// Record to pass to script loading of an interpreter.
 	/// </summary>
 	[StructLayout(LayoutKind.Auto)]
-	internal struct fg
+	internal struct ScriptLoadFrame
 	{
 		public TStringList SL;
 		public TInterpreter Owner;
@@ -52,7 +52,7 @@ namespace SylphScene
 	/// Record to pass to template expansion.
 	/// </summary>
 	[StructLayout(LayoutKind.Auto)]
-	internal struct fh
+	internal struct TemplateFrame
 	{
 		public string Template;
 	};

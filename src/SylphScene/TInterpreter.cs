@@ -960,10 +960,10 @@ namespace SylphScene
 					break;
 				if (start == (text == null ? 0 : text.Length))
 					break;
-				if (CharInSet(ff.IDENT_START, text[start]))
+				if (CharInSet(IdentCharSets.IDENT_START, text[start]))
 				{
 					end = start + 1;
-					while (end <= (text == null ? 0 : text.Length) && CharInSet(ff.IDENT_CHARS, text[end - 1]))
+					while (end <= (text == null ? 0 : text.Length) && CharInSet(IdentCharSets.IDENT_CHARS, text[end - 1]))
 						++end;
 					String name = Copy(text, start + 1, end - start - 1);
 					text = text.Remove(start - 1, end - start);

@@ -142,7 +142,7 @@ namespace SylphTypes
 	/// Record to pass to masked form index getter method.
 	/// </summary>
 	[StructLayout(LayoutKind.Auto)]
-	internal struct fb
+	internal struct MaskedIndexFrame
 	{
 		public string S;
 	};
