@@ -331,25 +331,25 @@ namespace SylphScene {
           FStarted = (int)SylphSys.Units.SylphSys.SSys.CurrentTime();
           return;
         }
-        float val17 = (float)(-375d + 15d * (SylphSys.Units.SylphSys.SSys.TimeSince((uint)FStarted) / 1000d) * FFactor);
-        for (int val1 = 0; val1 < FText.Count; val1++) {
-          val17 = (float)((double)val17 - 25d);
-          if (!(val17 < -350f) && !(val17 > 350f)) {
-            byte val13;
-            if (val17 > -300f && val17 < 300f) {
-              val13 = 255;
+        float Y = (float)(-375d + 15d * (SylphSys.Units.SylphSys.SSys.TimeSince((uint)FStarted) / 1000d) * FFactor);
+        for (int I = 0; I < FText.Count; I++) {
+          Y = (float)(Y - 25d);
+          if (!(Y < -350f) && !(Y > 350f)) {
+            byte Alpha;
+            if (Y > -300f && Y < 300f) {
+              Alpha = 255;
             } else {
-              if (val17 <= -300f) {
-                val13 = (byte)Borland.Delphi.Units.System.Round(System.Math.Abs(350d + val17) * 5.1);
+              if (Y <= -300f) {
+                Alpha = (byte)Borland.Delphi.Units.System.Round(System.Math.Abs(350d + Y) * 5.1);
               } else {
-                val13 = (byte)Borland.Delphi.Units.System.Round(System.Math.Abs(350d - val17) * 5.1);
+                Alpha = (byte)Borland.Delphi.Units.System.Round(System.Math.Abs(350d - Y) * 5.1);
               }
             }
-            TColor val14 = (TColor)(int)(uint)FText.get_Objects(val1);
-            FFont.Draw(-500f, val17, FGetZ(), FText[val1], false, (uint)(val13 << 24 | (int)val14 & 16777215), false);
+            TColor Colour = (TColor)(uint)FText.get_Objects(I);
+            FFont.Draw(-500f, Y, FGetZ(), FText[I], false, (uint)(Alpha << 24 | (int)Colour & 16777215), false);
           }
         }
-        if (val17 > 380f) {
+        if (Y > 380f) {
           FText.Clear();
           FStarted = 0;
           if (FProd) {
@@ -372,14 +372,14 @@ namespace SylphScene {
           FProd = true;
         } else {
           if (SysUtils.CompareText(Parms[0], "COLOUR") == 0) {
-            int val0 = 0;
-            Graphics.IdentToColor(Parms[1], ref val0);
-            FColour = (uint)val0;
+            int Colour = 0;
+            Graphics.IdentToColor(Parms[1], ref Colour);
+            FColour = (uint)Colour;
           } else {
             if (SysUtils.CompareText(Parms[0], "COLOR") == 0) {
-              int val1 = 0;
-              Graphics.IdentToColor(Parms[1], ref val1);
-              FColour = (uint)(val1 | -16777216);
+              int Colour = 0;
+              Graphics.IdentToColor(Parms[1], ref Colour);
+              FColour = (uint)(Colour | -16777216);
             } else {
               if (SysUtils.CompareText(Parms[0], "CLEAR") == 0) {
                 FText.Clear();
@@ -391,18 +391,17 @@ namespace SylphScene {
                     Parms.Text = Parms[1];
                     SylphGLUtil.Units.SylphGLUtil.WordWrap(FFont, Parms, FWidth);
                     if (Parms.Count == 0) {
-                      FText.AddObject("", (object)0u);
+                      FText.AddObject("", 0u);
                     }
-                    int val4 = 0;
-                    int val3 = Parms.Count - 1;
-                    if (val3 >= val4) {
-                      int val5 = val4;
-                      val3 = val3 + 1;
+                    int I = 0;
+                    int Stop = Parms.Count - 1;
+                    if (Stop >= I) {
+                      Stop = Stop + 1;
                       {
                         do {
-                          FText.AddObject(Parms[val5], (object)FColour);
-                          val5 = val5 + 1;
-                        } while (val5 != val3);
+                          FText.AddObject(Parms[I], FColour);
+                          I = I + 1;
+                        } while (I != Stop);
                       }
                     }
                   }
