@@ -41,8 +41,7 @@ namespace SylphBattle
 		public bool Process()
 		{
 			this.FCharacter.ShowHitShield = this.FHitOn;
-			bool _result = (false);
-			return _result;
+			return false;
 		}
 
 		public void Activate(ISylphScene Scene)
@@ -135,8 +134,7 @@ namespace SylphBattle
 
 			public virtual object Create(TBattleCharacter Character, bool ShowHit)
 			{
-				object _result = new TShieldToggle(Character, ShowHit);
-				return _result;
+				return new TShieldToggle(Character, ShowHit);
 			}
 		}
 	}
@@ -186,8 +184,7 @@ namespace SylphBattle
 		{
 			if (this.FStarted == 0)
 				this.FStarted = (int)SylphSys.Units.SylphSys.SSys.CurrentTime();
-			bool _result = (SylphSys.Units.SylphSys.SSys.TimeSince((uint)this.FStarted) <= this.FDuration);
-			return _result;
+			return SylphSys.Units.SylphSys.SSys.TimeSince((uint)this.FStarted) <= this.FDuration;
 		}
 
 		public void Activate(ISylphScene Scene)
@@ -217,8 +214,7 @@ namespace SylphBattle
 
 		protected internal float FGetZ()
 		{
-			float _result = ((ISylphStackableElement)this.FDisc).FGetZ();
-			return _result;
+			return ((ISylphStackableElement)this.FDisc).FGetZ();
 		}
 
 		float ISylphStackableElement.FGetZ()
@@ -308,8 +304,7 @@ namespace SylphBattle
 
 			public virtual object Create(int Duration, bool Force, TBattleCharacter Target)
 			{
-				object _result = new TGravDisc(Duration, Force, Target);
-				return _result;
+				return new TGravDisc(Duration, Force, Target);
 			}
 		}
 	}
@@ -339,8 +334,7 @@ namespace SylphBattle
 		{
 			if (this.FStarted == 0)
 				this.FStarted = (int)SylphSys.Units.SylphSys.SSys.CurrentTime();
-			bool _result = (SylphSys.Units.SylphSys.SSys.TimeSince((uint)this.FStarted) <= this.FDuration);
-			return _result;
+			return SylphSys.Units.SylphSys.SSys.TimeSince((uint)this.FStarted) <= this.FDuration;
 		}
 
 		public void Activate(ISylphScene Scene)
@@ -435,8 +429,7 @@ namespace SylphBattle
 
 			public virtual object Create(ISylphElement Element, int Duration)
 			{
-				object _result = new TBattleRenderer(Element, Duration);
-				return _result;
+				return new TBattleRenderer(Element, Duration);
 			}
 		}
 	}
@@ -514,8 +507,7 @@ namespace SylphBattle
 		{
 			get
 			{
-				float _result = this.FMax;
-				return _result;
+				return this.FMax;
 			}
 			set
 			{
@@ -528,8 +520,7 @@ namespace SylphBattle
 		{
 			get
 			{
-				float _result = this.FCurrent;
-				return _result;
+				return this.FCurrent;
 			}
 			set
 			{
@@ -539,8 +530,7 @@ namespace SylphBattle
 
 		protected internal float FGetZ()
 		{
-			float _result = (this.FPosition.Z);
-			return _result;
+			return this.FPosition.Z;
 		}
 
 		float ISylphStackableElement.FGetZ()
@@ -630,8 +620,7 @@ namespace SylphBattle
 
 			public virtual object Create(TVertex Position, float Width)
 			{
-				object _result = new TGauge(Position, Width);
-				return _result;
+				return new TGauge(Position, Width);
 			}
 		}
 	}

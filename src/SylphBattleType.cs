@@ -115,8 +115,7 @@ namespace SylphBattleType
 
 			public virtual object Create()
 			{
-				object _result = new TSylphAnimFrame();
-				return _result;
+				return new TSylphAnimFrame();
 			}
 		}
 	}

@@ -185,8 +185,7 @@ namespace SylphGLUtil
 		{
 			get
 			{
-				float _result = this.FRotation;
-				return _result;
+				return this.FRotation;
 			}
 			set
 			{
@@ -199,8 +198,7 @@ namespace SylphGLUtil
 		{
 			get
 			{
-				float _result = this.FX;
-				return _result;
+				return this.FX;
 			}
 			set
 			{
@@ -213,8 +211,7 @@ namespace SylphGLUtil
 		{
 			get
 			{
-				float _result = this.FY;
-				return _result;
+				return this.FY;
 			}
 			set
 			{
@@ -227,8 +224,7 @@ namespace SylphGLUtil
 		{
 			get
 			{
-				TTexture _result = this.FTexture;
-				return _result;
+				return this.FTexture;
 			}
 			set
 			{
@@ -241,8 +237,7 @@ namespace SylphGLUtil
 		{
 			get
 			{
-				float _result = this.FAlpha;
-				return _result;
+				return this.FAlpha;
 			}
 			set
 			{
@@ -255,8 +250,7 @@ namespace SylphGLUtil
 		{
 			get
 			{
-				TBlendType _result = this.FBlendType;
-				return _result;
+				return this.FBlendType;
 			}
 			set
 			{
@@ -266,8 +260,7 @@ namespace SylphGLUtil
 
 		protected internal float FGetZ()
 		{
-			float _result = this.FZ;
-			return _result;
+			return this.FZ;
 		}
 
 		float ISylphStackableElement.FGetZ()
@@ -357,8 +350,7 @@ namespace SylphGLUtil
 
 			public virtual object Create(int Quality, float Radius, float Height, float Z, TTexture Texture)
 			{
-				object _result = new TCylinder(Quality, Radius, Height, Z, Texture);
-				return _result;
+				return new TCylinder(Quality, Radius, Height, Z, Texture);
 			}
 		}
 	}

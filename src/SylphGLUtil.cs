@@ -96,8 +96,7 @@ public class TGLExtensions {
     }
 
     public virtual object CreateInstance() {
-        object Result = new SylphGLUtil.TGLExtensions();
-      return Result;
+        return new SylphGLUtil.TGLExtensions();
     }
 
     static TGLExtensionsMeta(){System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(SylphGLUtil.TGLExtensions).TypeHandle);}

@@ -121,8 +121,7 @@ public class TSylphSystem {
     }
 
     public virtual object CreateInstance() {
-        object Result = new SylphSys.TSylphSystem();
-      return Result;
+        return new SylphSys.TSylphSystem();
     }
 
     static TSylphSystemMeta(){System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(SylphSys.TSylphSystem).TypeHandle);}

@@ -56,8 +56,7 @@ namespace SylphBattle {
             
             // MARK: constructor Create
             public virtual System.Object Create(SylphTypes.ISylphInterpreter Owner, SylphAudio.TSylphAudio Audio, SylphGLUtil.TFont Font) {
-                System.Object __result = new TSylphBattle(Owner, Audio, Font);
-                return __result;
+                return new TSylphBattle(Owner, Audio, Font);
             }
         }
         
@@ -204,24 +203,21 @@ namespace SylphBattle {
         [System.ComponentModel.BrowsableAttribute(false)]
         public SylphScene.TScene Scene {
             get {
-                SylphScene.TScene __result = FScene;
-                return __result;
+                return FScene;
             }
         }
         
         [System.ComponentModel.BrowsableAttribute(false)]
         public SylphGLUtil.TFont Font {
             get {
-                SylphGLUtil.TFont __result = FFont;
-                return __result;
+                return FFont;
             }
         }
         
         [System.ComponentModel.BrowsableAttribute(false)]
         public int Result {
             get {
-                int __result = FResult;
-                return __result;
+                return FResult;
             }
             set {
                 FResult = value;
@@ -231,8 +227,7 @@ namespace SylphBattle {
         [System.ComponentModel.BrowsableAttribute(false)]
         public int Mode {
             get {
-                int __result = FMode;
-                return __result;
+                return FMode;
             }
             set {
                 FMode = value;
@@ -242,8 +237,7 @@ namespace SylphBattle {
         [System.ComponentModel.BrowsableAttribute(false)]
         public float Percentage {
             get {
-                float __result = FPercentage;
-                return __result;
+                return FPercentage;
             }
             set {
                 FPercentage = value;
@@ -283,8 +277,7 @@ namespace SylphBattle {
             try {
                 FScene.Render();
             } catch (System.Exception E) {
-                System.Exception _E = E;
-                throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle error rendering scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E)), _E.Message});
+                throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle error rendering scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(E)), E.Message});
             }
             try {
                 if (FProcess.Count > 0) {
@@ -295,8 +288,7 @@ namespace SylphBattle {
                     try {
                         Result = PBP.Process();
                     } catch (System.Exception E1) {
-                        System.Exception _E1 = E1;
-                        throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle render processing stack element %s; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(PBP)), Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E1)), _E1.Message});
+                        throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle render processing stack element %s; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(PBP)), Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(E1)), E1.Message});
                     }
                     if (!Result) {
                         var tmp2 = FProcess;
@@ -318,8 +310,7 @@ namespace SylphBattle {
             } catch (ESylphBattle) {
                 throw;
             } catch (System.Exception E2) {
-                System.Exception _E2 = E2;
-                throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle error processing scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E2)), _E2.Message});
+                throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle error processing scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(E2)), E2.Message});
             }
         }
         

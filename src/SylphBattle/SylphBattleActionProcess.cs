@@ -130,7 +130,6 @@ namespace SylphBattle {
 
         public bool Process () {
             ProcessFrame StackFrame = default(ProcessFrame);
-            bool _Process = false;
             if (!FDone) {
                 FDone = true;
                 StackFrame.SourceChar = FBattle.FSides[FSourceSide].FChars[FSource];
@@ -201,7 +200,7 @@ namespace SylphBattle {
                         break;
                 }
             }
-            return _Process;
+            return false;
         }
 
         public void Activate (ISylphScene Scene) {

@@ -16,8 +16,7 @@ namespace SylphBattle {
         public void Add (ISylphBattleProcess Child) {FChildren.Add(Child);}
 
         public bool IsValid () {
-            bool _IsValid = (FChildren.Count > 0);
-            return _IsValid;
+            return FChildren.Count > 0;
         }
 
         public bool Process () {
@@ -31,22 +30,19 @@ namespace SylphBattle {
                     }
                     I--;
                 } while (I != -1);}
-            bool _Process = (FChildren.Count > 0);
-            return _Process;
+            return FChildren.Count > 0;
         }
 
         public void Activate (ISylphScene Scene) {
             FScene = Scene;
-            int S = 0;
             int I = FChildren.Count - 1;
-            int I_1 = S;
+            int I_1 = 0;
             if (I >= I_1) {I++; do {(FChildren[I_1] as ISylphBattleProcess).Activate(Scene);I_1++;} while (I_1 != I);}
         }
 
         public void Deactivate (ISylphScene Scene) {
-            int S = 0;
             int I = FChildren.Count - 1;
-            int I_1 = S;
+            int I_1 = 0;
             if (I >= I_1) {I++; do {(FChildren[I_1] as ISylphBattleProcess).Deactivate(Scene);I_1++;} while (I_1 != I);}
         }
     }

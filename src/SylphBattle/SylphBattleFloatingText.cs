@@ -22,8 +22,7 @@ namespace SylphBattle {
         protected internal bool FShadow;
 
         protected internal float FGetZ () {
-            float _GetZ = FZ;
-            return _GetZ;
+            return FZ;
         }
 
         float ISylphStackableElement.FGetZ () {
@@ -51,11 +50,11 @@ namespace SylphBattle {
         public bool Process () {
             if (FStarted == 0) { FStarted = (int)SylphSys.Units.SylphSys.SSys.CurrentTime();}
 
-            bool _Process = ((long)SylphSys.Units.SylphSys.SSys.TimeSince((uint)FStarted) <= FDuration);
+            bool Running = ((long)SylphSys.Units.SylphSys.SSys.TimeSince((uint)FStarted) <= FDuration);
 
             FFloat = (float)((double)SylphSys.Units.SylphSys.SSys.TimeSince((uint)FStarted) / (double)FDuration * 20);
             FDisc.Y = (float)(FY + FFloat + 12.5);
-            return _Process;
+            return Running;
         }
 
         public void Activate (ISylphScene Scene) {

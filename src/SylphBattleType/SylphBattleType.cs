@@ -27,8 +27,7 @@ namespace SylphBattleType {
             
             // MARK: constructor Create
             public virtual System.Object Create() {
-                System.Object __result = new TSylphSpellList();
-                return __result;
+                return new TSylphSpellList();
             }
         }
         
@@ -137,8 +136,7 @@ namespace SylphBattleType {
             
             // MARK: constructor Create
             public virtual System.Object Create() {
-                System.Object __result = new TSylphSpells();
-                return __result;
+                return new TSylphSpells();
             }
         }
         
@@ -248,8 +246,7 @@ namespace SylphBattleType {
             
             // MARK: constructor Create
             public virtual System.Object Create() {
-                System.Object __result = new TSylphSpell();
-                return __result;
+                return new TSylphSpell();
             }
         }
         

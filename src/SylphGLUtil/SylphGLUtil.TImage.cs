@@ -14,9 +14,7 @@ namespace SylphGLUtil {
 		protected internal System.Int32 FRotate;
 		
 		protected internal float FGetZ() {
-			float result = default(System.Single);
-			result=FZ;
-			return result;
+			return FZ;
 		}
 		
 		float SylphTypes.ISylphStackableElement.FGetZ() {
@@ -24,9 +22,7 @@ namespace SylphGLUtil {
 		}
 		
 		protected internal uint FGetColour() {
-			uint result = default(System.UInt32);
-			result=FColours[0];
-			return result;
+			return FColours[0];
 		}
 		
 		protected internal void FSetColour(uint C) {
@@ -77,9 +73,7 @@ namespace SylphGLUtil {
 		public System.Single X {
 			get
 				{
-				System.Single result = default(System.Single);
-				result = FX;
-				return result;
+				return FX;
 			}
 			set
 				{
@@ -91,9 +85,7 @@ namespace SylphGLUtil {
 		public System.Single Y {
 			get
 				{
-				System.Single result = default(System.Single);
-				result = FY;
-				return result;
+				return FY;
 			}
 			set
 				{
@@ -105,9 +97,7 @@ namespace SylphGLUtil {
 		public System.Single Z {
 			get
 				{
-				System.Single result = default(System.Single);
-				result = FZ;
-				return result;
+				return FZ;
 			}
 			set
 				{
@@ -119,9 +109,7 @@ namespace SylphGLUtil {
 		public System.Single Width {
 			get
 				{
-				System.Single result = default(System.Single);
-				result = FWidth;
-				return result;
+				return FWidth;
 			}
 			set
 				{
@@ -133,9 +121,7 @@ namespace SylphGLUtil {
 		public System.Single Height {
 			get
 				{
-				System.Single result = default(System.Single);
-				result = FHeight;
-				return result;
+				return FHeight;
 			}
 			set
 				{
@@ -147,9 +133,7 @@ namespace SylphGLUtil {
 		public TTexture Texture {
 			get
 				{
-				TTexture result = default(TTexture);
-				result = FTexture;
-				return result;
+				return FTexture;
 			}
 			set
 				{
@@ -161,9 +145,7 @@ namespace SylphGLUtil {
 		public System.UInt32 Colour {
 			get
 				{
-				uint result = default(System.UInt32);
-				result = FGetColour();
-				return result;
+				return FGetColour();
 			}
 			set
 				{
@@ -189,9 +171,7 @@ namespace SylphGLUtil {
 		public System.Boolean Visible {
 			get
 				{
-				bool result = default(System.Boolean);
-				result = FVisible;
-				return result;
+				return FVisible;
 			}
 			set
 				{
@@ -203,9 +183,7 @@ namespace SylphGLUtil {
 		public System.Int32 Rotate {
 			get
 				{
-				int result = default(System.Int32);
-				result = FRotate;
-				return result;
+				return FRotate;
 			}
 			set
 				{

@@ -176,8 +176,7 @@ namespace SylphGLUtil
 			}
 			public virtual object CreateInstance(string FontName, int FontSize, int CellX, int CellY, bool AsBlack, [System.Runtime.InteropServices.DefaultParameterValue(32)] int StartChar)
 			{
-				object Self = new TFont(FontName, FontSize, CellX, CellY, AsBlack, StartChar);
-				return Self;
+				return new TFont(FontName, FontSize, CellX, CellY, AsBlack, StartChar);
 			}
 		}
 		

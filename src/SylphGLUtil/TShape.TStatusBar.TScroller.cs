@@ -23,8 +23,7 @@ namespace SylphGLUtil {
         protected internal uint FColour;
         protected internal bool FVisible;
     protected internal float FGetZ() {
-      float e = FZ;
-      return e;
+      return FZ;
     }
     float ISylphStackableElement.FGetZ() {
       return this.FGetZ();
@@ -48,8 +47,7 @@ namespace SylphGLUtil {
     [BrowsableAttribute(false)]
     public float X {
       get {
-        float e = FX;
-        return e;
+        return FX;
       }
       set {
         FX = value;
@@ -58,8 +56,7 @@ namespace SylphGLUtil {
         [BrowsableAttribute(false)]
     public float Y {
       get {
-        float e = FY;
-        return e;
+        return FY;
       }
       set {
         FY = value;
@@ -68,8 +65,7 @@ namespace SylphGLUtil {
         [BrowsableAttribute(false)]
     public float Z {
       get {
-        float e = FZ;
-        return e;
+        return FZ;
       }
       set {
         FZ = value;
@@ -78,8 +74,7 @@ namespace SylphGLUtil {
         [BrowsableAttribute(false)]
     public float Width {
       get {
-        float e = FWidth;
-        return e;
+        return FWidth;
       }
       set {
         FWidth = value;
@@ -88,8 +83,7 @@ namespace SylphGLUtil {
         [BrowsableAttribute(false)]
     public float Height {
       get {
-        float e = FHeight;
-        return e;
+        return FHeight;
       }
       set {
         FHeight = value;
@@ -98,8 +92,7 @@ namespace SylphGLUtil {
         [BrowsableAttribute(false)]
     public uint Colour {
       get {
-        uint e = FColour;
-        return e;
+        return FColour;
       }
       set {
         FColour = value;
@@ -108,8 +101,7 @@ namespace SylphGLUtil {
         [BrowsableAttribute(false)]
     public bool Visible {
       get {
-        bool e = FVisible;
-        return e;
+        return FVisible;
       }
       set {
         FVisible = value;
@@ -172,8 +164,7 @@ namespace SylphGLUtil {
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TShape).TypeHandle);
       }
       public virtual object Create() {
-        object e = new TShape();
-        return e;
+        return new TShape();
       }
     }
   }
@@ -188,8 +179,7 @@ namespace SylphGLUtil {
     protected internal float FY;
     protected internal float FZ;
     protected internal float FGetZ() {
-      float e = FZ;
-      return e;
+      return FZ;
     }
     float ISylphStackableElement.FGetZ() {
       return this.FGetZ();
@@ -218,8 +208,7 @@ namespace SylphGLUtil {
         [BrowsableAttribute(false)]
     public string Text {
       get {
-        string e = FText;
-        return e;
+        return FText;
       }
       set {
         SetText(value);
@@ -228,8 +217,7 @@ namespace SylphGLUtil {
         [BrowsableAttribute(false)]
     public bool Visible {
       get {
-        bool e = FVisible;
-        return e;
+        return FVisible;
       }
       set {
         FVisible = value;
@@ -292,8 +280,7 @@ namespace SylphGLUtil {
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TStatusBar).TypeHandle);
       }
       public virtual object Create(float X, float Y, float Z, TImage Back, TFont Font) {
-        object e = new TStatusBar(X, Y, Z, Back, Font);
-        return e;
+        return new TStatusBar(X, Y, Z, Back, Font);
       }
     }
   }
@@ -311,8 +298,7 @@ namespace SylphScene {
     protected internal int FWidth;
     protected internal uint FColour;
     protected internal float FGetZ() {
-      float e = 0.6f;
-      return e;
+      return 0.6f;
     }
     float ISylphStackableElement.FGetZ() {
       return this.FGetZ();
@@ -471,8 +457,7 @@ namespace SylphScene {
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TScroller).TypeHandle);
       }
       public virtual object Create(ISylphInterpreter Owner, SylphGLUtil.TFont Font) {
-        object e = new TScroller(Owner, Font);
-        return e;
+        return new TScroller(Owner, Font);
       }
     }
   }

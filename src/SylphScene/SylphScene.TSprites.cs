@@ -29,32 +29,16 @@ namespace SylphScene {
 				}
 				;
 				Sprite=new TTransableImage(SylphTexture.Units.SylphTexture.Get(Parms.get_Strings(1)));
-				{
-					double SpriteX_temp=(SylphTypes.Units.SylphTypes.SToFDef(Parms.get_Values("X"), 0) - 512);
-					Sprite.X=CheckedSingle(SpriteX_temp);
-				}
-				;
-				{
-					double SpriteY_temp=(SylphTypes.Units.SylphTypes.SToFDef(Parms.get_Values("Y"), 0) - 384);
-					Sprite.Y=CheckedSingle(SpriteY_temp);
-				}
-				;
+				Sprite.X=CheckedSingle(SylphTypes.Units.SylphTypes.SToFDef(Parms.get_Values("X"), 0) - 512);
+				Sprite.Y=CheckedSingle(SylphTypes.Units.SylphTypes.SToFDef(Parms.get_Values("Y"), 0) - 384);
 				Sprite.Z=CheckedSingle(SylphTypes.Units.SylphTypes.SToFDef(Parms.get_Values("Z"), 0.2));
 				if (((System.String.CompareOrdinal(Parms.get_Values("res"), "") == 0))) {
 					Parms.set_Values("res", FOwner["Sprite-res"]);
 				}
 				;
 				SpriteRes=CheckedSingle(SylphTypes.Units.SylphTypes.SToFDef(Parms.get_Values("res"), 1024));
-				{
-					double SpriteW_temp=(double)Sprite.Texture.Width*Sprite.Texture.MaxS*1024/SpriteRes;
-					Sprite.Width=CheckedSingle(SpriteW_temp);
-				}
-				;
-				{
-					double SpriteH_temp=(double)Sprite.Texture.Height*Sprite.Texture.MaxT*1024/SpriteRes;
-					Sprite.Height=CheckedSingle(SpriteH_temp);
-				}
-				;
+				Sprite.Width=CheckedSingle((double)Sprite.Texture.Width*Sprite.Texture.MaxS*1024/SpriteRes);
+				Sprite.Height=CheckedSingle((double)Sprite.Texture.Height*Sprite.Texture.MaxT*1024/SpriteRes);
 				Sprite.Transition(FOwner, Parms, false);
 				FActive.AddObject(Parms.get_Values("Name"), Sprite);
 				FOwner.Scene.Add(Sprite);
@@ -108,16 +92,8 @@ namespace SylphScene {
 								if ((Speed==0)) {
 									TImage tempimage;
 									tempimage=(FActive.get_Objects(I) as TImage);
-									{
-										double tempimage_X_temp=(SpriteX - 512);
-										tempimage.X=CheckedSingle(tempimage_X_temp);
-									}
-									;
-									{
-										double tempimage_Y_temp=(SpriteY - 384);
-										tempimage.Y=CheckedSingle(tempimage_Y_temp);
-									}
-									;
+									tempimage.X=CheckedSingle(SpriteX - 512);
+									tempimage.Y=CheckedSingle(SpriteY - 384);
 									tempimage.Z=CheckedSingle(SylphTypes.Units.SylphTypes.SToFDef(Parms.get_Values("Z"), tempimage.Z));
 								}
 								else {
@@ -133,7 +109,6 @@ namespace SylphScene {
 		}
 		
 		public string SaveData() {
-			string result = default(System.String);
 			System.Int32 I = default(System.Int32);
 			TStringList Sprites = new TStringList();
 			{
@@ -155,8 +130,7 @@ namespace SylphScene {
 					while (!(I == temp2));
 				}
 			}
-			result=Sprites.CommaText;
-			return result;
+			return Sprites.CommaText;
 		}
 		
 		public void LoadData(string Data) {
@@ -171,31 +145,12 @@ namespace SylphScene {
 			{
 				while ((Sprites.IndexOfName((("Sprite"+System.Convert.ToString(I)))) >= 0)) {
 					TImage Sprite;
-					TTransableImage tempTTransableImage;
-					tempTTransableImage=new TTransableImage(SylphTexture.Units.SylphTexture.Get(Sprites.get_Values(SysUtils.Format("Sprite%dImage", new object[]{I}))));
-					Sprite=tempTTransableImage;
-					TImage tempimage = Sprite;
-					{
-						double tempimage_X_temp=SylphTypes.Units.SylphTypes.SToF(Sprites.get_Values(SysUtils.Format("Sprite%dX", new object[]{I})));
-						tempimage.X=CheckedSingle(tempimage_X_temp);
-					}
-					;
-					{
-						double tempimage_Y_temp=SylphTypes.Units.SylphTypes.SToF(Sprites.get_Values(SysUtils.Format("Sprite%dY", new object[]{I})));
-						tempimage.Y=CheckedSingle(tempimage_Y_temp);
-					}
-					;
-					tempimage.Z=CheckedSingle(SylphTypes.Units.SylphTypes.SToF(Sprites.get_Values(SysUtils.Format("Sprite%dZ", new object[]{I}))));
-					{
-						double tempimage_Width_temp=SylphTypes.Units.SylphTypes.SToF(Sprites.get_Values(SysUtils.Format("Sprite%dW", new object[]{I})));
-						tempimage.Width=CheckedSingle(tempimage_Width_temp);
-					}
-					;
-					{
-						double tempimage_Height_temp=SylphTypes.Units.SylphTypes.SToF(Sprites.get_Values(SysUtils.Format("Sprite%dH", new object[]{I})));
-						tempimage.Height=CheckedSingle(tempimage_Height_temp);
-					}
-					;
+					Sprite=new TTransableImage(SylphTexture.Units.SylphTexture.Get(Sprites.get_Values(SysUtils.Format("Sprite%dImage", new object[]{I}))));
+					Sprite.X=CheckedSingle(SylphTypes.Units.SylphTypes.SToF(Sprites.get_Values(SysUtils.Format("Sprite%dX", new object[]{I}))));
+					Sprite.Y=CheckedSingle(SylphTypes.Units.SylphTypes.SToF(Sprites.get_Values(SysUtils.Format("Sprite%dY", new object[]{I}))));
+					Sprite.Z=CheckedSingle(SylphTypes.Units.SylphTypes.SToF(Sprites.get_Values(SysUtils.Format("Sprite%dZ", new object[]{I}))));
+					Sprite.Width=CheckedSingle(SylphTypes.Units.SylphTypes.SToF(Sprites.get_Values(SysUtils.Format("Sprite%dW", new object[]{I}))));
+					Sprite.Height=CheckedSingle(SylphTypes.Units.SylphTypes.SToF(Sprites.get_Values(SysUtils.Format("Sprite%dH", new object[]{I}))));
 					FOwner.Scene.Add(Sprite);
 					FActive.AddObject(Sprites.get_Values((("Sprite"+System.Convert.ToString(I)))), Sprite);
 					I=I + 1;

@@ -222,8 +222,7 @@ namespace SylphScene
 			}
 			public virtual object CreateInstance(ISylphInterpreter Owner)
 			{
-				object Self = new TCharacters(Owner);
-				return Self;
+				return new TCharacters(Owner);
 			}
 		}
 		

@@ -47,11 +47,7 @@ namespace SylphScene
         
         protected internal float FGetZ()
         {
-            float Result = default(float);
-
-            Result = 0.7f;
-
-            return Result;
+            return 0.7f;
         }
         float ISylphStackableElement.FGetZ()
         {

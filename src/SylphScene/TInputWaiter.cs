@@ -55,8 +55,7 @@ namespace SylphScene
         protected internal ISylphScene FScene;
         protected internal float FGetZ()
         {
-            float RES = 0.7f;
-            return RES;
+            return 0.7f;
         }
         float ISylphStackableElement.FGetZ()
         {
@@ -373,8 +372,7 @@ namespace SylphScene
         {
             get
             {
-                bool RES = FProd;
-                return RES;
+                return FProd;
             }
             set
             {
@@ -386,8 +384,7 @@ namespace SylphScene
         {
             get
             {
-                TInputWaitState RES = FWaitState;
-                return RES;
+                return FWaitState;
             }
         }
         [System.ComponentModel.Browsable(false)]
@@ -395,8 +392,7 @@ namespace SylphScene
         {
             get
             {
-                int RES = FOffset;
-                return RES;
+                return FOffset;
             }
             set
             {
@@ -432,14 +428,14 @@ namespace SylphGLUtil
         }
         public void Queue(string S, float X, float Y, float Z = 0f, uint Colour = 0xFFFFFFFF, bool Shadow = false)
         {
-            TQueuedText RES;
-            RES.X = X;
-            RES.Y = Y;
-            RES.Z = Z;
-            RES.S = S;
-            RES.Colour = Colour;
-            RES.Shadow = Shadow;
-            FQueue.Add((object) RES);
+            TQueuedText Text;
+            Text.X = X;
+            Text.Y = Y;
+            Text.Z = Z;
+            Text.S = S;
+            Text.Colour = Colour;
+            Text.Shadow = Shadow;
+            FQueue.Add(Text);
         }
         public void Clear()
         {

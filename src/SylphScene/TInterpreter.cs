@@ -894,8 +894,7 @@ namespace SylphScene
 
 			public virtual object CreateInstance(SylphGLUtil.TFont Font)
 			{
-				object result = new TInterpreter(Font);
-				return result;
+				return new TInterpreter(Font);
 			}
 		}
 

@@ -32,7 +32,6 @@ namespace SylphScene
 		public void Render()
 		{
 			int I = 0;
-			System.Exception E = default(System.Exception);
 			TList SList = new TList();
 			SList.Assign(FElements, TListAssignOp.laCopy, null);
 			for (I = 0; I <= (SList.Count - 1); I++)
@@ -41,9 +40,8 @@ namespace SylphScene
 				{
 					(SList[I] as ISylphElement).Render();
 				}
-				catch (System.Exception E_2)
+				catch (System.Exception E)
 				{
-					E = E_2;
 					throw new ESylphScript("Error rendering object " + SList[I].ToString() + " " + E.GetType().Name + ": " + E.Message);
 				}
 			}
@@ -88,8 +86,7 @@ namespace SylphScene
 			}
 			public virtual object CreateInstance()
 			{
-				object Self = new TScene();
-				return Self;
+				return new TScene();
 			}
 		}
 		

@@ -72,9 +72,7 @@ namespace SylphTexture {
 		public System.Boolean DoSilhouette {
 			get
 				{
-				bool result = default(System.Boolean);
-				result = FDoSilhouette;
-				return result;
+				return FDoSilhouette;
 			}
 			set
 				{

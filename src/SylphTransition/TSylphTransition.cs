@@ -35,11 +35,7 @@ namespace SylphTransition
 
         protected internal virtual float FGetZ()
         {
-            float Result = default(float);
-
-            Result = 0.9f;
-
-            return Result;
+            return 0.9f;
         }
         float ISylphStackableElement.FGetZ()
         {
