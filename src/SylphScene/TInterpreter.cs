@@ -658,13 +658,7 @@ namespace SylphScene
 			}
 			if (FBattle == null)
 			{
-				SylphGLUtil.TShape shade = FShade;
-				int visible = 0;
-				if (FBack.Texture == null && !FScene.Contains(TInputWaiter.TInputWaiterClass.Instance))
-					visible = 0;
-				else
-					visible = 1;
-				shade.Visible = visible != 0;
+				FShade.Visible = FBack.Texture != null || FScene.Contains(TInputWaiter.TInputWaiterClass.Instance);
 				FImageShade.Visible = FShade.Visible;
 				FStatus.Visible = FShade.Visible;
 				FScene.Render();
@@ -989,13 +983,8 @@ namespace SylphScene
 		private static bool IsIfLine(String Line)
 		{
 			Line = SysUtils.Trim(Line);
-			int l;
-			if (SysUtils.CompareText(Copy(Line, 1, 3), "IF ") != 0
-				|| SysUtils.CompareText(Copy(Line, (Line == null ? 0 : Line.Length) - 4, 5), " THEN") != 0)
-				l = 0;
-			else
-				l = 1;
-			return l != 0;
+			return SysUtils.CompareText(Copy(Line, 1, 3), "IF ") == 0
+				&& SysUtils.CompareText(Copy(Line, (Line == null ? 0 : Line.Length) - 4, 5), " THEN") == 0;
 		}
 
 		private static bool IsEndIfLine(String Line)
@@ -1007,12 +996,7 @@ namespace SylphScene
 		{
 			TStringList words = new TStringList();
 			words.CommaText = SysUtils.Trim(Line);
-			int i;
-			if (words.Count != 2 || SysUtils.CompareText(words[0], "CALL") != 0)
-				i = 0;
-			else
-				i = 1;
-			bool isCall = i != 0;
+			bool isCall = words.Count == 2 && SysUtils.CompareText(words[0], "CALL") == 0;
 			if (isCall)
 			{
 				Script = words[1];
@@ -1029,12 +1013,7 @@ namespace SylphScene
 			if (space > 0)
 			{
 				Line = Copy(Line, 1, space - 1);
-				int i;
-				if (SysUtils.CompareText(Line, "SHOW") != 0 && SysUtils.CompareText(Line, "HIDE") != 0 && SysUtils.CompareText(Line, "LOCATION") != 0)
-					i = 0;
-				else
-					i = 1;
-				result = i != 0;
+				result = SysUtils.CompareText(Line, "SHOW") == 0 || SysUtils.CompareText(Line, "HIDE") == 0 || SysUtils.CompareText(Line, "LOCATION") == 0;
 			}
 			return result;
 		}
