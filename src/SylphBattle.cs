@@ -199,14 +199,14 @@ namespace SylphBattle
 
 		public void Render()
 		{
-			float e;
-			e = (float)((double)SylphSys.Units.SylphSys.SSys.TimeSince((uint)this.FStarted) / (double)this.FDuration);
+			float Progress;
+			Progress = (float)((double)SylphSys.Units.SylphSys.SSys.TimeSince((uint)this.FStarted) / (double)this.FDuration);
 			if (this.FStarted != 0)
 			{
 				if (this.FDirection == 1)
-					this.FDisc.Scale = e;
+					this.FDisc.Scale = Progress;
 				else
-					this.FDisc.Scale = (float)(1d - e);
+					this.FDisc.Scale = (float)(1d - Progress);
 				this.FDisc.Render();
 			}
 

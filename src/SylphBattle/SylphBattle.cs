@@ -79,7 +79,7 @@ namespace SylphBattle {
             SylphBattleType.TSylphSpell Result;
             SylphBattleType.TSylphSpells S;
             Result = null;
-            S = FSpellList.GetElement(((SylphBattleType.TSylphSpellElement) (System.Byte) Element));
+            S = FSpellList.GetElement((SylphBattleType.TSylphSpellElement)Element);
             if (S != null) {
                 Result = S.Spells[Spell];
             }

@@ -158,12 +158,12 @@ namespace SylphGLUtil {
 			get
 				{
 				uint[] result = new uint[4];
-				System.Array.Copy((System.Array)(FColours), (System.Array)(result), 4);
+				System.Array.Copy(FColours, result, 4);
 				return result;
 			}
 			set
 				{
-				System.Array.Copy((System.Array)(value), (System.Array)(FColours), 4);
+				System.Array.Copy(value, FColours, 4);
 			}
 		}
 		

@@ -186,7 +186,7 @@ namespace SylphGLUtil {
     }
     protected internal void SetText(string S) {
       FText = S;
-      FWidth = (float)((double)FFont.TextWidth(S));
+      FWidth = FFont.TextWidth(S);
     }
     public TStatusBar(float X, float Y, float Z, TImage Back, TFont Font) {
       FBack = Back;
@@ -202,7 +202,7 @@ namespace SylphGLUtil {
     public void Render() {
       if (FVisible && Borland.Delphi.Units.System.CompareStr(FText, "") != 0) {
         FBack.Render();
-        FFont.Draw((float)((double)FX + (double)FBack.Width * 0.5 - (double)FWidth * 0.5), (float)((double)FY + 10.0), (float)((double)FZ + 0.1), FText, false, 4278190080u, false);
+        FFont.Draw((float)(FX + FBack.Width * 0.5 - FWidth * 0.5), (float)(FY + 10.0), (float)(FZ + 0.1), FText, false, 4278190080u, false);
       }
     }
         [BrowsableAttribute(false)]

@@ -130,7 +130,7 @@ namespace SylphScene
             }
             else if (FChoiceWaiting == true)
             {
-                if ((byte)(Event) >= (byte)(TInputEvent.ieMouseDown) && (byte)(Event) < (byte)(TInputEvent.ieMouseMove))
+                if (Event >= TInputEvent.ieMouseDown && Event < TInputEvent.ieMouseMove)
                 {
                     MouseX = ((short)((ushort)(Parameter & 0x0000FFFF)));
                     MouseY = ((short)((ushort)(Parameter >> 16)));

@@ -318,7 +318,7 @@ namespace SylphScene
                 if (FWaitState == TInputWaitState.iwWaitDone)
                 {
                     FWaitState = TInputWaitState.iwDone;
-                    FOwner.FScene.Remove((ISylphElement) this);
+                    FOwner.FScene.Remove(this);
                     for (int i = 0; i < FTexts.Count; i++)
                     {
                         if (FTexts.get_Objects(i) != null)

@@ -223,7 +223,7 @@ namespace SylphScene
 							if (SysUtils.CompareText(parameters[0], "ALL") == 0)
 								FChars.HideAll(parameters);
 							else
-								FChars.Hide(parameters[0], (TStrings)parameters);
+								FChars.Hide(parameters[0], parameters);
 						}
 						// BACKGROUND
 						else if (SysUtils.CompareText(command, "LOCATION") == 0)
@@ -627,7 +627,7 @@ namespace SylphScene
 				}
 				decrypted.Position = 0;
 				TStringList persisted = new TStringList();
-				persisted.LoadFromStream((TStream)decrypted);
+				persisted.LoadFromStream(decrypted);
 				FPersist.CommaText = persisted.get_Values("Variables");
 				FPersistS.CommaText = persisted.get_Values("VariablesS");
 			}
@@ -718,12 +718,12 @@ namespace SylphScene
 						decrypted = new TMemoryStream();
 						SylphArchive.Units.SylphArchive.DoCrypt(file, decrypted, SylphArchive.Units.SylphArchive.PWD(), false);
 						decrypted.Position = 0;
-						FSnapshot.LoadFromStream((TStream)decrypted);
+						FSnapshot.LoadFromStream(decrypted);
 					}
 					else
 					{
 						file.Position = 0L;
-						FSnapshot.LoadFromStream((TStream)file);
+						FSnapshot.LoadFromStream(file);
 					}
 				}
 				finally
@@ -773,7 +773,7 @@ namespace SylphScene
 		{
 			DelphiSystem.ChDir(SysUtils.ExtractFilePath(DelphiSystem.ParamStr(0)));
 			TMemoryStream snapshot = new TMemoryStream();
-			FSnapshot.SaveToStream((TStream)snapshot);
+			FSnapshot.SaveToStream(snapshot);
 			snapshot.Position = 0;
 			TFileStream file = new TFileStream(Target, fmCreate);
 			file.Write(SylphScene.Units.SylphScene.BIN_SAVE);
@@ -788,7 +788,7 @@ namespace SylphScene
 			persisted.set_Values("Variables", FPersist.CommaText);
 			persisted.set_Values("VariablesS", FPersistS.CommaText);
 			TMemoryStream plain = new TMemoryStream();
-			persisted.SaveToStream((TStream)plain);
+			persisted.SaveToStream(plain);
 			plain.Position = 0;
 			TFileStream persistFile = new TFileStream("persist", fmCreate);
 			SylphArchive.Units.SylphArchive.DoCrypt(plain, persistFile, SylphArchive.Units.SylphArchive.PWD(), true);

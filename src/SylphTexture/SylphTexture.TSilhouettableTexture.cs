@@ -51,7 +51,7 @@ namespace SylphTexture {
 					OpenGL.glTexEnvi(8960, 34201, 770);
 					I=0;
 					do {
-						((float[])(silhouetteColour))[I]=0;
+						silhouetteColour[I]=0;
 						I=I + 1;
 					}
 					while (!(I == 3));

@@ -33,7 +33,7 @@ namespace SylphTransition
         {
             if (!string.IsNullOrEmpty(Parms.get_Values("Colour")))
             {
-                FColour = ((uint)(int)(Borland.Vcl.Units.Graphics.StringToColor(Parms.get_Values("Colour"))));
+                FColour = (uint)Borland.Vcl.Units.Graphics.StringToColor(Parms.get_Values("Colour"));
             }
             else
             {
