@@ -65,7 +65,7 @@ namespace SylphAudio
                 }
                 else if (Instant)
                 {
-                    FAssert(FMChannel.setVolume(0.69999998807907105f), "SetVolume");
+                    FAssert(FMChannel.setVolume(0.7f), "SetVolume");
                 }
                 else
                 {
@@ -112,7 +112,7 @@ namespace SylphAudio
             {
                 do
                 {
-                    if ( (((Channel) FChannels[I]).isPlaying(ref B) == (FMOD.RESULT) 32) || !B)
+                    if ( (((Channel) FChannels[I]).isPlaying(ref B) == FMOD.RESULT.ERR_INVALID_HANDLE) || !B)
                     {
                         ((Sound) FSounds[I]).release();
                         FSounds.Delete(I);
@@ -171,7 +171,7 @@ namespace SylphAudio
             FAssert(FSys.update(), "Update");
             if (FWaitSound != null)
             {
-                if ( (FWaitSound.isPlaying(ref B) == (FMOD.RESULT) 32) || !B)
+                if ( (FWaitSound.isPlaying(ref B) == FMOD.RESULT.ERR_INVALID_HANDLE) || !B)
                 {
                     FOwner.Proceed();
                     FWaitSound = null;

@@ -144,8 +144,8 @@ namespace SylphGLUtil
 			{
 				this.FTexture.Bind();
 				// GL_TEXTURE_2D, GL_TEXTURE_WRAP_S / GL_TEXTURE_WRAP_T, GL_REPEAT
-				OpenGL.glTexParameteri(3553u, 10242u, 10497);
-				OpenGL.glTexParameteri(3553u, 10243u, 10497);
+				OpenGL.glTexParameteri(OpenGL.GL_TEXTURE_2D, OpenGL.GL_TEXTURE_WRAP_S, 10497);
+				OpenGL.glTexParameteri(OpenGL.GL_TEXTURE_2D, OpenGL.GL_TEXTURE_WRAP_T, 10497);
 			}
 		}
 

@@ -23,7 +23,7 @@ namespace SylphBattle
         public void Render()
         {
             float num;
-            if ((double.IsNaN(this.FChar.CurrentHP) || double.IsInfinity(this.FChar.CurrentHP)) || (((num = (float)this.FChar.CurrentHP) > 3.4028234663852886E+38) || (num < -3.4028234663852886E+38)))
+            if ((double.IsNaN(this.FChar.CurrentHP) || double.IsInfinity(this.FChar.CurrentHP)) || (((num = (float)this.FChar.CurrentHP) > float.MaxValue) || (num < -float.MaxValue)))
             {
                 throw new OverflowException();
             }

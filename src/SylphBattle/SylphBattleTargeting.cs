@@ -85,7 +85,7 @@ namespace SylphBattle
             }
             else
             {
-                if ((int)Event >= 3 && (int)Event < 5)
+                if (Event >= TInputEvent.ieMouseDown && Event < TInputEvent.ieMouseMove)
                 {
                     short P_x = (short)(Parameter & 65535);
                     short P_y = (short)(Parameter >> 16);

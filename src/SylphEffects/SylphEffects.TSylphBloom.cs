@@ -42,18 +42,18 @@ namespace SylphEffects
 
         protected internal void FFinalRender()
         {
-            OpenGL.glPushAttrib(16640u);
+            OpenGL.glPushAttrib(OpenGL.GL_COLOR_BUFFER_BIT | OpenGL.GL_DEPTH_BUFFER_BIT);
             try
             {
                 DrawRect(0.69f);
-                OpenGL.glEnable(3553u);
+                OpenGL.glEnable(OpenGL.GL_TEXTURE_2D);
                 OpenGL.glEnable(3008u);
                 OpenGL.glAlphaFunc(518u, 0.05f);
                 FChars.RenderSpecial(true, 0u, 0.61f);
                 OpenGL.glColorMask(1, 1, 1, 1);
                 OpenGL.glDisable(3008u);
-                OpenGL.glDepthFunc(515u);
-                OpenGL.glBlendFunc(1u, 1u);
+                OpenGL.glDepthFunc(OpenGL.GL_LEQUAL);
+                OpenGL.glBlendFunc(OpenGL.GL_ONE, OpenGL.GL_ONE);
                 FGen.Colour = uint.MaxValue;
                 FGen.Z = 0.63f;
                 FGen.Render();
@@ -104,17 +104,17 @@ namespace SylphEffects
                 {
                     OpenGL.glViewport(0, 0, 32, 32);
                     OpenGL.glClearColor(0f, 0f, 0f, 0f);
-                    OpenGL.glClear(16640u);
+                    OpenGL.glClear(OpenGL.GL_COLOR_BUFFER_BIT | OpenGL.GL_DEPTH_BUFFER_BIT);
                     FSky.Z = 0f;
                     FSky.Render();
                     FChars.RenderSpecial(true, 0u, -1f);
                     OpenGL.glFlush();
                     FTex.Bind();
-                    OpenGL.glCopyTexImage2D(3553u, 0, 6407u, 0, 0, 32, 32, 0);
+                    OpenGL.glCopyTexImage2D(OpenGL.GL_TEXTURE_2D, 0, OpenGL.GL_RGB, 0, 0, 32, 32, 0);
                 }
                 finally
                 {
-                    OpenGL.glClear(16640u);
+                    OpenGL.glClear(OpenGL.GL_COLOR_BUFFER_BIT | OpenGL.GL_DEPTH_BUFFER_BIT);
                     OpenGL.glPopAttrib();
                 }
             }
@@ -125,9 +125,9 @@ namespace SylphEffects
         {
             OpenGL.glDepthFunc(519u);
             OpenGL.glColorMask(0, 0, 0, 0);
-            OpenGL.glDisable(3553u);
+            OpenGL.glDisable(OpenGL.GL_TEXTURE_2D);
             OpenGL.glColor4f(0f, 0f, 0f, 1f);
-            OpenGL.glBegin(7u);
+            OpenGL.glBegin(OpenGL.GL_QUADS);
             OpenGL.glVertex3f(-512f, -384f, ZValue);
             OpenGL.glVertex3f(512f, -384f, ZValue);
             OpenGL.glVertex3f(512f, 384f, ZValue);

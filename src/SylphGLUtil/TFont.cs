@@ -31,11 +31,11 @@ namespace SylphGLUtil
 			B.Height = 512;
 			if (AsBlack)
 			{
-				B.Canvas.Brush.Color = (TColor)(16777215);
+				B.Canvas.Brush.Color = TColor.clWhite;
 			}
 			else
 			{
-				B.Canvas.Brush.Color = (TColor)0;
+				B.Canvas.Brush.Color = TColor.clBlack;
 			}
 			B.Canvas.FillRect(Borland.Vcl.Units.Types.Rect(0, 0, 256, 512));
 			B.Canvas.Font.Name = FontName;
@@ -44,11 +44,11 @@ namespace SylphGLUtil
 			B.Canvas.Font.Handle = hFont;
 			if (AsBlack)
 			{
-				B.Canvas.Font.Color = (TColor)0;
+				B.Canvas.Font.Color = TColor.clBlack;
 			}
 			else
 			{
-				B.Canvas.Font.Color = (TColor)16777215;
+				B.Canvas.Font.Color = TColor.clWhite;
 			}
 			System.Array.Resize(ref FCellWidths, System.Math.Max(0, (256 / FCellX) * (512 / FCellY)));
 			CC = (char)FStartChar;

@@ -190,10 +190,10 @@ namespace SylphScene
                                 P.Z = FGetZ();
                                 P.Width = (float) ((double) P.Texture.Width * (double) P.Texture.MaxS);
                                 P.Height = (float) ((double) P.Texture.Height * (double) P.Texture.MaxT);
-                                s[0] = 4294967295u;
-                                s[1] = 4294967295u;
-                                s[2] = 4294967295u;
-                                s[3] = 4294967295u;
+                                s[0] = uint.MaxValue;
+                                s[1] = uint.MaxValue;
+                                s[2] = uint.MaxValue;
+                                s[3] = uint.MaxValue;
                                 P.Colours = s;
                                 FTexts.set_Objects(i, P);
                                 Scene.Add(P);

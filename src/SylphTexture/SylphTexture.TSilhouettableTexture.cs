@@ -23,9 +23,9 @@ namespace SylphTexture {
 						OpenGL.glPixelTransferf(3352, 0);
 						OpenGL.glPixelTransferf(3354, 0);
 						OpenGL.glPixelTransferf(3356, 1);
-						OpenGL.glBindTexture(3553, FSilTex);
+						OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, FSilTex);
 						fixed (byte* pData = Data) {
-							GLU.gluBuild2DMipmaps(3553, 6410, FWidth, FHeight, SrcFmt, 5121, pData);
+							GLU.gluBuild2DMipmaps(OpenGL.GL_TEXTURE_2D, 6410, FWidth, FHeight, SrcFmt, OpenGL.GL_UNSIGNED_BYTE, pData);
 						}
 					}}
 				finally {OpenGL.glPopAttrib();}
@@ -37,33 +37,33 @@ namespace SylphTexture {
 			float[] silhouetteColour = new float[4];
 			if (FDoSilhouette) {
 				if (FCombiners) {
-					OpenGL.glTexEnvi(8960, 8704, 34160);
+					OpenGL.glTexEnvi(OpenGL.GL_TEXTURE_ENV, OpenGL.GL_TEXTURE_ENV_MODE, 34160);
 					TTextureInt.CurrentEnvironment= 34160;
-					OpenGL.glTexEnvi(8960, 34161, 8448);
-					OpenGL.glTexEnvi(8960, 34162, 8448);
-					OpenGL.glTexEnvi(8960, 34176, 34166);
-					OpenGL.glTexEnvi(8960, 34192, 768);
-					OpenGL.glTexEnvi(8960, 34177, 5890);
-					OpenGL.glTexEnvi(8960, 34193, 768);
-					OpenGL.glTexEnvi(8960, 34184, 5890);
-					OpenGL.glTexEnvi(8960, 34185, 34167);
-					OpenGL.glTexEnvi(8960, 34200, 770);
-					OpenGL.glTexEnvi(8960, 34201, 770);
+					OpenGL.glTexEnvi(OpenGL.GL_TEXTURE_ENV, 34161, (int)OpenGL.GL_MODULATE);
+					OpenGL.glTexEnvi(OpenGL.GL_TEXTURE_ENV, 34162, (int)OpenGL.GL_MODULATE);
+					OpenGL.glTexEnvi(OpenGL.GL_TEXTURE_ENV, 34176, 34166);
+					OpenGL.glTexEnvi(OpenGL.GL_TEXTURE_ENV, 34192, 768);
+					OpenGL.glTexEnvi(OpenGL.GL_TEXTURE_ENV, 34177, 5890);
+					OpenGL.glTexEnvi(OpenGL.GL_TEXTURE_ENV, 34193, 768);
+					OpenGL.glTexEnvi(OpenGL.GL_TEXTURE_ENV, 34184, 5890);
+					OpenGL.glTexEnvi(OpenGL.GL_TEXTURE_ENV, 34185, 34167);
+					OpenGL.glTexEnvi(OpenGL.GL_TEXTURE_ENV, 34200, (int)OpenGL.GL_SRC_ALPHA);
+					OpenGL.glTexEnvi(OpenGL.GL_TEXTURE_ENV, 34201, (int)OpenGL.GL_SRC_ALPHA);
 					I=0;
 					do {
 						silhouetteColour[I]=0;
 						I=I + 1;
 					}
 					while (!(I == 3));
-					GL.glTexEnvfv(8960, 8705, silhouetteColour);
-					OpenGL.glBindTexture(3553, FTexture);
+					GL.glTexEnvfv(OpenGL.GL_TEXTURE_ENV, 8705, silhouetteColour);
+					OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, FTexture);
 				}
 				else {
-					OpenGL.glBindTexture(3553, FSilTex);
+					OpenGL.glBindTexture(OpenGL.GL_TEXTURE_2D, FSilTex);
 				}
 			}
 			else {
-				FEnvironment=8448;
+				FEnvironment=OpenGL.GL_MODULATE;
 				base.Bind();
 			}
 		}
