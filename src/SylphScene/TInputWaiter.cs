@@ -75,30 +75,30 @@ namespace SylphScene
         }
         protected internal void Honourise(TStrings Texts, bool AllPlayer)
         {
-            float[] @as = new float[7];
-            int[] t = new int[7];
-            for (int i = 0; i < @as.Length; i++)
+            float[] Affection = new float[7];
+            int[] Tier = new int[7];
+            for (int i = 0; i < Affection.Length; i++)
             {
-                @as[i] = (float) (SylphTypes.Units.SylphTypes.SToFDef(FOwner.FVariables.get_Values(HonorificTable.HONORIFICS[i, 0] + "_Plus"), 0d)
+                Affection[i] = (float) (SylphTypes.Units.SylphTypes.SToFDef(FOwner.FVariables.get_Values(HonorificTable.HONORIFICS[i, 0] + "_Plus"), 0d)
                     - SylphTypes.Units.SylphTypes.SToFDef(FOwner.FVariables.get_Values(HonorificTable.HONORIFICS[i, 0] + "_Minus"), 0d));
             }
-            for (int i = 0; i < t.Length; i++)
+            for (int i = 0; i < Tier.Length; i++)
             {
-                if (@as[i] < 0f)
+                if (Affection[i] < 0f)
                 {
-                    t[i] = 1;
+                    Tier[i] = 1;
                 }
-                else if (@as[i] < 10f)
+                else if (Affection[i] < 10f)
                 {
-                    t[i] = 2;
+                    Tier[i] = 2;
                 }
-                else if (@as[i] < 30f)
+                else if (Affection[i] < 30f)
                 {
-                    t[i] = 3;
+                    Tier[i] = 3;
                 }
                 else
                 {
-                    t[i] = 4;
+                    Tier[i] = 4;
                 }
             }
             for (int i = 0; i < Texts.Count; i++)
@@ -109,19 +109,19 @@ namespace SylphScene
                     string N = Copy(Texts[i], 1, Colon - 1);
                     if (string.Equals(N, "Hikari") || AllPlayer)
                     {
-                        for (int j = 0; j < @as.Length; j++)
+                        for (int j = 0; j < Affection.Length; j++)
                         {
-                            Texts[i] = Borland.Vcl.Units.SysUtils.StringReplace(Texts[i], HonorificTable.HONORIFICS_R[j, 0], HonorificTable.HONORIFICS_R[j, t[j]], TReplaceFlags.rfReplaceAll);
+                            Texts[i] = Borland.Vcl.Units.SysUtils.StringReplace(Texts[i], HonorificTable.HONORIFICS_R[j, 0], HonorificTable.HONORIFICS_R[j, Tier[j]], TReplaceFlags.rfReplaceAll);
                         }
                     }
                     else
                     {
-                        for (int j = 0; j < @as.Length; j++)
+                        for (int j = 0; j < Affection.Length; j++)
                         {
                             if (Borland.Vcl.Units.SysUtils.CompareText(N, HonorificTable.HONORIFICS[j, 0]) == 0)
                             {
                                 Texts[i] = Borland.Vcl.Units.SysUtils.StringReplace(Texts[i], "Hikari", "Hikari"
-                                + HonorificTable.HONORIFICS[j, t[j]], TReplaceFlags.rfReplaceAll);
+                                + HonorificTable.HONORIFICS[j, Tier[j]], TReplaceFlags.rfReplaceAll);
                             }
                         }
                     }
