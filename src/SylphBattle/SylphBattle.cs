@@ -261,10 +261,8 @@ namespace SylphBattle {
         
         // MARK: method Process
         public void Process(ISylphBattleProcess P) {
-            var tmp0 = FProcess;
-            var idx0 = tmp0.Count - 1;
-            if ((idx0 >= 0) && (idx0 < tmp0.Count)) {
-                ((ISylphBattleProcess) (tmp0[idx0])).Deactivate(FScene);
+            if (FProcess.Count > 0) {
+                ((ISylphBattleProcess) (FProcess[FProcess.Count - 1])).Deactivate(FScene);
             }
             FProcess.Add(P);
             P.Activate(FScene);
@@ -281,25 +279,18 @@ namespace SylphBattle {
             }
             try {
                 if (FProcess.Count > 0) {
-                    var tmp1 = FProcess;
-                    var idx1 = tmp1.Count - 1;
-                    PBP = (ISylphBattleProcess) 
-                        (((idx1 >= 0) && (idx1 < tmp1.Count)) ? tmp1[idx1] : null);
+                    PBP = (ISylphBattleProcess) FProcess[FProcess.Count - 1];
                     try {
                         Result = PBP.Process();
                     } catch (System.Exception E1) {
                         throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle render processing stack element %s; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(PBP)), Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(E1)), E1.Message});
                     }
                     if (!Result) {
-                        var tmp2 = FProcess;
-                        var idx2 = tmp2.Count - 1;
-                        if ((((idx2 >= 0) && (idx2 < tmp2.Count)) ? tmp2[idx2] : null) == PBP) {
+                        if ((FProcess.Count > 0) && (FProcess[FProcess.Count - 1] == PBP)) {
                             PBP.Deactivate(FScene);
                             FProcess.Remove(PBP);
-                            var tmp3 = FProcess;
-                            var idx3 = tmp3.Count - 1;
-                            if (idx3 >= 0) {
-                                ((ISylphBattleProcess) (tmp3[idx3])).Activate(FScene);
+                            if (FProcess.Count > 0) {
+                                ((ISylphBattleProcess) (FProcess[FProcess.Count - 1])).Activate(FScene);
                             }
                         }
                         else {
@@ -316,13 +307,8 @@ namespace SylphBattle {
         
         // MARK: method Input
         public void Input(SylphTypes.TInputEvent Event, uint Parameter) {
-            var tmp0 = FProcess;
-            var idx0 = tmp0.Count - 1;
-            if ((FProcess.Count > 0) && (((idx0 >= 0) && (idx0 < tmp0.Count)) ? tmp0[idx0] : null) 
-                        is SylphTypes.ISylphInputHandler) {
-                var tmp1 = FProcess;
-                var idx1 = tmp1.Count - 1;
-                ((SylphTypes.ISylphInputHandler) ((((idx1 >= 0) && (idx1 < tmp1.Count)) ? tmp1[idx1] : null))).Input(Event, Parameter);
+            if ((FProcess.Count > 0) && FProcess[FProcess.Count - 1] is SylphTypes.ISylphInputHandler) {
+                ((SylphTypes.ISylphInputHandler) (FProcess[FProcess.Count - 1])).Input(Event, Parameter);
             }
         }
         
