@@ -165,7 +165,7 @@ namespace SylphAudio
 
         public void Render()
         {
-            int I, _stop_1;
+            int I, Stop;
             TList L;
             bool B = false;
             FAssert(FSys.update(), "Update");
@@ -179,7 +179,7 @@ namespace SylphAudio
             }
             L = new TList();
             L.Assign(FChildren, TListAssignOp.laCopy, null);
-            for (I = 0, _stop_1 = L.Count - 1; I <= _stop_1; ++I)
+            for (I = 0, Stop = L.Count - 1; I <= Stop; ++I)
             {
                 ((ISylphElement) L[I]).Render();
             }

@@ -116,15 +116,15 @@ namespace SylphBattle.Units
 		internal static TStrings ArrToSL(params string[] Input)
 		{
 			string S;
-			int S_0;
+			int I;
 			TStrings Result;
 			Result = new TStringList();
-			S_0 = 0;
-			while (S_0 < (Input != null ? Input.Length : 0))
+			I = 0;
+			while (I < (Input != null ? Input.Length : 0))
 			{
-				S = Input[S_0];
+				S = Input[I];
 				Result.Add(S);
-				S_0++;
+				I++;
 			}
 			return Result;
 		}
@@ -143,13 +143,13 @@ namespace SylphBattle.Units
 
 		internal static float Dist2D(float X1, float Y1, float X2, float Y2)
 		{
-			float Result, RI1;
-			RI1 = (X1 - X2) * (X1 - X2) + (Y1 - Y2) * (Y1 - Y2);
-			if (float.IsInfinity(RI1) || float.IsNaN(RI1))
+			float Result, Square;
+			Square = (X1 - X2) * (X1 - X2) + (Y1 - Y2) * (Y1 - Y2);
+			if (float.IsInfinity(Square) || float.IsNaN(Square))
 			{
 				throw new OverflowException();
 			}
-			Result = (float)Borland.Delphi.Units.System.Sqrt(RI1);
+			Result = (float)Borland.Delphi.Units.System.Sqrt(Square);
 			if (float.IsInfinity(Result) || float.IsNaN(Result))
 			{
 				throw new OverflowException();

@@ -55,13 +55,13 @@ namespace SylphScene.Units
 				F = 1;
 			}
 			int Result;
-			float RI1;
-			RI1 = E - F;
-			if (float.IsInfinity(RI1) || float.IsNaN(RI1))
+			float Diff;
+			Diff = E - F;
+			if (float.IsInfinity(Diff) || float.IsNaN(Diff))
 			{
 				throw new OverflowException();
 			}
-			Result = (sbyte)global::System.Math.Sign((double)RI1);
+			Result = (sbyte)global::System.Math.Sign((double)Diff);
 			return Result;
 		}
 	}

@@ -35,15 +35,15 @@ namespace SylphBattle {
 
         public void Activate (ISylphScene Scene) {
             FScene = Scene;
-            int I = FChildren.Count - 1;
-            int I_1 = 0;
-            if (I >= I_1) {I++; do {(FChildren[I_1] as ISylphBattleProcess).Activate(Scene);I_1++;} while (I_1 != I);}
+            int Stop = FChildren.Count - 1;
+            int I = 0;
+            if (Stop >= I) {Stop++; do {(FChildren[I] as ISylphBattleProcess).Activate(Scene);I++;} while (I != Stop);}
         }
 
         public void Deactivate (ISylphScene Scene) {
-            int I = FChildren.Count - 1;
-            int I_1 = 0;
-            if (I >= I_1) {I++; do {(FChildren[I_1] as ISylphBattleProcess).Deactivate(Scene);I_1++;} while (I_1 != I);}
+            int Stop = FChildren.Count - 1;
+            int I = 0;
+            if (Stop >= I) {Stop++; do {(FChildren[I] as ISylphBattleProcess).Deactivate(Scene);I++;} while (I != Stop);}
         }
     }
 }

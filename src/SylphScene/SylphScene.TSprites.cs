@@ -50,15 +50,14 @@ namespace SylphScene {
 				;
 				if ((SysUtils.CompareText(Parms.get_Strings(1), "all") == 0)) {
 					{
-						System.Int32 temp1 = 0;
-						System.Int32 temp2 = (FActive.Count - 1);
-						if ((temp1<=temp2)) {
-							temp2=temp2 + 1;
+						System.Int32 Stop = (FActive.Count - 1);
+						if ((Stop>=0)) {
+							Stop=Stop + 1;
 							do {
 								FOwner.Scene.Remove((FActive.get_Objects(I) as TTransableImage));
 								I=I + 1;
 							}
-							while (!(I == temp2));
+							while (!(I == Stop));
 						}
 					}
 					;
@@ -112,10 +111,9 @@ namespace SylphScene {
 			System.Int32 I = default(System.Int32);
 			TStringList Sprites = new TStringList();
 			{
-				System.Int32 temp1 = 0;
-				System.Int32 temp2 = (FActive.Count - 1);
-				if ((temp1 <= temp2)) {
-					temp2=temp2 + 1;
+				System.Int32 Stop = (FActive.Count - 1);
+				if ((Stop >= 0)) {
+					Stop=Stop + 1;
 					do {
 						Sprites.set_Values((("Sprite"+System.Convert.ToString(I))), FActive.get_Strings(I));
 						TImage tempimage = (FActive.get_Objects(I) as TImage);
@@ -127,7 +125,7 @@ namespace SylphScene {
 						Sprites.set_Values(SysUtils.Format("Sprite%dImage", new object[]{I}), tempimage.Texture.Name);
 						I=I + 1;
 					}
-					while (!(I == temp2));
+					while (!(I == Stop));
 				}
 			}
 			return Sprites.CommaText;
