@@ -23,7 +23,7 @@ namespace SylphAudio
         {
             if (R != FMOD.RESULT.OK)
             {
-                throw ESylphAudio.CreateFmt(ESylphAudio.se.awi, "FMOD call %s failed; error %d", new object [] { Msg, (int) R });
+                throw ESylphAudio.CreateFmt(ESylphAudio.ESylphAudioClass.Instance, "FMOD call %s failed; error %d", new object [] { Msg, (int) R });
             }
         }
 
@@ -65,7 +65,7 @@ namespace SylphAudio
                 }
                 else if (Instant)
                 {
-                    FAssert(FMChannel.setVolume(0.69999998807907105f), "SetVolume");
+                    FAssert(FMChannel.setVolume(0.7f), "SetVolume");
                 }
                 else
                 {
@@ -112,7 +112,7 @@ namespace SylphAudio
             {
                 do
                 {
-                    if ( (((Channel) FChannels[I]).isPlaying(ref B) == (FMOD.RESULT) 32) || !B)
+                    if ( (((Channel) FChannels[I]).isPlaying(ref B) == FMOD.RESULT.ERR_INVALID_HANDLE) || !B)
                     {
                         ((Sound) FSounds[I]).release();
                         FSounds.Delete(I);
@@ -165,13 +165,13 @@ namespace SylphAudio
 
         public void Render()
         {
-            int I, _stop_1;
+            int I, Stop;
             TList L;
             bool B = false;
             FAssert(FSys.update(), "Update");
             if (FWaitSound != null)
             {
-                if ( (FWaitSound.isPlaying(ref B) == (FMOD.RESULT) 32) || !B)
+                if ( (FWaitSound.isPlaying(ref B) == FMOD.RESULT.ERR_INVALID_HANDLE) || !B)
                 {
                     FOwner.Proceed();
                     FWaitSound = null;
@@ -179,7 +179,7 @@ namespace SylphAudio
             }
             L = new TList();
             L.Assign(FChildren, TListAssignOp.laCopy, null);
-            for (I = 0, _stop_1 = L.Count - 1; I <= _stop_1; ++I)
+            for (I = 0, Stop = L.Count - 1; I <= Stop; ++I)
             {
                 ((ISylphElement) L[I]).Render();
             }

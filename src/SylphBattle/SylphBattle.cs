@@ -56,8 +56,7 @@ namespace SylphBattle {
             
             // MARK: constructor Create
             public virtual System.Object Create(SylphTypes.ISylphInterpreter Owner, SylphAudio.TSylphAudio Audio, SylphGLUtil.TFont Font) {
-                System.Object __result = new TSylphBattle(Owner, Audio, Font);
-                return __result;
+                return new TSylphBattle(Owner, Audio, Font);
             }
         }
         
@@ -80,7 +79,7 @@ namespace SylphBattle {
             SylphBattleType.TSylphSpell Result;
             SylphBattleType.TSylphSpells S;
             Result = null;
-            S = FSpellList.GetElement(((SylphBattleType.TSylphSpellElement) (System.Byte) Element));
+            S = FSpellList.GetElement((SylphBattleType.TSylphSpellElement)Element);
             if (S != null) {
                 Result = S.Spells[Spell];
             }
@@ -149,7 +148,7 @@ namespace SylphBattle {
             
             S1 = new TBattleSide();
             S2 = new TBattleSide();
-            fl h = new fl();
+            SetupFrame h = new SetupFrame();
             h.Chr = new TBattleCharacter();
             setup(ref h);
             h.Chr.FName = "Sachiko";
@@ -174,7 +173,7 @@ namespace SylphBattle {
             Init("battle-sports-field", S1, S2);
         }
 
-        private static void setup([In] ref fl h) {
+        private static void setup([In] ref SetupFrame h) {
             h.Chr.FMaxSP = 25;
             h.Chr.FMaxHP = 100;
             h.Chr.FCurrentHP = 100;
@@ -204,24 +203,21 @@ namespace SylphBattle {
         [System.ComponentModel.BrowsableAttribute(false)]
         public SylphScene.TScene Scene {
             get {
-                SylphScene.TScene __result = FScene;
-                return __result;
+                return FScene;
             }
         }
         
         [System.ComponentModel.BrowsableAttribute(false)]
         public SylphGLUtil.TFont Font {
             get {
-                SylphGLUtil.TFont __result = FFont;
-                return __result;
+                return FFont;
             }
         }
         
         [System.ComponentModel.BrowsableAttribute(false)]
         public int Result {
             get {
-                int __result = FResult;
-                return __result;
+                return FResult;
             }
             set {
                 FResult = value;
@@ -231,8 +227,7 @@ namespace SylphBattle {
         [System.ComponentModel.BrowsableAttribute(false)]
         public int Mode {
             get {
-                int __result = FMode;
-                return __result;
+                return FMode;
             }
             set {
                 FMode = value;
@@ -242,8 +237,7 @@ namespace SylphBattle {
         [System.ComponentModel.BrowsableAttribute(false)]
         public float Percentage {
             get {
-                float __result = FPercentage;
-                return __result;
+                return FPercentage;
             }
             set {
                 FPercentage = value;
@@ -267,10 +261,8 @@ namespace SylphBattle {
         
         // MARK: method Process
         public void Process(ISylphBattleProcess P) {
-            var tmp0 = FProcess;
-            var idx0 = tmp0.Count - 1;
-            if ((idx0 >= 0) && (idx0 < tmp0.Count)) {
-                ((ISylphBattleProcess) (tmp0[idx0])).Deactivate(FScene);
+            if (FProcess.Count > 0) {
+                ((ISylphBattleProcess) (FProcess[FProcess.Count - 1])).Deactivate(FScene);
             }
             FProcess.Add(P);
             P.Activate(FScene);
@@ -283,31 +275,22 @@ namespace SylphBattle {
             try {
                 FScene.Render();
             } catch (System.Exception E) {
-                System.Exception _E = E;
-                throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle error rendering scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E)), _E.Message});
+                throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle error rendering scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(E)), E.Message});
             }
             try {
                 if (FProcess.Count > 0) {
-                    var tmp1 = FProcess;
-                    var idx1 = tmp1.Count - 1;
-                    PBP = (ISylphBattleProcess) 
-                        (((idx1 >= 0) && (idx1 < tmp1.Count)) ? tmp1[idx1] : null);
+                    PBP = (ISylphBattleProcess) FProcess[FProcess.Count - 1];
                     try {
                         Result = PBP.Process();
                     } catch (System.Exception E1) {
-                        System.Exception _E1 = E1;
-                        throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle render processing stack element %s; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(PBP)), Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E1)), _E1.Message});
+                        throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle render processing stack element %s; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(PBP)), Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(E1)), E1.Message});
                     }
                     if (!Result) {
-                        var tmp2 = FProcess;
-                        var idx2 = tmp2.Count - 1;
-                        if ((((idx2 >= 0) && (idx2 < tmp2.Count)) ? tmp2[idx2] : null) == PBP) {
+                        if ((FProcess.Count > 0) && (FProcess[FProcess.Count - 1] == PBP)) {
                             PBP.Deactivate(FScene);
                             FProcess.Remove(PBP);
-                            var tmp3 = FProcess;
-                            var idx3 = tmp3.Count - 1;
-                            if (idx3 >= 0) {
-                                ((ISylphBattleProcess) (tmp3[idx3])).Activate(FScene);
+                            if (FProcess.Count > 0) {
+                                ((ISylphBattleProcess) (FProcess[FProcess.Count - 1])).Activate(FScene);
                             }
                         }
                         else {
@@ -318,20 +301,14 @@ namespace SylphBattle {
             } catch (ESylphBattle) {
                 throw;
             } catch (System.Exception E2) {
-                System.Exception _E2 = E2;
-                throw ESylphBattle.CreateFmt(ESylphBattle.tu.axy, "Battle error processing scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(_E2)), _E2.Message});
+                throw ESylphBattle.CreateFmt(ESylphBattle.ESylphBattleClass.Instance, "Battle error processing scene; %s:%s", new object[] {Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.TObjectHelper.ClassType(E2)), E2.Message});
             }
         }
         
         // MARK: method Input
         public void Input(SylphTypes.TInputEvent Event, uint Parameter) {
-            var tmp0 = FProcess;
-            var idx0 = tmp0.Count - 1;
-            if ((FProcess.Count > 0) && (((idx0 >= 0) && (idx0 < tmp0.Count)) ? tmp0[idx0] : null) 
-                        is SylphTypes.ISylphInputHandler) {
-                var tmp1 = FProcess;
-                var idx1 = tmp1.Count - 1;
-                ((SylphTypes.ISylphInputHandler) ((((idx1 >= 0) && (idx1 < tmp1.Count)) ? tmp1[idx1] : null))).Input(Event, Parameter);
+            if ((FProcess.Count > 0) && FProcess[FProcess.Count - 1] is SylphTypes.ISylphInputHandler) {
+                ((SylphTypes.ISylphInputHandler) (FProcess[FProcess.Count - 1])).Input(Event, Parameter);
             }
         }
         
