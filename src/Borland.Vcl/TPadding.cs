@@ -61,14 +61,14 @@ namespace Borland.Vcl {
     }
 
         [System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-        public class MetaClass : TMargins.ls {
+        public class MetaClass : TMargins.TMarginsClass {
             
-            public static MetaClass Instance = null;
+            public static new MetaClass Instance = null;
             
             public MetaClass() : 
                     base() {
                 this.FInstanceTypeHandle = typeof(TPadding).TypeHandle;
-                this.FClassParent = TMargins.ls.aqb;
+                this.FClassParent = TMargins.TMarginsClass.Instance;
             }
             
             static MetaClass() {
@@ -80,7 +80,7 @@ namespace Borland.Vcl {
                 ;
             }
             
-            public override object __n44d8890f883820620ec58307(TControl Control) {
+            public override object CreateInstance(TControl Control) {
                 return new TPadding(Control);
             }
         }

@@ -298,14 +298,14 @@ namespace Borland.Vcl {
     
 
         [System.Runtime.InteropServices.ComVisible(false), System.CLSCompliant(false)]
-        public class MetaClass : TMenu.oa {
+        public class MetaClass : TMenu.TMenuClass {
             
-            public static MetaClass Instance = null;
+            public static new MetaClass Instance = null;
             
             public MetaClass() : 
                     base() {
                 this.FInstanceTypeHandle = typeof(TPopupMenu).TypeHandle;
-                this.FClassParent = TMenu.oa.asi;
+                this.FClassParent = TMenu.TMenuClass.Instance;
             }
             
             static MetaClass() {
@@ -313,7 +313,7 @@ namespace Borland.Vcl {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TPopupMenu).TypeHandle);
             }
             
-            public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
+            public override object CreateInstance(System.ComponentModel.Component AOwner) {
                 return new TPopupMenu(AOwner);
             }
         }

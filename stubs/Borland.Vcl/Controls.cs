@@ -861,19 +861,19 @@ namespace Borland.Vcl
 		private readonly TControl FControl;
 		private TMarginSize FLeft, FTop, FRight, FBottom;
 		internal TNotifyEvent FOnChange;
-		public TMargins(TControl Control) { FControl = Control; ((ls)TObjectHelper.ClassType(this)).InitDefaults(this); }
+		public TMargins(TControl Control) { FControl = Control; ((TMarginsClass)TObjectHelper.ClassType(this)).InitDefaults(this); }
 		public TMarginSize Left { get { return FLeft; } set { FLeft = value; Change(); } }
 		public TMarginSize Top { get { return FTop; } set { FTop = value; Change(); } }
 		public TMarginSize Right { get { return FRight; } set { FRight = value; Change(); } }
 		public TMarginSize Bottom { get { return FBottom; } set { FBottom = value; Change(); } }
 		private void Change() { if (FOnChange != null) FOnChange(this); }
 
-		public class ls : TClass
+		public class TMarginsClass : TClass
 		{
-			public static ls aqb = new ls();
-			public ls() { FInstanceTypeHandle = typeof(TMargins).TypeHandle; }
+			public static TMarginsClass Instance = new TMarginsClass();
+			public TMarginsClass() { FInstanceTypeHandle = typeof(TMargins).TypeHandle; }
 			protected internal virtual void InitDefaults(TMargins Margins) { Margins.Left = Margins.Top = Margins.Right = Margins.Bottom = (TMarginSize)3; }
-			public virtual object __n44d8890f883820620ec58307(TControl Control) { return new TMargins(Control); }
+			public virtual object CreateInstance(TControl Control) { return new TMargins(Control); }
 		}
 	}
 

@@ -150,11 +150,11 @@ namespace Borland.Vcl
 				if (FItems[I].Caption.IndexOf(Key, StringComparison.OrdinalIgnoreCase) >= 0) { Message.Result = (2 << 16) | I; return; }
 		}
 
-		public class oa : TClass
+		public class TMenuClass : TClass
 		{
-			public static oa asi = new oa();
-			public oa() { FInstanceTypeHandle = typeof(TMenu).TypeHandle; }
-			public virtual object __n44d8890f883820620ec58307(Component AOwner) { return new TMenu(AOwner); }
+			public static TMenuClass Instance = new TMenuClass();
+			public TMenuClass() { FInstanceTypeHandle = typeof(TMenu).TypeHandle; }
+			public virtual object CreateInstance(Component AOwner) { return new TMenu(AOwner); }
 		}
 	}
 
