@@ -926,7 +926,7 @@ namespace Borland.Vcl
 	/// </summary>
 	[Serializable]
 	[Flags]
-	[TSetElementType(typeof(tz))]
+	[TSetElementType(typeof(TStringsDefinedFlag))]
 	public enum TStringsDefined : byte
 	{
 		sdDelimiter          = 1 << 0,

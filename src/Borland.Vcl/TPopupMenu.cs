@@ -287,8 +287,8 @@ namespace Borland.Vcl {
       this.FItems.InternalRethinkLines(false);
       this.FItems.RebuildHandle();
       this.AdjustBiDiBehavior();
-      int Flags = ((dl.Flags[this.UseRightToLeftAlignment() ? 1 : 0, (int)(byte)FAlignment]) 
-                  | (dl.Buttons[(int)(byte)FTrackButton] | ((byte)(FMenuAnimation)) << 10));
+      int Flags = ((TrackPopupMenuConsts.Flags[this.UseRightToLeftAlignment() ? 1 : 0, (int)(byte)FAlignment]) 
+                  | (TrackPopupMenuConsts.Buttons[(int)(byte)FTrackButton] | ((byte)(FMenuAnimation)) << 10));
       Borland.Vcl.Units.Windows.TrackPopupMenu(FItems.Handle, ((uint)(Flags)), X, Y, 0, Borland.Vcl.Units.Menus.PopupList.Window, System.IntPtr.Zero);
     }
     

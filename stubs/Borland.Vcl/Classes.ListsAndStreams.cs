@@ -436,5 +436,5 @@ namespace Borland.Vcl
 	public enum TShiftStateFlag : byte { ssShift, ssAlt, ssCtrl, ssLeft, ssRight, ssMiddle, ssDouble };
 
 	/// <summary>The elements of the set TStringsDefined, by ordinal.</summary>
-	public enum tz : byte { sdDelimiter, sdQuoteChar, sdNameValueSeparator, sdLineBreak, sdStrictDelimiter };
+	public enum TStringsDefinedFlag : byte { sdDelimiter, sdQuoteChar, sdNameValueSeparator, sdLineBreak, sdStrictDelimiter };
 }

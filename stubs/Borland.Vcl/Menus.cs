@@ -206,7 +206,7 @@ namespace Borland.Vcl
 	}
 
 	/// <summary>TrackPopupMenu flags: [right-to-left, TPopupAlignment] and [TTrackButton].</summary>
-	public static class dl
+	public static class TrackPopupMenuConsts
 	{
 		public static readonly int[,] Flags = { { 0, 8, 4 }, { 8, 0, 4 } };
 		public static readonly int[] Buttons = { 2, 0 };
