@@ -25,7 +25,7 @@ namespace Borland.Vcl
 	[AttributeUsage(AttributeTargets.All)] public sealed class HRESULTAttribute : Attribute { }
 
 	public partial struct tagMSG { public uint hwnd, message; public int wParam, lParam; }
-	public partial struct tagPAINTSTRUCT { public uint hdc; public void __Initialize__() { hdc = 0; } }
+	public partial struct tagPAINTSTRUCT { public uint hdc; }
 	public partial struct tagWNDCLASS { public TFNWndProc lpfnWndProc; public int hInstance; public string lpszMenuName, lpszClassName; }
 	public partial struct TWndClassInfo { public uint style; }
 	public partial struct tagWINDOWPLACEMENT { public uint length, showCmd; public TRect rcNormalPosition; }

@@ -218,7 +218,6 @@ namespace Borland.Vcl
 		internal void ClientWndProc(ref TMessage Message)
 		{
 			tagPAINTSTRUCT PS = default(tagPAINTSTRUCT);
-			PS.__Initialize__();
 			switch (Message.Msg)
 			{
 				case 20:
@@ -1034,7 +1033,6 @@ namespace Borland.Vcl
 		public virtual void WMPaint(ref TWMPaint Message)
 		{
 			tagPAINTSTRUCT PS = default(tagPAINTSTRUCT);
-			PS.__Initialize__();
 			if ((Int32) Windows.IsIconic(Handle) == 0)
 			{
 				ControlState |= TControlState.csCustomPaint;
