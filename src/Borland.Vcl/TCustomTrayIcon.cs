@@ -69,9 +69,7 @@ namespace Borland.Vcl
 			
 			public virtual object Create(Component Owner)
 			{
-				object result;
-				result = new TCustomTrayIcon(Owner);
-				return result;
+				return new TCustomTrayIcon(Owner);
 			}
 			
 			protected internal virtual void UpdateRegistry(bool Register, string ClassID, string ProgID)
@@ -84,11 +82,7 @@ namespace Borland.Vcl
 		
 		protected internal void SetHint(string Value)
 		{
-			int I;
-			string x2;
-			
-			x2 = FHint;
-			if ((I = string.Compare(x2, Value, false)) != 0)
+			if (string.Compare(FHint, Value, false) != 0)
 			{
 				FHint = Value;
 				FData.szTip = Hint;
@@ -108,9 +102,7 @@ namespace Borland.Vcl
 		
 		protected internal uint GetAnimateInterval()
 		{
-			uint result;
-			result = FTimer.Interval;
-			return result;
+			return FTimer.Interval;
 		}
 
 		protected internal void SetAnimateInterval(uint Value)
@@ -123,7 +115,7 @@ namespace Borland.Vcl
 			if (FAnimate != Value)
 			{
 				FAnimate = Value;
-				if ((TComponentHelper.get_ComponentState((Component) this) & 
+				if ((TComponentHelper.get_ComponentState(this) & 
 					TComponentState.csDesigning) == 0)
 				{
 					if ((FIconList != null) && (FIconList.Count > 0) && Visible)
@@ -136,11 +128,7 @@ namespace Borland.Vcl
 		
 		protected internal void SetBalloonHint(string Value)
 		{
-			int I;
-			string x2;
-			
-			x2 = FBalloonHint;
-			if ((I = string.Compare(x2, Value, false)) != 0)
+			if (string.Compare(FBalloonHint, Value, false) != 0)
 			{
 				FBalloonHint = Value;
 				FData.szInfo = FBalloonHint;
@@ -150,9 +138,7 @@ namespace Borland.Vcl
 		
 		protected internal int GetBalloonTimeout()
 		{
-			int result = default(int);
-			result = (int) FData.uTimeout;
-			return result;
+			return (int) FData.uTimeout;
 		}
 		
 		protected internal void SetBalloonTimeout(int Value)
@@ -162,11 +148,7 @@ namespace Borland.Vcl
 		
 		protected internal void SetBalloonTitle(string Value)
 		{
-			int I;
-			string x2;
-			
-			x2 = FBalloonTitle;
-			if ((I = string.Compare(x2, Value, false)) != 0)
+			if (string.Compare(FBalloonTitle, Value, false) != 0)
 			{
 				FBalloonTitle = Value;
 				FData.szInfoTitle = FBalloonTitle;
@@ -181,7 +163,7 @@ namespace Borland.Vcl
 				FVisible = Value;
 				if ((! FAnimate) || (FAnimate && FCurrentIcon.Empty))
 					SetDefaultIcon();
-				if ((TComponentHelper.get_ComponentState((Component) this) & 
+				if ((TComponentHelper.get_ComponentState(this) & 
 					TComponentState.csDesigning) == 0)
 				{
 					if (FVisible)
@@ -193,7 +175,7 @@ namespace Borland.Vcl
 						}
 					}
 					else if (((TComponentHelper.get_ComponentState(
-						(Component) this) & TComponentState.csLoading) 
+						this) & TComponentState.csLoading) 
 						== 0) && (! Refresh(2)))
 					{
 						throw new EOutOfResources(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Vcl.Units.Consts), 
@@ -210,7 +192,7 @@ namespace Borland.Vcl
 			if (FIconIndex != Value)
 			{
 				FIconIndex = Value;
-				if ((TComponentHelper.get_ComponentState((Component) this) & 
+				if ((TComponentHelper.get_ComponentState(this) & 
 					TComponentState.csDesigning) == 0)
 				{
 					if (FIconList != null)
@@ -242,10 +224,10 @@ namespace Borland.Vcl
 			
 			switch (Message.Msg)
 			{
-				case (int) Messages.WM_QUERYENDSESSION:
+				case Messages.WM_QUERYENDSESSION:
 					Message.Result = 1;
 					break;
-				case (int) Messages.WM_ENDSESSION:
+				case Messages.WM_ENDSESSION:
 					Ev = new TWMEndSession(Message);
 					if (Ev.EndSession != 0)
 						Refresh(2);
@@ -253,7 +235,7 @@ namespace Borland.Vcl
 				case CM_ICONTRAY:
 					switch (Message.LParam)
 					{
-						case (int) Messages.WM_MOUSEMOVE:
+						case Messages.WM_MOUSEMOVE:
 							if (FOnMouseMove != null)
 							{
 								Shift = (TShiftState) GetShiftState();
@@ -262,7 +244,7 @@ namespace Borland.Vcl
 							}
 							
 							break;
-						case (int) Messages.WM_LBUTTONDOWN:
+						case Messages.WM_LBUTTONDOWN:
 							if (FOnMouseDown != null)
 							{
 								Shift = ((TShiftState) GetShiftState()) | TShiftState.ssLeft;
@@ -272,7 +254,7 @@ namespace Borland.Vcl
 							
 							FIsClicked = true;
 							break;
-						case (int) Messages.WM_LBUTTONUP:
+						case Messages.WM_LBUTTONUP:
 							Shift = ((TShiftState) GetShiftState()) | TShiftState.ssLeft;
 							Borland.Vcl.Units.Windows.GetCursorPos(out P);
 							if (FIsClicked)
@@ -287,13 +269,13 @@ namespace Borland.Vcl
 							if (FOnMouseUp != null)
 								FOnMouseUp(this, TMouseButton.mbLeft, Shift, P.X, P.Y);
 							break;
-						case (int) Messages.WM_LBUTTONDBLCLK:
-						case (int) Messages.WM_RBUTTONDBLCLK:
-						case (int) Messages.WM_MBUTTONDBLCLK:
+						case Messages.WM_LBUTTONDBLCLK:
+						case Messages.WM_RBUTTONDBLCLK:
+						case Messages.WM_MBUTTONDBLCLK:
 							if (FOnDblClick != null)
 								FOnDblClick(this);
 							break;
-						case (int) Messages.WM_RBUTTONDOWN:
+						case Messages.WM_RBUTTONDOWN:
 							if (FOnMouseDown != null)
 							{
 								Shift = ((TShiftState) GetShiftState()) | TShiftState.ssRight;
@@ -302,7 +284,7 @@ namespace Borland.Vcl
 							}
 							
 							break;
-						case (int) Messages.WM_RBUTTONUP:
+						case Messages.WM_RBUTTONUP:
 							Shift = ((TShiftState) GetShiftState()) | TShiftState.ssRight;
 							Borland.Vcl.Units.Windows.GetCursorPos(out P);
 							if (FOnMouseUp != null)
@@ -312,12 +294,12 @@ namespace Borland.Vcl
 								Borland.Vcl.Units.Windows.SetForegroundWindow(Forms.Application.Handle);
 								Forms.Application.ProcessMessages();
 								FPopupMenu.AutoPopup = false;
-								FPopupMenu.PopupComponent = TComponentHelper.get_Owner((Component) this);
+								FPopupMenu.PopupComponent = TComponentHelper.get_Owner(this);
 								FPopupMenu.Popup(P.X, P.Y);
 							}
 							
 							break;
-						case (int) Messages.WM_MBUTTONDOWN:
+						case Messages.WM_MBUTTONDOWN:
 							if (FOnMouseDown != null)
 							{
 								Shift = ((TShiftState) GetShiftState()) | TShiftState.ssMiddle;
@@ -326,7 +308,7 @@ namespace Borland.Vcl
 							}
 							
 							break;
-						case (int) Messages.WM_MBUTTONUP:
+						case Messages.WM_MBUTTONUP:
 							if (FOnMouseUp != null)
 							{
 								Shift = ((TShiftState) GetShiftState()) | TShiftState.ssMiddle;
@@ -372,17 +354,13 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				_NOTIFYICONDATA result;
-				result = FData;
-				return result;
+				return FData;
 			}
 		}
 		
 		protected internal bool Refresh(int Message)
 		{
-			bool result;
-			result = ShellAPI.Shell_NotifyIcon((uint) Message, ref FData) != 0;
-			return result;
+			return ShellAPI.Shell_NotifyIcon((uint) Message, ref FData) != 0;
 		}
 		
 		public TCustomTrayIcon(Component Owner) : base()
@@ -400,7 +378,7 @@ namespace Borland.Vcl
 			FTimer.Enabled = false;
 			FTimer.set_OnTimer(new TNotifyEvent(DoOnAnimate));
 			FTimer.Interval = 1000;
-			if ((TComponentHelper.get_ComponentState((Component) this) & 
+			if ((TComponentHelper.get_ComponentState(this) & 
 				TComponentState.csDesigning) == 0)
 			{
 				FData.cbSize = (uint) Marshal.SizeOf((object) FData);
@@ -425,7 +403,7 @@ namespace Borland.Vcl
 		{
 			if (! Disposed_)
 			{
-				if ((TComponentHelper.get_ComponentState((Component) this) & 
+				if ((TComponentHelper.get_ComponentState(this) & 
 					TComponentState.csDesigning) == 0)
 				{
 					Refresh(2);
@@ -442,7 +420,7 @@ namespace Borland.Vcl
 		
 		public void Refresh()
 		{
-			if ((TComponentHelper.get_ComponentState((Component) this) & 
+			if ((TComponentHelper.get_ComponentState(this) & 
 				TComponentState.csDesigning) == 0)
 			{
 				FData.hIcon = FCurrentIcon.Handle;
@@ -475,9 +453,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				bool result;
-				result = FAnimate;
-				return result;
+				return FAnimate;
 			}
 			set
 			{
@@ -490,9 +466,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				uint result;
-				result = GetAnimateInterval();
-				return result;
+				return GetAnimateInterval();
 			}
 			set
 			{
@@ -505,9 +479,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				string result;
-				result = FHint;
-				return result;
+				return FHint;
 			}
 			set
 			{
@@ -520,9 +492,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				string result;
-				result = FBalloonHint;
-				return result;
+				return FBalloonHint;
 			}
 			set
 			{
@@ -535,9 +505,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				string result;
-				result = FBalloonTitle;
-				return result;
+				return FBalloonTitle;
 			}
 			set
 			{
@@ -550,9 +518,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				int result;
-				result = GetBalloonTimeout();
-				return result;
+				return GetBalloonTimeout();
 			}
 			set
 			{
@@ -565,9 +531,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TBalloonFlags result;
-				result = FBalloonFlags;
-				return result;
+				return FBalloonFlags;
 			}
 			set
 			{
@@ -580,9 +544,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TIcon result;
-				result = FIcon;
-				return result;
+				return FIcon;
 			}
 			set
 			{
@@ -595,9 +557,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TImageList result;
-				result = FIconList;
-				return result;
+				return FIconList;
 			}
 			set
 			{
@@ -610,9 +570,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				int result;
-				result = FIconIndex;
-				return result;
+				return FIconIndex;
 			}
 			set
 			{
@@ -625,9 +583,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TPopupMenu result;
-				result = FPopupMenu;
-				return result;
+				return FPopupMenu;
 			}
 			set
 			{
@@ -640,9 +596,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				bool result;
-				result = FVisible;
-				return result;
+				return FVisible;
 			}
 			set
 			{
@@ -653,9 +607,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TNotifyEvent get_OnClick()
 		{
-			TNotifyEvent result;
-			result = FOnClick;
-			return result;
+			return FOnClick;
 		}
 		
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -684,9 +636,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TNotifyEvent get_OnDblClick()
 		{
-			TNotifyEvent result;
-			result = FOnDblClick;
-			return result;
+			return FOnDblClick;
 		}
 		
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -715,9 +665,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TMouseMoveEvent get_OnMouseMove()
 		{
-			TMouseMoveEvent result;
-			result = FOnMouseMove;
-			return result;
+			return FOnMouseMove;
 		}
 		
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -746,9 +694,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TMouseEvent get_OnMouseUp()
 		{
-			TMouseEvent result;
-			result = FOnMouseUp;
-			return result;
+			return FOnMouseUp;
 		}
 		
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -777,9 +723,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TMouseEvent get_OnMouseDown()
 		{
-			TMouseEvent result;
-			result = FOnMouseDown;
-			return result;
+			return FOnMouseDown;
 		}
 		
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -808,9 +752,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TNotifyEvent get_OnAnimate()
 		{
-			TNotifyEvent result;
-			result = FOnAnimate;
-			return result;
+			return FOnAnimate;
 		}
 		
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -846,9 +788,7 @@ namespace Borland.Vcl
 		[return:TComponentName()]
 		public string get_Name()
 		{
-			string result;
-			result = GetName();
-			return result;
+			return GetName();
 		}
 		
 		protected internal virtual void SetName([TComponentName()] string NewName)
@@ -885,9 +825,7 @@ namespace Borland.Vcl
 			[return:Variant()]
 			get
 			{
-				object result;
-				result = GetTag();
-				return result;
+				return GetTag();
 			}
 			
 			[param:Variant()]
