@@ -283,9 +283,7 @@ namespace Borland.Vcl
 
 		internal TCanvas GetCanvas()
 		{
-			TCanvas Result;
-			Result = FCanvas;
-			return Result;
+			return FCanvas;
 		}
 
 		[return: HWND]
@@ -305,9 +303,7 @@ namespace Borland.Vcl
 
 		internal TFormStyle GetFormStyle()
 		{
-			TFormStyle Result;
-			Result = FFormStyle;
-			return Result;
+			return FFormStyle;
 		}
 
 		TFormStyle IMDIForm.GetFormStyle()
@@ -390,15 +386,12 @@ namespace Borland.Vcl
 			{
 				FPopupChildren = new TList();
 			}
-			TList Result = FPopupChildren;
-			return Result;
+			return FPopupChildren;
 		}
 
 		internal TCustomForm GetPopupParent()
 		{
-			TCustomForm Result;
-			Result = FPopupParent;
-			return Result;
+			return FPopupParent;
 		}
 
 		internal TList GetRecreateChildren()
@@ -407,20 +400,17 @@ namespace Borland.Vcl
 			{
 				FRecreateChildren = new TList();
 			}
-			TList Result = FRecreateChildren;
-			return Result;
+			return FRecreateChildren;
 		}
 
 		internal Boolean GetScaled()
 		{
-			Boolean Result = FPixelsPerInch != 0;
-			return Result;
+			return FPixelsPerInch != 0;
 		}
 
 		internal Int32 GetTextHeight()
 		{
-			Int32 Result = Canvas.TextHeight("0");
-			return Result;
+			return Canvas.TextHeight("0");
 		}
 
 		internal Int32 GetTop()
@@ -454,32 +444,27 @@ namespace Borland.Vcl
 
 		internal Boolean IsAutoScrollStored()
 		{
-			Boolean Result = IsForm() && (AutoScroll != ((BorderStyle == TFormBorderStyle.bsSizeable) || (BorderStyle == TFormBorderStyle.bsSizeToolWin)));
-			return Result;
+			return IsForm() && (AutoScroll != ((BorderStyle == TFormBorderStyle.bsSizeable) || (BorderStyle == TFormBorderStyle.bsSizeToolWin)));
 		}
 
 		internal Boolean IsClientSizeStored()
 		{
-			Boolean Result = !IsFormSizeStored();
-			return Result;
+			return !IsFormSizeStored();
 		}
 
 		internal Boolean IsForm()
 		{
-			Boolean Result = !IsControl;
-			return Result;
+			return !IsControl;
 		}
 
 		internal Boolean IsFormSizeStored()
 		{
-			Boolean Result = AutoScroll || (HorzScrollBar.Range != 0) || (VertScrollBar.Range != 0);
-			return Result;
+			return AutoScroll || (HorzScrollBar.Range != 0) || (VertScrollBar.Range != 0);
 		}
 
 		internal Boolean IsIconStored()
 		{
-			Boolean Result = IsForm() && (Icon.Handle != 0u);
-			return Result;
+			return IsForm() && (Icon.Handle != 0u);
 		}
 
 		internal void MergeMenu(Boolean MergeState)
@@ -2472,8 +2457,7 @@ namespace Borland.Vcl
 
 		protected internal override Boolean GetFloating()
 		{
-			Boolean Result = (HostDockSite == null) && object.Equals(FloatingDockSiteClass, ClassType());
-			return Result;
+			return (HostDockSite == null) && object.Equals(FloatingDockSiteClass, ClassType());
 		}
 
 		[return: HWND]
@@ -2494,8 +2478,7 @@ namespace Borland.Vcl
 		protected internal virtual Boolean HandleCreateException()
 		{
 			Forms.Application.HandleException(this);
-			Boolean Result = true;
-			return Result;
+			return true;
 		}
 
 		protected internal override void Loaded()
@@ -3555,8 +3538,7 @@ namespace Borland.Vcl
 
 		public virtual Boolean WantChildKey(TControl Child, ref TMessage Message)
 		{
-			Boolean Result = false;
-			return Result;
+			return false;
 		}
 
 		private static void CallDefaultClientProc([In] TCustomForm Self, [In] ref TMessage Message)
@@ -3687,8 +3669,7 @@ namespace Borland.Vcl
 
 		private static Boolean ActionExecuteTarget([In] ref TActionExecuteFrame Frame, TControl Control)
 		{
-			Boolean Result = (Control != null) && Control.ExecuteAction(Frame.Action);
-			return Result;
+			return (Control != null) && Control.ExecuteAction(Frame.Action);
 		}
 
 		private static Boolean ActionExecuteContainer([In] ref TActionExecuteFrame Frame, TWinControl Container)
@@ -3711,8 +3692,7 @@ namespace Borland.Vcl
 
 		private static Boolean ActionUpdateTarget([In] ref TActionUpdateFrame Frame, TControl Control)
 		{
-			Boolean Result = (Control != null) && Control.UpdateAction(Frame.Action);
-			return Result;
+			return (Control != null) && Control.UpdateAction(Frame.Action);
 		}
 
 		private static Boolean ActionUpdateContainer([In] ref TActionUpdateFrame Frame, TWinControl Container)
@@ -3802,8 +3782,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Boolean Result = FAlphaBlend;
-				return Result;
+				return FAlphaBlend;
 			}
 			[param: In()]
 			set
@@ -3816,8 +3795,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Byte Result = FAlphaBlendValue;
-				return Result;
+				return FAlphaBlendValue;
 			}
 			[param: In()]
 			set
@@ -3830,8 +3808,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TBorderIcons Result = FBorderIcons;
-				return Result;
+				return FBorderIcons;
 			}
 			set
 			{
@@ -3841,16 +3818,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_BorderIcons()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal new System.Boolean AutoScroll
 		{
 			get
 			{
-				System.Boolean Result = base.AutoScroll;
-				return Result;
+				return base.AutoScroll;
 			}
 			set
 			{
@@ -3860,8 +3835,7 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_AutoScroll()
 		{
-			System.Boolean Result = IsAutoScrollStored();
-			return Result;
+			return IsAutoScrollStored();
 		}
 
 		[HWND()]
@@ -3870,8 +3844,7 @@ namespace Borland.Vcl
 			[return: HWND()]
 			get
 			{
-				UInt32 Result = GetClientHandle();
-				return Result;
+				return GetClientHandle();
 			}
 		}
 
@@ -3879,8 +3852,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				System.Int32 Result = base.ClientHeight;
-				return Result;
+				return base.ClientHeight;
 			}
 			set
 			{
@@ -3890,16 +3862,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_ClientHeight()
 		{
-			System.Boolean Result = IsClientSizeStored();
-			return Result;
+			return IsClientSizeStored();
 		}
 
 		protected internal new System.Int32 ClientWidth
 		{
 			get
 			{
-				System.Int32 Result = base.ClientWidth;
-				return Result;
+				return base.ClientWidth;
 			}
 			set
 			{
@@ -3909,16 +3879,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_ClientWidth()
 		{
-			System.Boolean Result = IsClientSizeStored();
-			return Result;
+			return IsClientSizeStored();
 		}
 
 		protected internal System.Boolean TransparentColor
 		{
 			get
 			{
-				Boolean Result = FTransparentColor;
-				return Result;
+				return FTransparentColor;
 			}
 			[param: In()]
 			set
@@ -3931,8 +3899,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TColor Result = FTransparentColorValue;
-				return Result;
+				return FTransparentColorValue;
 			}
 			[param: In()]
 			set
@@ -3945,8 +3912,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				System.Boolean Result = base.Ctl3D;
-				return Result;
+				return base.Ctl3D;
 			}
 			set
 			{
@@ -3956,16 +3922,14 @@ namespace Borland.Vcl
 
 		protected internal new System.Boolean stored_Ctl3D()
 		{
-			System.Boolean Result = base.stored_Ctl3D();
-			return Result;
+			return base.stored_Ctl3D();
 		}
 
 		protected internal TDefaultMonitor DefaultMonitor
 		{
 			get
 			{
-				TDefaultMonitor Result = FDefaultMonitor;
-				return Result;
+				return FDefaultMonitor;
 			}
 			set
 			{
@@ -3975,17 +3939,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_DefaultMonitor()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal TFormStyle FormStyle
 		{
 			get
 			{
-				TFormStyle Result = GetFormStyle();
-				return Result;
+				return GetFormStyle();
 			}
 			set
 			{
@@ -3995,17 +3956,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_FormStyle()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal new TControlScrollBar HorzScrollBar
 		{
 			get
 			{
-				TControlScrollBar Result = base.HorzScrollBar;
-				return Result;
+				return base.HorzScrollBar;
 			}
 			set
 			{
@@ -4015,16 +3973,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_HorzScrollBar()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal TIcon Icon
 		{
 			get
 			{
-				TIcon Result = FIcon;
-				return Result;
+				return FIcon;
 			}
 			set
 			{
@@ -4034,16 +3990,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_Icon()
 		{
-			System.Boolean Result = IsIconStored();
-			return Result;
+			return IsIconStored();
 		}
 
 		protected internal TMenuItem ObjectMenuItem
 		{
 			get
 			{
-				TMenuItem Result = FObjectMenuItem;
-				return Result;
+				return FObjectMenuItem;
 			}
 			set
 			{
@@ -4053,16 +4007,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_ObjectMenuItem()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal System.Int32 PixelsPerInch
 		{
 			get
 			{
-				System.Int32 Result = GetPixelsPerInch();
-				return Result;
+				return GetPixelsPerInch();
 			}
 			set
 			{
@@ -4072,16 +4024,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_PixelsPerInch()
 		{
-			System.Boolean Result = false;
-			return Result;
+			return false;
 		}
 
 		protected internal new System.Boolean ParentFont
 		{
 			get
 			{
-				System.Boolean Result = base.ParentFont;
-				return Result;
+				return base.ParentFont;
 			}
 			set
 			{
@@ -4093,8 +4043,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TPopupMenu Result = base.PopupMenu;
-				return Result;
+				return base.PopupMenu;
 			}
 			set
 			{
@@ -4104,16 +4053,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_PopupMenu()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal TList PopupChildren
 		{
 			get
 			{
-				TList Result = GetPopupChildren();
-				return Result;
+				return GetPopupChildren();
 			}
 		}
 
@@ -4121,8 +4068,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TPosition Result = FPosition;
-				return Result;
+				return FPosition;
 			}
 			set
 			{
@@ -4132,17 +4078,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_Position()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal TPrintScale PrintScale
 		{
 			get
 			{
-				TPrintScale Result = FPrintScale;
-				return Result;
+				return FPrintScale;
 			}
 			set
 			{
@@ -4152,17 +4095,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_PrintScale()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal System.Boolean Scaled
 		{
 			get
 			{
-				Boolean Result = GetScaled();
-				return Result;
+				return GetScaled();
 			}
 			set
 			{
@@ -4172,17 +4112,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_Scaled()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal TTileMode TileMode
 		{
 			get
 			{
-				TTileMode Result = FTileMode;
-				return Result;
+				return FTileMode;
 			}
 			set
 			{
@@ -4194,8 +4131,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TControlScrollBar Result = base.VertScrollBar;
-				return Result;
+				return base.VertScrollBar;
 			}
 			set
 			{
@@ -4205,16 +4141,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_VertScrollBar()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal new System.Boolean Visible
 		{
 			get
 			{
-				System.Boolean Result = base.Visible;
-				return Result;
+				return base.Visible;
 			}
 			set
 			{
@@ -4224,16 +4158,14 @@ namespace Borland.Vcl
 
 		protected internal new System.Boolean stored_Visible()
 		{
-			System.Boolean Result = base.stored_Visible();
-			return Result;
+			return base.stored_Visible();
 		}
 
 		protected internal TMenuItem WindowMenu
 		{
 			get
 			{
-				TMenuItem Result = FWindowMenu;
-				return Result;
+				return FWindowMenu;
 			}
 			set
 			{
@@ -4243,8 +4175,7 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_WindowMenu()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4252,9 +4183,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Boolean Result;
-				Result = FActive;
-				return Result;
+				return FActive;
 			}
 		}
 
@@ -4262,9 +4191,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TWinControl Result;
-				Result = FActiveControl;
-				return Result;
+				return FActiveControl;
 			}
 			set
 			{
@@ -4274,9 +4201,7 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_ActiveControl()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4284,8 +4209,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TBasicAction Result = base.Action;
-				return Result;
+				return base.Action;
 			}
 			set
 			{
@@ -4298,9 +4222,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TWinControl Result;
-				Result = FActiveOleControl;
-				return Result;
+				return FActiveOleControl;
 			}
 			set
 			{
@@ -4312,8 +4234,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TFormBorderStyle Result = FBorderStyle;
-				return Result;
+				return FBorderStyle;
 			}
 			set
 			{
@@ -4323,8 +4244,7 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_BorderStyle()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4332,8 +4252,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TCanvas Result = GetCanvas();
-				return Result;
+				return GetCanvas();
 			}
 		}
 
@@ -4342,8 +4261,7 @@ namespace Borland.Vcl
 			[return: TCaption]
 			get
 			{
-				String Result = base.Caption;
-				return Result;
+				return base.Caption;
 			}
 			[param: In()]
 			[param: TCaption]
@@ -4355,16 +4273,14 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_Caption()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		public new TColor Color
 		{
 			get
 			{
-				TColor Result = base.Color;
-				return Result;
+				return base.Color;
 			}
 			set
 			{
@@ -4374,8 +4290,7 @@ namespace Borland.Vcl
 
 		public new System.Boolean stored_Color()
 		{
-			System.Boolean Result = base.stored_Color();
-			return Result;
+			return base.stored_Color();
 		}
 
 		[Browsable(false)]
@@ -4383,8 +4298,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				IDesignerHook Result = FDesigner;
-				return Result;
+				return FDesigner;
 			}
 			set
 			{
@@ -4397,8 +4311,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Boolean Result = FDropTarget;
-				return Result;
+				return FDropTarget;
 			}
 			set
 			{
@@ -4410,8 +4323,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TFont Result = base.Font;
-				return Result;
+				return base.Font;
 			}
 			set
 			{
@@ -4421,8 +4333,7 @@ namespace Borland.Vcl
 
 		public new System.Boolean stored_Font()
 		{
-			System.Boolean Result = base.stored_Font();
-			return Result;
+			return base.stored_Font();
 		}
 
 		[Browsable(false)]
@@ -4430,8 +4341,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TFormState Result = FFormState;
-				return Result;
+				return FFormState;
 			}
 		}
 
@@ -4439,8 +4349,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				System.Int32 Result = base.Height;
-				return Result;
+				return base.Height;
 			}
 			set
 			{
@@ -4450,8 +4359,7 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_Height()
 		{
-			System.Boolean Result = IsFormSizeStored();
-			return Result;
+			return IsFormSizeStored();
 		}
 
 		[Browsable(false)]
@@ -4459,8 +4367,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				String Result = FHelpFile;
-				return Result;
+				return FHelpFile;
 			}
 			set
 			{
@@ -4472,8 +4379,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Boolean Result = FKeyPreview;
-				return Result;
+				return FKeyPreview;
 			}
 			set
 			{
@@ -4483,16 +4389,14 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_KeyPreview()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		public TMainMenu Menu
 		{
 			get
 			{
-				TMainMenu Result = FMenu;
-				return Result;
+				return FMenu;
 			}
 			set
 			{
@@ -4502,8 +4406,7 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_Menu()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4511,8 +4414,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TModalResult Result = FModalResult;
-				return Result;
+				return FModalResult;
 			}
 			set
 			{
@@ -4525,8 +4427,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TMonitor Result = GetMonitor();
-				return Result;
+				return GetMonitor();
 			}
 		}
 
@@ -4535,8 +4436,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				IOleForm Result = FOleForm;
-				return Result;
+				return FOleForm;
 			}
 			set
 			{
@@ -4549,8 +4449,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TPopupMode Result = FPopupMode;
-				return Result;
+				return FPopupMode;
 			}
 			set
 			{
@@ -4563,8 +4462,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TCustomForm Result = GetPopupParent();
-				return Result;
+				return GetPopupParent();
 			}
 			set
 			{
@@ -4577,8 +4475,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Boolean Result = FScreenSnap;
-				return Result;
+				return FScreenSnap;
 			}
 			set
 			{
@@ -4591,8 +4488,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Int32 Result = FSnapBuffer;
-				return Result;
+				return FSnapBuffer;
 			}
 			set
 			{
@@ -4604,8 +4500,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				System.Int32 Result = base.Width;
-				return Result;
+				return base.Width;
 			}
 			set
 			{
@@ -4615,16 +4510,14 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_Width()
 		{
-			System.Boolean Result = IsFormSizeStored();
-			return Result;
+			return IsFormSizeStored();
 		}
 
 		public TWindowState WindowState
 		{
 			get
 			{
-				TWindowState Result = FWindowState;
-				return Result;
+				return FWindowState;
 			}
 			set
 			{
@@ -4634,8 +4527,7 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_WindowState()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(true)]
@@ -4643,8 +4535,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Int32 Result = GetLeft();
-				return Result;
+				return GetLeft();
 			}
 			set
 			{
@@ -4657,8 +4548,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Int32 Result = GetTop();
-				return Result;
+				return GetTop();
 			}
 			set
 			{
@@ -4672,8 +4562,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnActivate()
 		{
-			TNotifyEvent Result = FOnActivate;
-			return Result;
+			return FOnActivate;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4685,8 +4574,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnActivate()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4710,8 +4598,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TCanResizeEvent get_OnCanResize()
 		{
-			TCanResizeEvent Result = base.get_OnCanResize();
-			return Result;
+			return base.get_OnCanResize();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4723,8 +4610,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnCanResize()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4745,8 +4631,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TNotifyEvent get_OnClick()
 		{
-			TNotifyEvent Result = base.get_OnClick();
-			return Result;
+			return base.get_OnClick();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4758,8 +4643,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnClick()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4780,8 +4664,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TCloseEvent get_OnClose()
 		{
-			TCloseEvent Result = FOnClose;
-			return Result;
+			return FOnClose;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4793,8 +4676,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnClose()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4818,8 +4700,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TCloseQueryEvent get_OnCloseQuery()
 		{
-			TCloseQueryEvent Result = FOnCloseQuery;
-			return Result;
+			return FOnCloseQuery;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4831,8 +4712,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnCloseQuery()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4856,8 +4736,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnCreate()
 		{
-			TNotifyEvent Result = FOnCreate;
-			return Result;
+			return FOnCreate;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4869,8 +4748,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnCreate()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4894,8 +4772,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TNotifyEvent get_OnDblClick()
 		{
-			TNotifyEvent Result = base.get_OnDblClick();
-			return Result;
+			return base.get_OnDblClick();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4907,8 +4784,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnDblClick()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4929,8 +4805,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnDestroy()
 		{
-			TNotifyEvent Result = FOnDestroy;
-			return Result;
+			return FOnDestroy;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4942,8 +4817,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnDestroy()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4967,8 +4841,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnDeactivate()
 		{
-			TNotifyEvent Result = FOnDeactivate;
-			return Result;
+			return FOnDeactivate;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4980,8 +4853,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnDeactivate()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5005,8 +4877,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TDragDropEvent get_OnDragDrop()
 		{
-			TDragDropEvent Result = base.get_OnDragDrop();
-			return Result;
+			return base.get_OnDragDrop();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5018,8 +4889,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnDragDrop()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5040,8 +4910,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TDragOverEvent get_OnDragOver()
 		{
-			TDragOverEvent Result = base.get_OnDragOver();
-			return Result;
+			return base.get_OnDragOver();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5053,8 +4922,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnDragOver()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5075,8 +4943,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal THelpEvent get_OnHelp()
 		{
-			THelpEvent Result = FOnHelp;
-			return Result;
+			return FOnHelp;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5106,8 +4973,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnHide()
 		{
-			TNotifyEvent Result = FOnHide;
-			return Result;
+			return FOnHide;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5119,8 +4985,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnHide()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5144,8 +5009,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TKeyEvent get_OnKeyDown()
 		{
-			TKeyEvent Result = base.get_OnKeyDown();
-			return Result;
+			return base.get_OnKeyDown();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5157,8 +5021,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnKeyDown()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5179,8 +5042,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TKeyPressEvent get_OnKeyPress()
 		{
-			TKeyPressEvent Result = base.get_OnKeyPress();
-			return Result;
+			return base.get_OnKeyPress();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5192,8 +5054,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnKeyPress()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5214,8 +5075,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TKeyEvent get_OnKeyUp()
 		{
-			TKeyEvent Result = base.get_OnKeyUp();
-			return Result;
+			return base.get_OnKeyUp();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5227,8 +5087,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnKeyUp()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5249,8 +5108,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TMouseActivateEvent get_OnMouseActivate()
 		{
-			TMouseActivateEvent Result = base.get_OnMouseActivate();
-			return Result;
+			return base.get_OnMouseActivate();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5262,8 +5120,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnMouseActivate()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5284,8 +5141,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TMouseEvent get_OnMouseDown()
 		{
-			TMouseEvent Result = base.get_OnMouseDown();
-			return Result;
+			return base.get_OnMouseDown();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5297,8 +5153,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnMouseDown()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5319,8 +5174,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TMouseMoveEvent get_OnMouseMove()
 		{
-			TMouseMoveEvent Result = base.get_OnMouseMove();
-			return Result;
+			return base.get_OnMouseMove();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5332,8 +5186,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnMouseMove()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5354,8 +5207,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TMouseEvent get_OnMouseUp()
 		{
-			TMouseEvent Result = base.get_OnMouseUp();
-			return Result;
+			return base.get_OnMouseUp();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5367,8 +5219,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnMouseUp()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5389,8 +5240,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnPaint()
 		{
-			TNotifyEvent Result = FOnPaint;
-			return Result;
+			return FOnPaint;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5402,8 +5252,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnPaint()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5427,8 +5276,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TNotifyEvent get_OnResize()
 		{
-			TNotifyEvent Result = base.get_OnResize();
-			return Result;
+			return base.get_OnResize();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5440,8 +5288,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnResize()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5462,8 +5309,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TShortCutEvent get_OnShortCut()
 		{
-			TShortCutEvent Result = FOnShortCut;
-			return Result;
+			return FOnShortCut;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5493,8 +5339,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnShow()
 		{
-			TNotifyEvent Result = FOnShow;
-			return Result;
+			return FOnShow;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5506,8 +5351,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnShow()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5551,14 +5395,12 @@ namespace Borland.Vcl
 
 			public override object CreateInstance(Component AOwner)
 			{
-				object Result = new TCustomForm(AOwner);
-				return Result;
+				return new TCustomForm(AOwner);
 			}
 
 			public virtual object CreateNewInstance(Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [In] [DefaultParameterValue(TCreateNewMarker.Default)] TCreateNewMarker Marker)
 			{
-				object Result = new TCustomForm(AOwner, Dummy, Marker);
-				return Result;
+				return new TCustomForm(AOwner, Dummy, Marker);
 			}
 		}
 
