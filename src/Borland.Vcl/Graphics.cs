@@ -15,10 +15,8 @@ public class TIcon : TGraphic, IDisposable {
   protected internal bool Disposed_;
   [return: HICON]
   internal uint GetHandle() {
-      uint Result;
     HandleNeeded();
-    Result = Borland.Vcl.Units.Windows.IconHandle(FImage.FIcon);
-    return Result;
+    return Borland.Vcl.Units.Windows.IconHandle(FImage.FIcon);
   }
   internal void HandleNeeded() {
       TIconImage Image;
@@ -96,13 +94,11 @@ public class TIcon : TGraphic, IDisposable {
     Borland.Vcl.Units.Windows.DrawIconEx(ACanvas.FHandle, Rect.Left, Rect.Top, Handle, 0, 0, 0, 0, 0x0003);
   }
   protected internal override bool GetEmpty() {
-      bool Result;
       TIconImage Image;
       int IsEmpty;
     Image = FImage;
     if ((Image.FIcon != null) || (Image.FMemoryImage != null)) IsEmpty = 0; else IsEmpty = 1;
-    Result = IsEmpty != 0;
-    return Result;
+    return IsEmpty != 0;
   }
   protected internal override int GetHeight() {
       int Result;
@@ -148,8 +144,7 @@ public class TIcon : TGraphic, IDisposable {
     }
 
     public override object CreateInstance() {
-        object Result = new TIcon();
-      return Result;
+      return new TIcon();
     }
 
     static TIconMeta(){System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIcon).TypeHandle);}
@@ -178,11 +173,9 @@ public class TIcon : TGraphic, IDisposable {
   }
   
   public bool HandleAllocated() {
-      bool Result;
       int Allocated;
     if ((FImage == null) || (FImage.FIcon == null) || (FImage.FIcon.Handle == System.IntPtr.Zero)) Allocated = 0; else Allocated = 1;
-    Result = Allocated != 0;
-    return Result;
+    return Allocated != 0;
   }
   
   public override void LoadFromClipboardFormat(ushort AFormat, int AData, [HPALETTE] uint APalette) {
@@ -274,9 +267,7 @@ public class TIcon : TGraphic, IDisposable {
   public uint Handle {
     [return: HICON]
     get {
-        uint Result;
-      Result = GetHandle();
-      return Result;
+      return GetHandle();
     }
     [param: HICON]
     set {
@@ -329,8 +320,7 @@ public class TIconImage : TSharedImage {
     }
 
     public virtual object CreateInstance() {
-        object Result = new TIconImage();
-      return Result;
+      return new TIconImage();
     }
 
     static TIconImageMeta(){System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIconImage).TypeHandle);}
@@ -467,8 +457,7 @@ internal class TPatternManager {
     }
 
     public virtual object CreateInstance() {
-        object Result = new TPatternManager();
-      return Result;
+      return new TPatternManager();
     }
 
     static TPatternManagerMeta(){System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TPatternManager).TypeHandle);}
@@ -544,8 +533,7 @@ internal class TPattern {
     }
 
     public virtual object CreateInstance() {
-        object Result = new TPattern();
-      return Result;
+      return new TPattern();
     }
 
     static TPatternMeta(){System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TPattern).TypeHandle);}

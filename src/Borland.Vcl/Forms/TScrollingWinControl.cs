@@ -31,13 +31,11 @@ public class TScrollingWinControl : TWinControl {
         HorzScrollBar.Position = 0;
         VertScrollBar.Position = 0;
         if (!FAutoScroll) {
-          TControlScrollBar hsb = HorzScrollBar;
-          if (hsb.FScaled) {
-            hsb.Range = Windows.MulDiv(hsb.Range, M, D);
+          if (HorzScrollBar.FScaled) {
+            HorzScrollBar.Range = Windows.MulDiv(HorzScrollBar.Range, M, D);
           }
-          TControlScrollBar vsb = VertScrollBar;
-          if (vsb.FScaled) {
-            vsb.Range = Windows.MulDiv(vsb.Range, M, D);
+          if (VertScrollBar.FScaled) {
+            VertScrollBar.Range = Windows.MulDiv(VertScrollBar.Range, M, D);
           }
         }
       }
@@ -150,12 +148,8 @@ public class TScrollingWinControl : TWinControl {
       }
     }
     protected internal override void AdjustClientRect(ref TRect Rect) {
-      int R = HorzScrollBar.Range;
-      int L = ClientWidth;
-      int HorzRange = System.Math.Max(R, L);
-      int R1 = ClientHeight;
-      int L1 = VertScrollBar.Range;
-      int VertRange = System.Math.Max(R1, L1);
+      int HorzRange = System.Math.Max(HorzScrollBar.Range, ClientWidth);
+      int VertRange = System.Math.Max(ClientHeight, VertScrollBar.Range);
       Rect = Types.Bounds(-HorzScrollBar.Position, -VertScrollBar.Position, HorzRange, VertRange);
       base.AdjustClientRect(ref Rect);
     }
@@ -193,11 +187,10 @@ public class TScrollingWinControl : TWinControl {
       try {
         int W = ClientWidth;
         bool Flipped = false;
-        TControlScrollBar hsb = HorzScrollBar;
-        if (hsb.IsScrollBarVisible() && W < hsb.Range) {
-          W = hsb.Range;
+        if (HorzScrollBar.IsScrollBarVisible() && W < HorzScrollBar.Range) {
+          W = HorzScrollBar.Range;
           Flipped = true;
-          hsb.Position = 0;
+          HorzScrollBar.Position = 0;
         }
         for (I = 0; I <= ControlCount - 1; I++) {
           Control = get_Controls(I);
@@ -254,8 +247,6 @@ public class TScrollingWinControl : TWinControl {
     }
     public void ScrollInView(TControl AControl) {
       if (AControl != null) {
-        TControlScrollBar hsb;
-        TControlScrollBar vsb;
         TRect Rect = AControl.ClientRect;
         Rect.Left = Rect.Left - HorzScrollBar.Margin;
         Rect.Right = Rect.Right + HorzScrollBar.Margin;
@@ -264,24 +255,20 @@ public class TScrollingWinControl : TWinControl {
         Rect.TopLeft = ScreenToClient(AControl.ClientToScreen(Rect.TopLeft));
         Rect.BottomRight = ScreenToClient(AControl.ClientToScreen(Rect.BottomRight));
         if (Rect.Left < 0) {
-          hsb = HorzScrollBar;
-          hsb.Position = hsb.Position + Rect.Left;
+          HorzScrollBar.Position = HorzScrollBar.Position + Rect.Left;
         } else if (Rect.Right > ClientWidth) {
           if (Rect.Right - Rect.Left > ClientWidth) {
             Rect.Right = Rect.Left + ClientWidth;
           }
-          TControlScrollBar hsb2 = HorzScrollBar;
-          hsb2.Position = hsb2.Position + Rect.Right - ClientWidth;
+          HorzScrollBar.Position = HorzScrollBar.Position + Rect.Right - ClientWidth;
         }
         if (Rect.Top < 0) {
-          vsb = VertScrollBar;
-          vsb.Position = vsb.Position + Rect.Top;
+          VertScrollBar.Position = VertScrollBar.Position + Rect.Top;
         } else if (Rect.Bottom > ClientHeight) {
           if (Rect.Bottom - Rect.Top > ClientHeight) {
             Rect.Bottom = Rect.Top + ClientHeight;
           }
-          TControlScrollBar vsb2 = VertScrollBar;
-          vsb2.Position = vsb2.Position + Rect.Bottom - ClientHeight;
+          VertScrollBar.Position = VertScrollBar.Position + Rect.Bottom - ClientHeight;
         }
       }
     }
@@ -356,8 +343,7 @@ public class TScrollingWinControl : TWinControl {
         FClassParent = TWinControl.TWinControlClass.Instance;
       }
       public override object CreateInstance(Component AOwner) {
-        object result = new global::Borland.Vcl.TScrollingWinControl(AOwner);
-        return result;
+        return new global::Borland.Vcl.TScrollingWinControl(AOwner);
       }
     }
   }
