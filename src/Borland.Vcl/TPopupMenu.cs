@@ -255,22 +255,22 @@ namespace Borland.Vcl {
     }
     
     protected internal bool UseRightToLeftAlignment() {
-      bool Result_Renamed = System.Convert.ToBoolean(0);
+      bool Result = false;
       if (Borland.Vcl.Units.SysUtils.SysLocale.MiddleEast) {
         if (this.FParentBiDiMode) {
           TControl Control = Borland.Vcl.Units.Menus.FindPopupControl(FPopupPoint);
           if (((object)Control != null)) {
-            Result_Renamed = Control.UseRightToLeftAlignment();
+            Result = Control.UseRightToLeftAlignment();
           }
           else {
-            Result_Renamed = Borland.Vcl.Units.Forms.Application.UseRightToLeftAlignment();
+            Result = Borland.Vcl.Units.Forms.Application.UseRightToLeftAlignment();
           }
         }
         else {
-          Result_Renamed = (this.FBiDiMode == TBiDiMode.bdRightToLeft);
+          Result = (this.FBiDiMode == TBiDiMode.bdRightToLeft);
         }
       }
-      return Result_Renamed;
+      return Result;
     }
     
     protected internal virtual void DoPopup(System.Object Sender) {
@@ -287,8 +287,8 @@ namespace Borland.Vcl {
       this.FItems.InternalRethinkLines(false);
       this.FItems.RebuildHandle();
       this.AdjustBiDiBehavior();
-      int Flags = ((TrackPopupMenuConsts.Flags[this.UseRightToLeftAlignment() ? 1 : 0, (int)(byte)FAlignment]) 
-                  | (TrackPopupMenuConsts.Buttons[(int)(byte)FTrackButton] | ((byte)(FMenuAnimation)) << 10));
+      int Flags = ((TrackPopupMenuConsts.Flags[this.UseRightToLeftAlignment() ? 1 : 0, (int)FAlignment]) 
+                  | (TrackPopupMenuConsts.Buttons[(int)FTrackButton] | ((byte)(FMenuAnimation)) << 10));
       Borland.Vcl.Units.Windows.TrackPopupMenu(FItems.Handle, ((uint)(Flags)), X, Y, 0, Borland.Vcl.Units.Menus.PopupList.Window, System.IntPtr.Zero);
     }
     

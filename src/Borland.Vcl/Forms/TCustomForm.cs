@@ -1430,19 +1430,19 @@ namespace Borland.Vcl
 				tagMINMAXINFO MinMaxInfo = Message.MinMaxInfo;
 				if ((UInt32) SizeConstraints.MinWidth > 0u)
 				{
-					MinMaxInfo.ptMinTrackSize.X = (Int32)(UInt32) SizeConstraints.MinWidth;
+					MinMaxInfo.ptMinTrackSize.X = (Int32) SizeConstraints.MinWidth;
 				}
 				if ((UInt32) SizeConstraints.MinHeight > 0u)
 				{
-					MinMaxInfo.ptMinTrackSize.Y = (Int32)(UInt32) SizeConstraints.MinHeight;
+					MinMaxInfo.ptMinTrackSize.Y = (Int32) SizeConstraints.MinHeight;
 				}
 				if ((UInt32) SizeConstraints.MaxWidth > 0u)
 				{
-					MinMaxInfo.ptMaxTrackSize.X = (Int32)(UInt32) SizeConstraints.MaxWidth;
+					MinMaxInfo.ptMaxTrackSize.X = (Int32) SizeConstraints.MaxWidth;
 				}
 				if ((UInt32) SizeConstraints.MaxHeight > 0u)
 				{
-					MinMaxInfo.ptMaxTrackSize.Y = (Int32)(UInt32) SizeConstraints.MaxHeight;
+					MinMaxInfo.ptMaxTrackSize.Y = (Int32) SizeConstraints.MaxHeight;
 				}
 				ConstrainedResize(ref MinMaxInfo.ptMinTrackSize.X, ref MinMaxInfo.ptMinTrackSize.Y, ref MinMaxInfo.ptMaxTrackSize.X, ref MinMaxInfo.ptMaxTrackSize.Y);
 				Message.MinMaxInfo = MinMaxInfo;
