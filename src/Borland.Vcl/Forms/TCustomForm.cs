@@ -220,7 +220,7 @@ namespace Borland.Vcl
 			tagPAINTSTRUCT PS = default(tagPAINTSTRUCT);
 			switch (Message.Msg)
 			{
-				case 20:
+				case Messages.WM_ERASEBKGND:
 					TWMEraseBkgnd Erase = new TWMEraseBkgnd(Message);
 					{
 						UInt32 DC = Erase.DC;
@@ -242,7 +242,7 @@ namespace Borland.Vcl
 						Forms.ShowMDIClientEdge((Int32) ClientHandle, !((MDIChildCount != 0) && MaximizedMDIChildExist(this)));
 					}
 					break;
-				case 15:
+				case Messages.WM_PAINT:
 					TWMPaint PaintMsg = new TWMPaint(Message);
 					UInt32 SaveDC = PaintMsg.DC;
 					if (SaveDC == 0u)
@@ -433,7 +433,7 @@ namespace Borland.Vcl
 			{
 				if (HandleAllocated() && BorderStyle != TFormBorderStyle.bsDialog)
 				{
-					Forms.SendMessage(Handle, 128u, 1, (Int32) GetIconHandle());
+					Forms.SendMessage(Handle, Messages.WM_SETICON, 1, (Int32) GetIconHandle());
 				}
 			}
 			else if ((Int32) Windows.IsIconic(Handle) != 0)
@@ -773,7 +773,7 @@ namespace Borland.Vcl
 			{
 				Windows.SetWindowPos(Handle, 0u, 0, 0, 0, 0, 55u);
 				Perform(133u, 0, 0);
-				Perform(15u, 0, 0);
+				Perform(Messages.WM_PAINT, 0, 0);
 			}
 		}
 
@@ -1006,15 +1006,15 @@ namespace Borland.Vcl
 
 		internal TColor NormalColor()
 		{
-			TColor Result = (TColor) (-16777211);
+			TColor Result = TColor.clWindow;
 			if (FormStyle == TFormStyle.fsMDIForm)
 			{
-				Result = (TColor) (-16777204);
+				Result = TColor.clAppWorkSpace;
 			}
 			return Result;
 		}
 
-		[Borland.Delphi.MessageMethod(15)]
+		[Borland.Delphi.MessageMethod(Messages.WM_PAINT)]
 		public virtual void WMPaint(ref TWMPaint Message)
 		{
 			tagPAINTSTRUCT PS = default(tagPAINTSTRUCT);
@@ -1042,7 +1042,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(20)]
+		[Borland.Delphi.MessageMethod(Messages.WM_ERASEBKGND)]
 		public virtual void WMEraseBkgnd(ref TWMEraseBkgnd Message)
 		{
 			if ((Int32) Windows.IsIconic(Handle) == 0)
@@ -1130,7 +1130,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(2)]
+		[Borland.Delphi.MessageMethod(Messages.WM_DESTROY)]
 		public virtual void WMDestroy(ref TWMNoParams Message)
 		{
 			if (FPopupChildren != null)
@@ -1176,7 +1176,7 @@ namespace Borland.Vcl
 			}
 			if (Controls.NewStyleControls)
 			{
-				Forms.SendMessage(Handle, 128u, 1, 0);
+				Forms.SendMessage(Handle, Messages.WM_SETICON, 1, 0);
 			}
 			if ((FMenu != null) && (FormStyle != TFormStyle.fsMDIChild))
 			{
@@ -1253,7 +1253,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(6)]
+		[Borland.Delphi.MessageMethod(Messages.WM_ACTIVATE)]
 		public virtual void WMActivate(ref TWMActivate Message)
 		{
 			if ((FormStyle != TFormStyle.fsMDIForm) || ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0))
@@ -1262,19 +1262,19 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(16)]
+		[Borland.Delphi.MessageMethod(Messages.WM_CLOSE)]
 		public virtual void WMClose(ref TWMNoParams Message)
 		{
 			Close();
 		}
 
-		[Borland.Delphi.MessageMethod(17)]
+		[Borland.Delphi.MessageMethod(Messages.WM_QUERYENDSESSION)]
 		public virtual void WMQueryEndSession(ref TWMQueryEndSession Message)
 		{
 			Message.Result = CloseQuery() ? 1 : 0;
 		}
 
-		[Borland.Delphi.MessageMethod(274)]
+		[Borland.Delphi.MessageMethod(Messages.WM_SYSCOMMAND)]
 		public virtual void WMSysCommand(ref TWMSysCommand Message)
 		{
 			if (((Message.CmdType & 65520) == 61472) && object.Equals(Forms.Application.MainForm, this))
@@ -1295,7 +1295,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(24)]
+		[Borland.Delphi.MessageMethod(Messages.WM_SHOWWINDOW)]
 		public virtual void WMShowWindow(ref TWMShowWindow Message)
 		{
 			switch (Message.Status)
@@ -1502,13 +1502,13 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(45056)]
+		[Borland.Delphi.MessageMethod(Messages.CM_ACTIVATE)]
 		public virtual void CMActivate(ref TMessage Message)
 		{
 			Activate();
 		}
 
-		[Borland.Delphi.MessageMethod(45057)]
+		[Borland.Delphi.MessageMethod(Messages.CM_DEACTIVATE)]
 		public virtual void CMDeactivate(ref TMessage Message)
 		{
 			Deactivate();
@@ -1555,14 +1555,14 @@ namespace Borland.Vcl
 		public virtual void CMDialogKey(ref TWMKey Message)
 		{
 			Boolean Handled = false;
-			if (Windows.GetKeyState(18) >= 0)
+			if (Windows.GetKeyState(Windows.VK_MENU) >= 0)
 			{
 				switch (Message.CharCode)
 				{
 					case 9:
-						if (Windows.GetKeyState(17) >= 0)
+						if (Windows.GetKeyState(Windows.VK_CONTROL) >= 0)
 						{
-							SelectNext(FActiveControl, (Windows.GetKeyState(16) >= 0), true);
+							SelectNext(FActiveControl, (Windows.GetKeyState(Windows.VK_SHIFT) >= 0), true);
 							Message.Result = 1;
 							Handled = true;
 						}
@@ -1586,7 +1586,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(45069)]
+		[Borland.Delphi.MessageMethod(Messages.CM_COLORCHANGED)]
 		public virtual void CMColorChanged(ref TMessage Message)
 		{
 			base.CMColorChanged(ref Message);
@@ -1604,16 +1604,16 @@ namespace Borland.Vcl
 			{
 				if (Color == NormalColor())
 				{
-					Color = (TColor) (-16777201);
+					Color = TColor.clBtnFace;
 				}
 			}
-			else if (Color == (TColor) (-16777201))
+			else if (Color == TColor.clBtnFace)
 			{
 				Color = NormalColor();
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(45070)]
+		[Borland.Delphi.MessageMethod(Messages.CM_FONTCHANGED)]
 		public virtual void CMFontChanged(ref TMessage Message)
 		{
 			base.CMFontChanged(ref Message);
@@ -1645,7 +1645,7 @@ namespace Borland.Vcl
 			Free();
 		}
 
-		[Borland.Delphi.MessageMethod(45081)]
+		[Borland.Delphi.MessageMethod(Messages.CM_SHOWINGCHANGED)]
 		public virtual void CMShowingChanged(ref TMessage Message)
 		{
 			if (Showing)
@@ -1682,7 +1682,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(45074)]
+		[Borland.Delphi.MessageMethod(Messages.CM_TEXTCHANGED)]
 		public virtual void CMTextChanged(ref TMessage Message)
 		{
 			base.CMTextChanged(ref Message);
@@ -1902,7 +1902,7 @@ namespace Borland.Vcl
 
 		protected internal virtual void Activate()
 		{
-			Forms.DoNestedActivation(45056u, ActiveControl, this);
+			Forms.DoNestedActivation(Messages.CM_ACTIVATE, ActiveControl, this);
 			if (FOnActivate != null)
 			{
 				FOnActivate.Invoke(this);
@@ -2151,11 +2151,11 @@ namespace Borland.Vcl
 			{
 				if (BorderStyle != TFormBorderStyle.bsDialog)
 				{
-					Forms.SendMessage(Handle, 128u, 1, (Int32) GetIconHandle());
+					Forms.SendMessage(Handle, Messages.WM_SETICON, 1, (Int32) GetIconHandle());
 				}
 				else
 				{
-					Forms.SendMessage(Handle, 128u, 1, 0);
+					Forms.SendMessage(Handle, Messages.WM_SETICON, 1, 0);
 				}
 			}
 			Int32 I;
@@ -2201,7 +2201,7 @@ namespace Borland.Vcl
 
 		protected internal virtual void Deactivate()
 		{
-			Forms.DoNestedActivation(45057u, ActiveControl, this);
+			Forms.DoNestedActivation(Messages.CM_DEACTIVATE, ActiveControl, this);
 			if (FOnDeactivate != null)
 			{
 				FOnDeactivate.Invoke(this);
@@ -2856,14 +2856,14 @@ namespace Borland.Vcl
 		{
 			switch (Message.Msg)
 			{
-				case 6:
-				case 7:
-				case 8:
+				case Messages.WM_ACTIVATE:
+				case Messages.WM_SETFOCUS:
+				case Messages.WM_KILLFOCUS:
 					if (!Forms.FocusMessages)
 					{
 						return;
 					}
-					if ((Message.Msg == 7) && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
+					if ((Message.Msg == Messages.WM_SETFOCUS) && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
 					{
 						UInt32 FocusHandle = 0u;
 						if (FormStyle == TFormStyle.fsMDIForm)
@@ -3406,14 +3406,14 @@ namespace Borland.Vcl
 						{
 							FocusHandle = Forms.Screen.FFocusedForm.Handle;
 							Forms.Screen.FFocusedForm = null;
-							if (!Forms.SendFocusMessage(FocusHandle, 45057))
+							if (!Forms.SendFocusMessage(FocusHandle, Messages.CM_DEACTIVATE))
 							{
 								DelphiSystem.RaiseObj = null;
 								return Result;
 							}
 						}
 						Forms.Screen.FFocusedForm = this;
-						if (!Forms.SendFocusMessage(Handle, 45056))
+						if (!Forms.SendFocusMessage(Handle, Messages.CM_ACTIVATE))
 						{
 							DelphiSystem.RaiseObj = null;
 							return Result;

@@ -79,7 +79,7 @@ public class TScrollingWinControl : TWinControl {
         }
       }
     }
-    [MessageMethod(5)]
+    [MessageMethod(Messages.WM_SIZE)]
     public virtual void WMSize(ref TWMSize Message) {
       FAutoRangeCount++;
       TWindowState State;
