@@ -2245,9 +2245,9 @@ namespace Borland.Vcl
 						}
 					}
 				}
-				TFindPopupControlWnd e = new TFindPopupControlWnd();
-				e.FOwner = WindowHandle;
-				Windows.EnumThreadWindows(Windows.GetCurrentThreadId(), new TFNWndEnumProc(e.DestroyPopupWindow), ((ControlState & TControlState.csRecreating) != 0)
+				TFindPopupControlWnd PopupFinder = new TFindPopupControlWnd();
+				PopupFinder.FOwner = WindowHandle;
+				Windows.EnumThreadWindows(Windows.GetCurrentThreadId(), new TFNWndEnumProc(PopupFinder.DestroyPopupWindow), ((ControlState & TControlState.csRecreating) != 0)
 																														? 1
 																														: 0);
 			}
@@ -3243,7 +3243,7 @@ namespace Borland.Vcl
 			uint ScreenBmp = Windows.CreateCompatibleBitmap(ScreenDC, ClientWidth, ClientHeight);
 			Windows.ReleaseDC(0u, ScreenDC);
 			MemDC = Windows.CreateCompatibleDC(0u);
-			uint oldobj = Windows.SelectObject(MemDC, ScreenBmp);
+			uint OldBitmap = Windows.SelectObject(MemDC, ScreenBmp);
 			try
 			{
 				PaintTo(MemDC, Flags, Flags);
@@ -3254,7 +3254,7 @@ namespace Borland.Vcl
 			}
 			finally
 			{
-				Windows.SelectObject(MemDC, oldobj);
+				Windows.SelectObject(MemDC, OldBitmap);
 				Windows.DeleteDC(MemDC);
 				Windows.DeleteObject(ScreenBmp);
 			}
