@@ -150,11 +150,11 @@ namespace Borland.Vcl
 				if (FItems[I].Caption.IndexOf(Key, StringComparison.OrdinalIgnoreCase) >= 0) { Message.Result = (2 << 16) | I; return; }
 		}
 
-		public class oa : TClass
+		public class TMenuClass : TClass
 		{
-			public static oa asi = new oa();
-			public oa() { FInstanceTypeHandle = typeof(TMenu).TypeHandle; }
-			public virtual object __n44d8890f883820620ec58307(Component AOwner) { return new TMenu(AOwner); }
+			public static TMenuClass Instance = new TMenuClass();
+			public TMenuClass() { FInstanceTypeHandle = typeof(TMenu).TypeHandle; }
+			public virtual object CreateInstance(Component AOwner) { return new TMenu(AOwner); }
 		}
 	}
 
@@ -206,7 +206,7 @@ namespace Borland.Vcl
 	}
 
 	/// <summary>TrackPopupMenu flags: [right-to-left, TPopupAlignment] and [TTrackButton].</summary>
-	public static class dl
+	public static class TrackPopupMenuConsts
 	{
 		public static readonly int[,] Flags = { { 0, 8, 4 }, { 8, 0, 4 } };
 		public static readonly int[] Buttons = { 2, 0 };

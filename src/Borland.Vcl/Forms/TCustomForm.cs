@@ -218,10 +218,9 @@ namespace Borland.Vcl
 		internal void ClientWndProc(ref TMessage Message)
 		{
 			tagPAINTSTRUCT PS = default(tagPAINTSTRUCT);
-			PS.__Initialize__();
 			switch (Message.Msg)
 			{
-				case 20:
+				case Messages.WM_ERASEBKGND:
 					TWMEraseBkgnd Erase = new TWMEraseBkgnd(Message);
 					{
 						UInt32 DC = Erase.DC;
@@ -243,7 +242,7 @@ namespace Borland.Vcl
 						Forms.ShowMDIClientEdge((Int32) ClientHandle, !((MDIChildCount != 0) && MaximizedMDIChildExist(this)));
 					}
 					break;
-				case 15:
+				case Messages.WM_PAINT:
 					TWMPaint PaintMsg = new TWMPaint(Message);
 					UInt32 SaveDC = PaintMsg.DC;
 					if (SaveDC == 0u)
@@ -284,9 +283,7 @@ namespace Borland.Vcl
 
 		internal TCanvas GetCanvas()
 		{
-			TCanvas Result;
-			Result = FCanvas;
-			return Result;
+			return FCanvas;
 		}
 
 		[return: HWND]
@@ -306,9 +303,7 @@ namespace Borland.Vcl
 
 		internal TFormStyle GetFormStyle()
 		{
-			TFormStyle Result;
-			Result = FFormStyle;
-			return Result;
+			return FFormStyle;
 		}
 
 		TFormStyle IMDIForm.GetFormStyle()
@@ -391,15 +386,12 @@ namespace Borland.Vcl
 			{
 				FPopupChildren = new TList();
 			}
-			TList Result = FPopupChildren;
-			return Result;
+			return FPopupChildren;
 		}
 
 		internal TCustomForm GetPopupParent()
 		{
-			TCustomForm Result;
-			Result = FPopupParent;
-			return Result;
+			return FPopupParent;
 		}
 
 		internal TList GetRecreateChildren()
@@ -408,20 +400,17 @@ namespace Borland.Vcl
 			{
 				FRecreateChildren = new TList();
 			}
-			TList Result = FRecreateChildren;
-			return Result;
+			return FRecreateChildren;
 		}
 
 		internal Boolean GetScaled()
 		{
-			Boolean Result = FPixelsPerInch != 0;
-			return Result;
+			return FPixelsPerInch != 0;
 		}
 
 		internal Int32 GetTextHeight()
 		{
-			Int32 Result = Canvas.TextHeight("0");
-			return Result;
+			return Canvas.TextHeight("0");
 		}
 
 		internal Int32 GetTop()
@@ -444,7 +433,7 @@ namespace Borland.Vcl
 			{
 				if (HandleAllocated() && BorderStyle != TFormBorderStyle.bsDialog)
 				{
-					Forms.SendMessage(Handle, 128u, 1, (Int32) GetIconHandle());
+					Forms.SendMessage(Handle, Messages.WM_SETICON, 1, (Int32) GetIconHandle());
 				}
 			}
 			else if ((Int32) Windows.IsIconic(Handle) != 0)
@@ -455,32 +444,27 @@ namespace Borland.Vcl
 
 		internal Boolean IsAutoScrollStored()
 		{
-			Boolean Result = IsForm() && (AutoScroll != ((BorderStyle == TFormBorderStyle.bsSizeable) || (BorderStyle == TFormBorderStyle.bsSizeToolWin)));
-			return Result;
+			return IsForm() && (AutoScroll != ((BorderStyle == TFormBorderStyle.bsSizeable) || (BorderStyle == TFormBorderStyle.bsSizeToolWin)));
 		}
 
 		internal Boolean IsClientSizeStored()
 		{
-			Boolean Result = !IsFormSizeStored();
-			return Result;
+			return !IsFormSizeStored();
 		}
 
 		internal Boolean IsForm()
 		{
-			Boolean Result = !IsControl;
-			return Result;
+			return !IsControl;
 		}
 
 		internal Boolean IsFormSizeStored()
 		{
-			Boolean Result = AutoScroll || (HorzScrollBar.Range != 0) || (VertScrollBar.Range != 0);
-			return Result;
+			return AutoScroll || (HorzScrollBar.Range != 0) || (VertScrollBar.Range != 0);
 		}
 
 		internal Boolean IsIconStored()
 		{
-			Boolean Result = IsForm() && (Icon.Handle != 0u);
-			return Result;
+			return IsForm() && (Icon.Handle != 0u);
 		}
 
 		internal void MergeMenu(Boolean MergeState)
@@ -789,7 +773,7 @@ namespace Borland.Vcl
 			{
 				Windows.SetWindowPos(Handle, 0u, 0, 0, 0, 0, 55u);
 				Perform(133u, 0, 0);
-				Perform(15u, 0, 0);
+				Perform(Messages.WM_PAINT, 0, 0);
 			}
 		}
 
@@ -1022,19 +1006,18 @@ namespace Borland.Vcl
 
 		internal TColor NormalColor()
 		{
-			TColor Result = (TColor) (-16777211);
+			TColor Result = TColor.clWindow;
 			if (FormStyle == TFormStyle.fsMDIForm)
 			{
-				Result = (TColor) (-16777204);
+				Result = TColor.clAppWorkSpace;
 			}
 			return Result;
 		}
 
-		[Borland.Delphi.MessageMethod(15)]
+		[Borland.Delphi.MessageMethod(Messages.WM_PAINT)]
 		public virtual void WMPaint(ref TWMPaint Message)
 		{
 			tagPAINTSTRUCT PS = default(tagPAINTSTRUCT);
-			PS.__Initialize__();
 			if ((Int32) Windows.IsIconic(Handle) == 0)
 			{
 				ControlState |= TControlState.csCustomPaint;
@@ -1059,7 +1042,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(20)]
+		[Borland.Delphi.MessageMethod(Messages.WM_ERASEBKGND)]
 		public virtual void WMEraseBkgnd(ref TWMEraseBkgnd Message)
 		{
 			if ((Int32) Windows.IsIconic(Handle) == 0)
@@ -1147,7 +1130,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(2)]
+		[Borland.Delphi.MessageMethod(Messages.WM_DESTROY)]
 		public virtual void WMDestroy(ref TWMNoParams Message)
 		{
 			if (FPopupChildren != null)
@@ -1193,7 +1176,7 @@ namespace Borland.Vcl
 			}
 			if (Controls.NewStyleControls)
 			{
-				Forms.SendMessage(Handle, 128u, 1, 0);
+				Forms.SendMessage(Handle, Messages.WM_SETICON, 1, 0);
 			}
 			if ((FMenu != null) && (FormStyle != TFormStyle.fsMDIChild))
 			{
@@ -1270,7 +1253,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(6)]
+		[Borland.Delphi.MessageMethod(Messages.WM_ACTIVATE)]
 		public virtual void WMActivate(ref TWMActivate Message)
 		{
 			if ((FormStyle != TFormStyle.fsMDIForm) || ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0))
@@ -1279,19 +1262,19 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(16)]
+		[Borland.Delphi.MessageMethod(Messages.WM_CLOSE)]
 		public virtual void WMClose(ref TWMNoParams Message)
 		{
 			Close();
 		}
 
-		[Borland.Delphi.MessageMethod(17)]
+		[Borland.Delphi.MessageMethod(Messages.WM_QUERYENDSESSION)]
 		public virtual void WMQueryEndSession(ref TWMQueryEndSession Message)
 		{
 			Message.Result = CloseQuery() ? 1 : 0;
 		}
 
-		[Borland.Delphi.MessageMethod(274)]
+		[Borland.Delphi.MessageMethod(Messages.WM_SYSCOMMAND)]
 		public virtual void WMSysCommand(ref TWMSysCommand Message)
 		{
 			if (((Message.CmdType & 65520) == 61472) && object.Equals(Forms.Application.MainForm, this))
@@ -1312,7 +1295,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(24)]
+		[Borland.Delphi.MessageMethod(Messages.WM_SHOWWINDOW)]
 		public virtual void WMShowWindow(ref TWMShowWindow Message)
 		{
 			switch (Message.Status)
@@ -1447,19 +1430,19 @@ namespace Borland.Vcl
 				tagMINMAXINFO MinMaxInfo = Message.MinMaxInfo;
 				if ((UInt32) SizeConstraints.MinWidth > 0u)
 				{
-					MinMaxInfo.ptMinTrackSize.X = (Int32)(UInt32) SizeConstraints.MinWidth;
+					MinMaxInfo.ptMinTrackSize.X = (Int32) SizeConstraints.MinWidth;
 				}
 				if ((UInt32) SizeConstraints.MinHeight > 0u)
 				{
-					MinMaxInfo.ptMinTrackSize.Y = (Int32)(UInt32) SizeConstraints.MinHeight;
+					MinMaxInfo.ptMinTrackSize.Y = (Int32) SizeConstraints.MinHeight;
 				}
 				if ((UInt32) SizeConstraints.MaxWidth > 0u)
 				{
-					MinMaxInfo.ptMaxTrackSize.X = (Int32)(UInt32) SizeConstraints.MaxWidth;
+					MinMaxInfo.ptMaxTrackSize.X = (Int32) SizeConstraints.MaxWidth;
 				}
 				if ((UInt32) SizeConstraints.MaxHeight > 0u)
 				{
-					MinMaxInfo.ptMaxTrackSize.Y = (Int32)(UInt32) SizeConstraints.MaxHeight;
+					MinMaxInfo.ptMaxTrackSize.Y = (Int32) SizeConstraints.MaxHeight;
 				}
 				ConstrainedResize(ref MinMaxInfo.ptMinTrackSize.X, ref MinMaxInfo.ptMinTrackSize.Y, ref MinMaxInfo.ptMaxTrackSize.X, ref MinMaxInfo.ptMaxTrackSize.Y);
 				Message.MinMaxInfo = MinMaxInfo;
@@ -1519,13 +1502,13 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(45056)]
+		[Borland.Delphi.MessageMethod(Messages.CM_ACTIVATE)]
 		public virtual void CMActivate(ref TMessage Message)
 		{
 			Activate();
 		}
 
-		[Borland.Delphi.MessageMethod(45057)]
+		[Borland.Delphi.MessageMethod(Messages.CM_DEACTIVATE)]
 		public virtual void CMDeactivate(ref TMessage Message)
 		{
 			Deactivate();
@@ -1572,14 +1555,14 @@ namespace Borland.Vcl
 		public virtual void CMDialogKey(ref TWMKey Message)
 		{
 			Boolean Handled = false;
-			if (Windows.GetKeyState(18) >= 0)
+			if (Windows.GetKeyState(Windows.VK_MENU) >= 0)
 			{
 				switch (Message.CharCode)
 				{
 					case 9:
-						if (Windows.GetKeyState(17) >= 0)
+						if (Windows.GetKeyState(Windows.VK_CONTROL) >= 0)
 						{
-							SelectNext(FActiveControl, (Windows.GetKeyState(16) >= 0), true);
+							SelectNext(FActiveControl, (Windows.GetKeyState(Windows.VK_SHIFT) >= 0), true);
 							Message.Result = 1;
 							Handled = true;
 						}
@@ -1603,7 +1586,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(45069)]
+		[Borland.Delphi.MessageMethod(Messages.CM_COLORCHANGED)]
 		public virtual void CMColorChanged(ref TMessage Message)
 		{
 			base.CMColorChanged(ref Message);
@@ -1621,16 +1604,16 @@ namespace Borland.Vcl
 			{
 				if (Color == NormalColor())
 				{
-					Color = (TColor) (-16777201);
+					Color = TColor.clBtnFace;
 				}
 			}
-			else if (Color == (TColor) (-16777201))
+			else if (Color == TColor.clBtnFace)
 			{
 				Color = NormalColor();
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(45070)]
+		[Borland.Delphi.MessageMethod(Messages.CM_FONTCHANGED)]
 		public virtual void CMFontChanged(ref TMessage Message)
 		{
 			base.CMFontChanged(ref Message);
@@ -1662,7 +1645,7 @@ namespace Borland.Vcl
 			Free();
 		}
 
-		[Borland.Delphi.MessageMethod(45081)]
+		[Borland.Delphi.MessageMethod(Messages.CM_SHOWINGCHANGED)]
 		public virtual void CMShowingChanged(ref TMessage Message)
 		{
 			if (Showing)
@@ -1699,7 +1682,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Borland.Delphi.MessageMethod(45074)]
+		[Borland.Delphi.MessageMethod(Messages.CM_TEXTCHANGED)]
 		public virtual void CMTextChanged(ref TMessage Message)
 		{
 			base.CMTextChanged(ref Message);
@@ -1919,7 +1902,7 @@ namespace Borland.Vcl
 
 		protected internal virtual void Activate()
 		{
-			Forms.DoNestedActivation(45056u, ActiveControl, this);
+			Forms.DoNestedActivation(Messages.CM_ACTIVATE, ActiveControl, this);
 			if (FOnActivate != null)
 			{
 				FOnActivate.Invoke(this);
@@ -2168,11 +2151,11 @@ namespace Borland.Vcl
 			{
 				if (BorderStyle != TFormBorderStyle.bsDialog)
 				{
-					Forms.SendMessage(Handle, 128u, 1, (Int32) GetIconHandle());
+					Forms.SendMessage(Handle, Messages.WM_SETICON, 1, (Int32) GetIconHandle());
 				}
 				else
 				{
-					Forms.SendMessage(Handle, 128u, 1, 0);
+					Forms.SendMessage(Handle, Messages.WM_SETICON, 1, 0);
 				}
 			}
 			Int32 I;
@@ -2218,7 +2201,7 @@ namespace Borland.Vcl
 
 		protected internal virtual void Deactivate()
 		{
-			Forms.DoNestedActivation(45057u, ActiveControl, this);
+			Forms.DoNestedActivation(Messages.CM_DEACTIVATE, ActiveControl, this);
 			if (FOnDeactivate != null)
 			{
 				FOnDeactivate.Invoke(this);
@@ -2262,9 +2245,9 @@ namespace Borland.Vcl
 						}
 					}
 				}
-				TFindPopupControlWnd e = new TFindPopupControlWnd();
-				e.FOwner = WindowHandle;
-				Windows.EnumThreadWindows(Windows.GetCurrentThreadId(), new TFNWndEnumProc(e.DestroyPopupWindow), ((ControlState & TControlState.csRecreating) != 0)
+				TFindPopupControlWnd PopupFinder = new TFindPopupControlWnd();
+				PopupFinder.FOwner = WindowHandle;
+				Windows.EnumThreadWindows(Windows.GetCurrentThreadId(), new TFNWndEnumProc(PopupFinder.DestroyPopupWindow), ((ControlState & TControlState.csRecreating) != 0)
 																														? 1
 																														: 0);
 			}
@@ -2474,8 +2457,7 @@ namespace Borland.Vcl
 
 		protected internal override Boolean GetFloating()
 		{
-			Boolean Result = (HostDockSite == null) && object.Equals(FloatingDockSiteClass, ClassType());
-			return Result;
+			return (HostDockSite == null) && object.Equals(FloatingDockSiteClass, ClassType());
 		}
 
 		[return: HWND]
@@ -2496,8 +2478,7 @@ namespace Borland.Vcl
 		protected internal virtual Boolean HandleCreateException()
 		{
 			Forms.Application.HandleException(this);
-			Boolean Result = true;
-			return Result;
+			return true;
 		}
 
 		protected internal override void Loaded()
@@ -2875,14 +2856,14 @@ namespace Borland.Vcl
 		{
 			switch (Message.Msg)
 			{
-				case 6:
-				case 7:
-				case 8:
+				case Messages.WM_ACTIVATE:
+				case Messages.WM_SETFOCUS:
+				case Messages.WM_KILLFOCUS:
 					if (!Forms.FocusMessages)
 					{
 						return;
 					}
-					if ((Message.Msg == 7) && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
+					if ((Message.Msg == Messages.WM_SETFOCUS) && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0))
 					{
 						UInt32 FocusHandle = 0u;
 						if (FormStyle == TFormStyle.fsMDIForm)
@@ -3262,7 +3243,7 @@ namespace Borland.Vcl
 			uint ScreenBmp = Windows.CreateCompatibleBitmap(ScreenDC, ClientWidth, ClientHeight);
 			Windows.ReleaseDC(0u, ScreenDC);
 			MemDC = Windows.CreateCompatibleDC(0u);
-			uint oldobj = Windows.SelectObject(MemDC, ScreenBmp);
+			uint OldBitmap = Windows.SelectObject(MemDC, ScreenBmp);
 			try
 			{
 				PaintTo(MemDC, Flags, Flags);
@@ -3273,7 +3254,7 @@ namespace Borland.Vcl
 			}
 			finally
 			{
-				Windows.SelectObject(MemDC, oldobj);
+				Windows.SelectObject(MemDC, OldBitmap);
 				Windows.DeleteDC(MemDC);
 				Windows.DeleteObject(ScreenBmp);
 			}
@@ -3425,14 +3406,14 @@ namespace Borland.Vcl
 						{
 							FocusHandle = Forms.Screen.FFocusedForm.Handle;
 							Forms.Screen.FFocusedForm = null;
-							if (!Forms.SendFocusMessage(FocusHandle, 45057))
+							if (!Forms.SendFocusMessage(FocusHandle, Messages.CM_DEACTIVATE))
 							{
 								DelphiSystem.RaiseObj = null;
 								return Result;
 							}
 						}
 						Forms.Screen.FFocusedForm = this;
-						if (!Forms.SendFocusMessage(Handle, 45056))
+						if (!Forms.SendFocusMessage(Handle, Messages.CM_ACTIVATE))
 						{
 							DelphiSystem.RaiseObj = null;
 							return Result;
@@ -3557,8 +3538,7 @@ namespace Borland.Vcl
 
 		public virtual Boolean WantChildKey(TControl Child, ref TMessage Message)
 		{
-			Boolean Result = false;
-			return Result;
+			return false;
 		}
 
 		private static void CallDefaultClientProc([In] TCustomForm Self, [In] ref TMessage Message)
@@ -3689,8 +3669,7 @@ namespace Borland.Vcl
 
 		private static Boolean ActionExecuteTarget([In] ref TActionExecuteFrame Frame, TControl Control)
 		{
-			Boolean Result = (Control != null) && Control.ExecuteAction(Frame.Action);
-			return Result;
+			return (Control != null) && Control.ExecuteAction(Frame.Action);
 		}
 
 		private static Boolean ActionExecuteContainer([In] ref TActionExecuteFrame Frame, TWinControl Container)
@@ -3713,8 +3692,7 @@ namespace Borland.Vcl
 
 		private static Boolean ActionUpdateTarget([In] ref TActionUpdateFrame Frame, TControl Control)
 		{
-			Boolean Result = (Control != null) && Control.UpdateAction(Frame.Action);
-			return Result;
+			return (Control != null) && Control.UpdateAction(Frame.Action);
 		}
 
 		private static Boolean ActionUpdateContainer([In] ref TActionUpdateFrame Frame, TWinControl Container)
@@ -3804,8 +3782,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Boolean Result = FAlphaBlend;
-				return Result;
+				return FAlphaBlend;
 			}
 			[param: In()]
 			set
@@ -3818,8 +3795,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Byte Result = FAlphaBlendValue;
-				return Result;
+				return FAlphaBlendValue;
 			}
 			[param: In()]
 			set
@@ -3832,8 +3808,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TBorderIcons Result = FBorderIcons;
-				return Result;
+				return FBorderIcons;
 			}
 			set
 			{
@@ -3843,16 +3818,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_BorderIcons()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal new System.Boolean AutoScroll
 		{
 			get
 			{
-				System.Boolean Result = base.AutoScroll;
-				return Result;
+				return base.AutoScroll;
 			}
 			set
 			{
@@ -3862,8 +3835,7 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_AutoScroll()
 		{
-			System.Boolean Result = IsAutoScrollStored();
-			return Result;
+			return IsAutoScrollStored();
 		}
 
 		[HWND()]
@@ -3872,8 +3844,7 @@ namespace Borland.Vcl
 			[return: HWND()]
 			get
 			{
-				UInt32 Result = GetClientHandle();
-				return Result;
+				return GetClientHandle();
 			}
 		}
 
@@ -3881,8 +3852,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				System.Int32 Result = base.ClientHeight;
-				return Result;
+				return base.ClientHeight;
 			}
 			set
 			{
@@ -3892,16 +3862,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_ClientHeight()
 		{
-			System.Boolean Result = IsClientSizeStored();
-			return Result;
+			return IsClientSizeStored();
 		}
 
 		protected internal new System.Int32 ClientWidth
 		{
 			get
 			{
-				System.Int32 Result = base.ClientWidth;
-				return Result;
+				return base.ClientWidth;
 			}
 			set
 			{
@@ -3911,16 +3879,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_ClientWidth()
 		{
-			System.Boolean Result = IsClientSizeStored();
-			return Result;
+			return IsClientSizeStored();
 		}
 
 		protected internal System.Boolean TransparentColor
 		{
 			get
 			{
-				Boolean Result = FTransparentColor;
-				return Result;
+				return FTransparentColor;
 			}
 			[param: In()]
 			set
@@ -3933,8 +3899,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TColor Result = FTransparentColorValue;
-				return Result;
+				return FTransparentColorValue;
 			}
 			[param: In()]
 			set
@@ -3947,8 +3912,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				System.Boolean Result = base.Ctl3D;
-				return Result;
+				return base.Ctl3D;
 			}
 			set
 			{
@@ -3958,16 +3922,14 @@ namespace Borland.Vcl
 
 		protected internal new System.Boolean stored_Ctl3D()
 		{
-			System.Boolean Result = base.stored_Ctl3D();
-			return Result;
+			return base.stored_Ctl3D();
 		}
 
 		protected internal TDefaultMonitor DefaultMonitor
 		{
 			get
 			{
-				TDefaultMonitor Result = FDefaultMonitor;
-				return Result;
+				return FDefaultMonitor;
 			}
 			set
 			{
@@ -3977,17 +3939,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_DefaultMonitor()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal TFormStyle FormStyle
 		{
 			get
 			{
-				TFormStyle Result = GetFormStyle();
-				return Result;
+				return GetFormStyle();
 			}
 			set
 			{
@@ -3997,17 +3956,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_FormStyle()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal new TControlScrollBar HorzScrollBar
 		{
 			get
 			{
-				TControlScrollBar Result = base.HorzScrollBar;
-				return Result;
+				return base.HorzScrollBar;
 			}
 			set
 			{
@@ -4017,16 +3973,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_HorzScrollBar()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal TIcon Icon
 		{
 			get
 			{
-				TIcon Result = FIcon;
-				return Result;
+				return FIcon;
 			}
 			set
 			{
@@ -4036,16 +3990,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_Icon()
 		{
-			System.Boolean Result = IsIconStored();
-			return Result;
+			return IsIconStored();
 		}
 
 		protected internal TMenuItem ObjectMenuItem
 		{
 			get
 			{
-				TMenuItem Result = FObjectMenuItem;
-				return Result;
+				return FObjectMenuItem;
 			}
 			set
 			{
@@ -4055,16 +4007,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_ObjectMenuItem()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal System.Int32 PixelsPerInch
 		{
 			get
 			{
-				System.Int32 Result = GetPixelsPerInch();
-				return Result;
+				return GetPixelsPerInch();
 			}
 			set
 			{
@@ -4074,16 +4024,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_PixelsPerInch()
 		{
-			System.Boolean Result = false;
-			return Result;
+			return false;
 		}
 
 		protected internal new System.Boolean ParentFont
 		{
 			get
 			{
-				System.Boolean Result = base.ParentFont;
-				return Result;
+				return base.ParentFont;
 			}
 			set
 			{
@@ -4095,8 +4043,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TPopupMenu Result = base.PopupMenu;
-				return Result;
+				return base.PopupMenu;
 			}
 			set
 			{
@@ -4106,16 +4053,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_PopupMenu()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal TList PopupChildren
 		{
 			get
 			{
-				TList Result = GetPopupChildren();
-				return Result;
+				return GetPopupChildren();
 			}
 		}
 
@@ -4123,8 +4068,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TPosition Result = FPosition;
-				return Result;
+				return FPosition;
 			}
 			set
 			{
@@ -4134,17 +4078,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_Position()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal TPrintScale PrintScale
 		{
 			get
 			{
-				TPrintScale Result = FPrintScale;
-				return Result;
+				return FPrintScale;
 			}
 			set
 			{
@@ -4154,17 +4095,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_PrintScale()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal System.Boolean Scaled
 		{
 			get
 			{
-				Boolean Result = GetScaled();
-				return Result;
+				return GetScaled();
 			}
 			set
 			{
@@ -4174,17 +4112,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_Scaled()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal TTileMode TileMode
 		{
 			get
 			{
-				TTileMode Result = FTileMode;
-				return Result;
+				return FTileMode;
 			}
 			set
 			{
@@ -4196,8 +4131,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TControlScrollBar Result = base.VertScrollBar;
-				return Result;
+				return base.VertScrollBar;
 			}
 			set
 			{
@@ -4207,16 +4141,14 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_VertScrollBar()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		protected internal new System.Boolean Visible
 		{
 			get
 			{
-				System.Boolean Result = base.Visible;
-				return Result;
+				return base.Visible;
 			}
 			set
 			{
@@ -4226,16 +4158,14 @@ namespace Borland.Vcl
 
 		protected internal new System.Boolean stored_Visible()
 		{
-			System.Boolean Result = base.stored_Visible();
-			return Result;
+			return base.stored_Visible();
 		}
 
 		protected internal TMenuItem WindowMenu
 		{
 			get
 			{
-				TMenuItem Result = FWindowMenu;
-				return Result;
+				return FWindowMenu;
 			}
 			set
 			{
@@ -4245,8 +4175,7 @@ namespace Borland.Vcl
 
 		protected internal System.Boolean stored_WindowMenu()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4254,9 +4183,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Boolean Result;
-				Result = FActive;
-				return Result;
+				return FActive;
 			}
 		}
 
@@ -4264,9 +4191,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TWinControl Result;
-				Result = FActiveControl;
-				return Result;
+				return FActiveControl;
 			}
 			set
 			{
@@ -4276,9 +4201,7 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_ActiveControl()
 		{
-			System.Boolean Result;
-			Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4286,8 +4209,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TBasicAction Result = base.Action;
-				return Result;
+				return base.Action;
 			}
 			set
 			{
@@ -4300,9 +4222,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TWinControl Result;
-				Result = FActiveOleControl;
-				return Result;
+				return FActiveOleControl;
 			}
 			set
 			{
@@ -4314,8 +4234,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TFormBorderStyle Result = FBorderStyle;
-				return Result;
+				return FBorderStyle;
 			}
 			set
 			{
@@ -4325,8 +4244,7 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_BorderStyle()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4334,8 +4252,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TCanvas Result = GetCanvas();
-				return Result;
+				return GetCanvas();
 			}
 		}
 
@@ -4344,8 +4261,7 @@ namespace Borland.Vcl
 			[return: TCaption]
 			get
 			{
-				String Result = base.Caption;
-				return Result;
+				return base.Caption;
 			}
 			[param: In()]
 			[param: TCaption]
@@ -4357,16 +4273,14 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_Caption()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		public new TColor Color
 		{
 			get
 			{
-				TColor Result = base.Color;
-				return Result;
+				return base.Color;
 			}
 			set
 			{
@@ -4376,8 +4290,7 @@ namespace Borland.Vcl
 
 		public new System.Boolean stored_Color()
 		{
-			System.Boolean Result = base.stored_Color();
-			return Result;
+			return base.stored_Color();
 		}
 
 		[Browsable(false)]
@@ -4385,8 +4298,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				IDesignerHook Result = FDesigner;
-				return Result;
+				return FDesigner;
 			}
 			set
 			{
@@ -4399,8 +4311,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Boolean Result = FDropTarget;
-				return Result;
+				return FDropTarget;
 			}
 			set
 			{
@@ -4412,8 +4323,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TFont Result = base.Font;
-				return Result;
+				return base.Font;
 			}
 			set
 			{
@@ -4423,8 +4333,7 @@ namespace Borland.Vcl
 
 		public new System.Boolean stored_Font()
 		{
-			System.Boolean Result = base.stored_Font();
-			return Result;
+			return base.stored_Font();
 		}
 
 		[Browsable(false)]
@@ -4432,8 +4341,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TFormState Result = FFormState;
-				return Result;
+				return FFormState;
 			}
 		}
 
@@ -4441,8 +4349,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				System.Int32 Result = base.Height;
-				return Result;
+				return base.Height;
 			}
 			set
 			{
@@ -4452,8 +4359,7 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_Height()
 		{
-			System.Boolean Result = IsFormSizeStored();
-			return Result;
+			return IsFormSizeStored();
 		}
 
 		[Browsable(false)]
@@ -4461,8 +4367,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				String Result = FHelpFile;
-				return Result;
+				return FHelpFile;
 			}
 			set
 			{
@@ -4474,8 +4379,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Boolean Result = FKeyPreview;
-				return Result;
+				return FKeyPreview;
 			}
 			set
 			{
@@ -4485,16 +4389,14 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_KeyPreview()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		public TMainMenu Menu
 		{
 			get
 			{
-				TMainMenu Result = FMenu;
-				return Result;
+				return FMenu;
 			}
 			set
 			{
@@ -4504,8 +4406,7 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_Menu()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4513,8 +4414,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TModalResult Result = FModalResult;
-				return Result;
+				return FModalResult;
 			}
 			set
 			{
@@ -4527,8 +4427,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TMonitor Result = GetMonitor();
-				return Result;
+				return GetMonitor();
 			}
 		}
 
@@ -4537,8 +4436,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				IOleForm Result = FOleForm;
-				return Result;
+				return FOleForm;
 			}
 			set
 			{
@@ -4551,8 +4449,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TPopupMode Result = FPopupMode;
-				return Result;
+				return FPopupMode;
 			}
 			set
 			{
@@ -4565,8 +4462,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				TCustomForm Result = GetPopupParent();
-				return Result;
+				return GetPopupParent();
 			}
 			set
 			{
@@ -4579,8 +4475,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Boolean Result = FScreenSnap;
-				return Result;
+				return FScreenSnap;
 			}
 			set
 			{
@@ -4593,8 +4488,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Int32 Result = FSnapBuffer;
-				return Result;
+				return FSnapBuffer;
 			}
 			set
 			{
@@ -4606,8 +4500,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				System.Int32 Result = base.Width;
-				return Result;
+				return base.Width;
 			}
 			set
 			{
@@ -4617,16 +4510,14 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_Width()
 		{
-			System.Boolean Result = IsFormSizeStored();
-			return Result;
+			return IsFormSizeStored();
 		}
 
 		public TWindowState WindowState
 		{
 			get
 			{
-				TWindowState Result = FWindowState;
-				return Result;
+				return FWindowState;
 			}
 			set
 			{
@@ -4636,8 +4527,7 @@ namespace Borland.Vcl
 
 		public System.Boolean stored_WindowState()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(true)]
@@ -4645,8 +4535,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Int32 Result = GetLeft();
-				return Result;
+				return GetLeft();
 			}
 			set
 			{
@@ -4659,8 +4548,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				Int32 Result = GetTop();
-				return Result;
+				return GetTop();
 			}
 			set
 			{
@@ -4674,8 +4562,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnActivate()
 		{
-			TNotifyEvent Result = FOnActivate;
-			return Result;
+			return FOnActivate;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4687,8 +4574,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnActivate()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4712,8 +4598,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TCanResizeEvent get_OnCanResize()
 		{
-			TCanResizeEvent Result = base.get_OnCanResize();
-			return Result;
+			return base.get_OnCanResize();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4725,8 +4610,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnCanResize()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4747,8 +4631,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TNotifyEvent get_OnClick()
 		{
-			TNotifyEvent Result = base.get_OnClick();
-			return Result;
+			return base.get_OnClick();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4760,8 +4643,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnClick()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4782,8 +4664,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TCloseEvent get_OnClose()
 		{
-			TCloseEvent Result = FOnClose;
-			return Result;
+			return FOnClose;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4795,8 +4676,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnClose()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4820,8 +4700,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TCloseQueryEvent get_OnCloseQuery()
 		{
-			TCloseQueryEvent Result = FOnCloseQuery;
-			return Result;
+			return FOnCloseQuery;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4833,8 +4712,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnCloseQuery()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4858,8 +4736,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnCreate()
 		{
-			TNotifyEvent Result = FOnCreate;
-			return Result;
+			return FOnCreate;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4871,8 +4748,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnCreate()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4896,8 +4772,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TNotifyEvent get_OnDblClick()
 		{
-			TNotifyEvent Result = base.get_OnDblClick();
-			return Result;
+			return base.get_OnDblClick();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4909,8 +4784,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnDblClick()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4931,8 +4805,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnDestroy()
 		{
-			TNotifyEvent Result = FOnDestroy;
-			return Result;
+			return FOnDestroy;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4944,8 +4817,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnDestroy()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -4969,8 +4841,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnDeactivate()
 		{
-			TNotifyEvent Result = FOnDeactivate;
-			return Result;
+			return FOnDeactivate;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -4982,8 +4853,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnDeactivate()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5007,8 +4877,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TDragDropEvent get_OnDragDrop()
 		{
-			TDragDropEvent Result = base.get_OnDragDrop();
-			return Result;
+			return base.get_OnDragDrop();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5020,8 +4889,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnDragDrop()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5042,8 +4910,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TDragOverEvent get_OnDragOver()
 		{
-			TDragOverEvent Result = base.get_OnDragOver();
-			return Result;
+			return base.get_OnDragOver();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5055,8 +4922,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnDragOver()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5077,8 +4943,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal THelpEvent get_OnHelp()
 		{
-			THelpEvent Result = FOnHelp;
-			return Result;
+			return FOnHelp;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5108,8 +4973,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnHide()
 		{
-			TNotifyEvent Result = FOnHide;
-			return Result;
+			return FOnHide;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5121,8 +4985,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnHide()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5146,8 +5009,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TKeyEvent get_OnKeyDown()
 		{
-			TKeyEvent Result = base.get_OnKeyDown();
-			return Result;
+			return base.get_OnKeyDown();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5159,8 +5021,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnKeyDown()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5181,8 +5042,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TKeyPressEvent get_OnKeyPress()
 		{
-			TKeyPressEvent Result = base.get_OnKeyPress();
-			return Result;
+			return base.get_OnKeyPress();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5194,8 +5054,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnKeyPress()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5216,8 +5075,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TKeyEvent get_OnKeyUp()
 		{
-			TKeyEvent Result = base.get_OnKeyUp();
-			return Result;
+			return base.get_OnKeyUp();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5229,8 +5087,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnKeyUp()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5251,8 +5108,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TMouseActivateEvent get_OnMouseActivate()
 		{
-			TMouseActivateEvent Result = base.get_OnMouseActivate();
-			return Result;
+			return base.get_OnMouseActivate();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5264,8 +5120,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnMouseActivate()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5286,8 +5141,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TMouseEvent get_OnMouseDown()
 		{
-			TMouseEvent Result = base.get_OnMouseDown();
-			return Result;
+			return base.get_OnMouseDown();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5299,8 +5153,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnMouseDown()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5321,8 +5174,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TMouseMoveEvent get_OnMouseMove()
 		{
-			TMouseMoveEvent Result = base.get_OnMouseMove();
-			return Result;
+			return base.get_OnMouseMove();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5334,8 +5186,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnMouseMove()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5356,8 +5207,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TMouseEvent get_OnMouseUp()
 		{
-			TMouseEvent Result = base.get_OnMouseUp();
-			return Result;
+			return base.get_OnMouseUp();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5369,8 +5219,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnMouseUp()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5391,8 +5240,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnPaint()
 		{
-			TNotifyEvent Result = FOnPaint;
-			return Result;
+			return FOnPaint;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5404,8 +5252,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnPaint()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5429,8 +5276,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal new TNotifyEvent get_OnResize()
 		{
-			TNotifyEvent Result = base.get_OnResize();
-			return Result;
+			return base.get_OnResize();
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5442,8 +5288,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnResize()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5464,8 +5309,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TShortCutEvent get_OnShortCut()
 		{
-			TShortCutEvent Result = FOnShortCut;
-			return Result;
+			return FOnShortCut;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5495,8 +5339,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal TNotifyEvent get_OnShow()
 		{
-			TNotifyEvent Result = FOnShow;
-			return Result;
+			return FOnShow;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
@@ -5508,8 +5351,7 @@ namespace Borland.Vcl
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		protected internal System.Boolean stored_OnShow()
 		{
-			System.Boolean Result = IsForm();
-			return Result;
+			return IsForm();
 		}
 
 		[Browsable(false)]
@@ -5553,14 +5395,12 @@ namespace Borland.Vcl
 
 			public override object CreateInstance(Component AOwner)
 			{
-				object Result = new TCustomForm(AOwner);
-				return Result;
+				return new TCustomForm(AOwner);
 			}
 
 			public virtual object CreateNewInstance(Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [In] [DefaultParameterValue(TCreateNewMarker.Default)] TCreateNewMarker Marker)
 			{
-				object Result = new TCustomForm(AOwner, Dummy, Marker);
-				return Result;
+				return new TCustomForm(AOwner, Dummy, Marker);
 			}
 		}
 
