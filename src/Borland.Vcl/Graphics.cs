@@ -95,10 +95,8 @@ public class TIcon : TGraphic, IDisposable {
   }
   protected internal override bool GetEmpty() {
       TIconImage Image;
-      int IsEmpty;
     Image = FImage;
-    if ((Image.FIcon != null) || (Image.FMemoryImage != null)) IsEmpty = 0; else IsEmpty = 1;
-    return IsEmpty != 0;
+    return (Image.FIcon == null) && (Image.FMemoryImage == null);
   }
   protected internal override int GetHeight() {
       int Result;
@@ -173,9 +171,7 @@ public class TIcon : TGraphic, IDisposable {
   }
   
   public bool HandleAllocated() {
-      int Allocated;
-    if ((FImage == null) || (FImage.FIcon == null) || (FImage.FIcon.Handle == System.IntPtr.Zero)) Allocated = 0; else Allocated = 1;
-    return Allocated != 0;
+    return (FImage != null) && (FImage.FIcon != null) && (FImage.FIcon.Handle != System.IntPtr.Zero);
   }
   
   public override void LoadFromClipboardFormat(ushort AFormat, int AData, [HPALETTE] uint APalette) {
